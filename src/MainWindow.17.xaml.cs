@@ -1,0 +1,958 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using Link.WPF.Toolkit;
+
+namespace PirnterUtility
+{
+    public partial class MainWindow : Window
+    {
+        #region Layout elements
+        internal MainWindow WindowTitle;
+        internal RowDefinition LogoHeightRowDefin1, LogoHeightRowDefin2;
+        internal ListView lvUsers1;
+        internal PasswordBox PwdTxt;
+
+        internal TabControl PinterTabControl;
+        internal TabItem PrinterConfigTab, PrinterFunctionTab, CommandToolTab, FileManagerTab, RFIDTestTab, GPIOSettingTab;
+
+        internal Expander PrinterSetupExpander, SystemSettingExpander, SensorSetupExpander, RFIDModuleSetupExpander,
+            RFIDSetupExpander, ReadRFIDSetupExpander, WifiModuleSettingExpander, BluetoothSetupExpander,
+            RS232SetupExpander, EthernetSetupExpander, SettingFileExpander, SendCommandExpander, SendFileExpander,
+            ReadListExpander, LoadListExpander, UHFGen2TestExpander, UHFGJBTestExpander, GPIOTestExpander;
+
+        internal StackPanel PrinterInfoStackPanel, PrinterMoreInfoStackPanel, CommunicationUIStackPanel, UnitStackPanel,
+            GNPanelLeft, GNPanelRight, SysPanelLeft, SysPanelRight, SensorPanelLeft, SensorPanelRight,
+            TagSettingsLeft, HandlingErrorsRight, WifiPanelLeft, WifiPanelRight, RS232PanelLeft, RS232PanelRight,
+            EthernetPanelLeft, EthernetPanelRight;
+
+        internal Border languageBorder, themeBorder, APTxtBorder;
+
+        internal Image Logo, WifiDeviceImg, WifiConnectImg, BlueDeviceImg, EtherDeviceImg, WifiModuleBrandImg,
+            WifiFreqImg, RFIDModuleBrandImg, CutterImg, RewinderImg, TagIDSettingsImg;
+
+        internal Label BootstrapeVersionLab, LabelWidthLab, LabelHeightLab, LayoutHeightLab, GapDistanceLab, GapOffsetLab,
+            BLineThicknessLab, BLineFeedLenLab, ContinueOffsetLab, ReferenceXLab, ReferenceYLab, FeedOffsetLab,
+            ReserveBlankLenLab, AutoEmulateLab, EmulateTypeLab, StorageDevLab, AutoRunFileLab, CharBitLab,
+            CodePageLab, KbdLanLab, LcdLanLab, AutoSeeLevelLab, ManSeeReadLevelLab, ManSeeEmitLevelLab,
+            AutoRefLevelLab, ManRefReadLevelLab, ManRefEmitLevelLab, RibbonSilverTailLab, ModuleVersionLab,
+            ModuleNumberLab, RFIDRegulationsLab, TagTypeLab, AdaptiveAntennaLab, PositionTagLab,
+            ReadWriteAfterCutLab, RfidCalibrateModeLab, WriteRetriesLab, TryEncodingLabelsLab,
+            LengthOfVoidPrintoutLab, VoidPrintSpeedLab, ErrorHandlingLab, ShiftRWPositionLab, WifiStatusLabel,
+            WifiConnectLabel, SSIDNoteLabel, APNameLabel, APAddressLabel, APPortNumberLabel, APSSIDLabel,
+            AuthLabel, IPModeLabel, PrinterNameLabel, PortNumberLabel, EncryLabel, PwdLabel, IPAddressLabel,
+            GatewayLabel, MaskLabel, BluetoothStatusLabel, EthernetStatusLabel, NetMacAddLabel, NetIPLabel,
+            NetGatewayLabel, NetMaskLabel, WifiModuleBrandLab, WifiFreqLab, RFIDModuleBrandLab, CutterLab,
+            RewinderLab, TagIDSettingsLab, StartingBlockLab, UnlockAccessPwdLab, LockAccessPwdLab,
+            StartingBlockReadGen2Lab, ReturnAccessPasswordLab, ReturnKillPasswordLab, StartingBlockGJBLab,
+            ReadStartingBlockGJBLab, GPI1UnitLab, GPI2UnitLab, GPI3UnitLab, GPI4UnitLab;
+
+        internal TextBlock WriteProtocolCtrlTextblock, WriteDataResultGen2Lab, ReadDataResultGen2Lab, ReturnResult2,
+            ReturnResult3, KillReturnResult, ReturnResult4, ReturnResultRemoveTag, ReturnResultGJB1,
+            StatusReturnResultGJB, ReturnResultGJB2, ReturnResultGJB3, ReturnResultRemoveTagGJB;
+
+        internal TextBox PirnterModuleNameTxt, PirnterSNTxt, KernelVersionTxt, PirnterStatusTxt, uBootVersionTxt,
+            BootstrapeVersionTxt, PrintedLengthTxt, PrintedLabelsTxt, CuttedCountTxt, DPITxt,
+            LabelWidthTxt, LabelHeightTxt, LayoutHeightTxt, GapDistanceTxt, GapOffsetTxt, BLineThicknessTxt,
+            BLineFeedLenTxt, ContinueOffsetTxt, ReferenceXTxt, ReferenceYTxt, FeedOffsetBox, CutNumberTxt,
+            ReserveBlankLenTxt, AutoRunFileTxt, ModuleTypeTxt, ModuleProtocolTxt, ModuleVersionTxt,
+            ModuleNumberTxt, PositionTagTxt, NumOfValidLabelTxt, NumOfVoidLabelTxt, LengthOfVoidPrintoutTxt,
+            ContentsTxt, LengthByteTxt, TagDataTxt, MemoryBankSizeTxt, ProtocolBitsTxt, TidInformationTxt,
+            PasswordStatusTxt, APNameTxt, APPortNoTxt, APSSIDTxt, PrinterNameTxt, PortNoTxt, BlueNameTxt,
+            BluePinTxt, NetPrinterNameTxt, NetPortNoTxt, DHCPTimeoutTxt, CommandContentTxt, FileContentTxt,
+            FileNameTxt1, FileNameTxt2, FileNameTxt, FileSizeTxt, StartingBlockTxt, WriteDataUnlockPwdTxt,
+            WriteDataTxt, WriteDataLockPwdTxt, WriteDataUnlockResultTxt, WriteDataResultTxt,
+            WriteDataLockResultTxt, StartingBlockReadGen2Txt, NumberOfCharactersReadTxt, ReadDataGen2Txt,
+            ReadDataResultGen2Txt, SetAccessPwdUnlockPwdTxt, WriteAccessPwdTxt, SetAccessPwdLockPwdTxt,
+            UnlockResultTxt1, WriteAccessPwdResultTxt, LockResultTxt1, OldAccessPwdTxt1, ReturnAccessPwdTxt,
+            ReadAccessPwdResultTxt, KillOldAccessPwdTxt, WriteKillPwdTxt, KillNewAccessPwdTxt,
+            KillUnlockResultTxt, WriteKillPwdResultTxt, KillLockResultTxt, OldAccessPwdTxt2, ReturnKillPwdTxt,
+            KillResultTxt, KillPwdTxt1, KillResultTxt1, OldSetWritePwdTxt, NewSetWritePwdTxt, OldSetReadPwdTxt,
+            NewSetReadPwdTxt, OldSetStatusPwdTxt, NewSetStatusPwdTxt, OldSetRemovePwdTxt, NewSetRemovePwdTxt,
+            SetWritePwdResultTxt, SetReadPwdResultTxt, SetStatusPwdResultTxt, SetRemovePwdResultTxt,
+            StatusPwdGJBTxt, StatusGJBResultTxt, StartingBlockGJBTxt, WritePwdGJBTxt, WriteDataGJBTxt,
+            WriteDataGJBResultTxt, ReadStartingBlockGJBTxt, NumberOfCharactersReadGJBTxt, ReadPwdGJBTxt,
+            ReadDataGJBTxt, ReadDataResultGJBTxt, KillPwdGJBTxt, KillResultGJBTxt,
+            delay0GPO1Txt, pulse0GPO1Txt, delay1GPO1Txt, pulse1GPO1Txt,
+            delay0GPO2Txt, pulse0GPO2Txt, delay1GPO2Txt, pulse1GPO2Txt,
+            delay0GPO3Txt, pulse0GPO3Txt, delay1GPO3Txt, pulse1GPO3Txt,
+            delay0GPO4Txt, pulse0GPO4Txt, delay1GPO4Txt, pulse1GPO4Txt,
+            delay0GPO5Txt, pulse0GPO5Txt, delay1GPO5Txt, pulse1GPO5Txt,
+            delay0GPO6Txt, pulse0GPO6Txt, delay1GPO6Txt, pulse1GPO6Txt,
+            delay0GPO7Txt, pulse0GPO7Txt, delay1GPO7Txt, pulse1GPO7Txt,
+            pulseGPI1Txt, GPI1UnitTxt, pulseGPI2Txt, GPI2UnitTxt, pulseGPI3Txt, GPI3UnitTxt, pulseGPI4Txt, GPI4UnitTxt;
+
+        internal IPAddrBox APTxt, IPTxt, GatewayTxt, MaskTxt, NetIPTxt, NetGatewayTxt, NetMaskTxt;
+
+        internal ComboBox DeviceSelect, UnitCom, language, themeCombobox, SpeedCom, DensityCom, ThermalModeCom,
+            LabelTypeCom, DirectionCom, MirrorCom, DrawReverseCom, PostPrintActionCom, OnDemandCom, TypeCom,
+            ReverseSensorCom, CoverCloseAutoFeedCom, BackAfterCut, CutActionCom, CutModeCom, RemoveBlankCom,
+            AutoEmulateCom, EmulationTypeCom, StorageDeveCom, CharBitCom, CodePageCom, KBDLanCom, LcdLanCom,
+            AutoSeeLevelCom, ManSeeReadLevelCom, ManSeeEmitLevelCom, AutoRefLevelCom, ManRefReadLevelCom,
+            ManRefEmitLevelCom, RibbonSilverTailCom, RFOutputPowerCom, RFRegulationsCom, TagTypeCom,
+            AdaptiveAntennaCom, ReadWriteAfterCutCom, RfidCalibrateModeCom, WriteRetriesCom,
+            TryEncodingLabelsCom, VoidPrintSpeedCom, ErrorHandlingCom, ShiftRWPositionCom, TestModeCom,
+            MemoryAreaCom, WifiModeCome, AuthCom, IPModeCome, EncrypCom, BaudRateCom, ParityCom, FlowControlCom,
+            DatabitsCom, StopBitsCom, NetIPModeCome, DiskCom, WifiModuleBrandCom, WifiFreqCom, ModuleBrandCom,
+            CutterOnOffCom, RewinderOnOffCom, GapDetTypeCom, MemoryCom, WriteDataMemoryBankGen2Com,
+            WriteDataUnlockCom, WriteDataLockCom, ReadDataMemoryBankCom, SetAccessPwdUnlockCom,
+            SetAccessPwdLockCom, KillUnlockCom, KillLockCom, StatusMemoryBankCom, StatusCom,
+            WriteDataMemoryBankCom, ReadDataMemoryBankGJBCom,
+            SignalStateGPO1Com, ConditionGPO1Com, SignalStateGPO2Com, ConditionGPO2Com,
+            SignalStateGPO3Com, ConditionGPO3Com, SignalStateGPO4Com, ConditionGPO4Com,
+            SignalStateGPO5Com, ConditionGPO5Com, SignalStateGPO6Com, ConditionGPO6Com,
+            SignalStateGPO7Com, ConditionGPO7Com,
+            SignalStateGPI1Com, ConditionGPI1Com, SignalStateGPI2Com, ConditionGPI2Com,
+            SignalStateGPI3Com, ConditionGPI3Com, SignalStateGPI4Com, ConditionGPI4Com;
+
+        internal ComboBoxItem RFID0EComboboxItem, RFID0FComboboxItem, RFID10ComboboxItem,
+            NONEComboBoxItem, TKIPComboBoxItem, AESComboBoxItem;
+
+        internal RadioButton USBRadio, RS232Radio, EthernetRadio, WIFIRadio, DramRadio, FlashRadio, NandRadio;
+
+        internal CheckBox NumOfValidLabelCheckbox, NumOfVoidLabelCheckbox, WriteDataUnlockCheckbox, WriteDataCheckbox,
+            WriteDataLockCheckbox, WriteProtocolCtrlCheckbox, WriteAccessLockCheckbox, SetAccessPwdUnlockCheckbox,
+            SetAccessPwdCheckbox, SetAccessPwdLockCheckbox, OldAccessPasswordCheckbox, KillUnlockCheckbox,
+            WriteKillPasswordCheckbox, KillLockCheckbox, OldAccessPasswordCheckbox1, SetWritePwdCheckbox,
+            SetReadPwdCheckbox, SetStatusPwdCheckbox, SetRemovePwdCheckbox,
+            GPO1Checkbox, GPO2Checkbox, GPO3Checkbox, GPO4Checkbox, GPO5Checkbox, GPO6Checkbox, GPO7Checkbox,
+            GPI1Checkbox, GPI2Checkbox, GPI3Checkbox, GPI4Checkbox;
+
+        internal Button UpdatePIBtn, ConnectSettingBtn, ScanDeviceBtn, ScanEthernetBtn, UnitChageToolBtn,
+            DefalutGNBtn, ReadGNBtn, WriteGNBtn, DefaultSysBtn, ReadSysBtn, SetSysBtn, DefaultSensorBtn,
+            ReadSensorBtn, SetSensorBtn, RFIDModuleDeafultBtn, ReadRFIDModuleBtn, WriteRFIDModuleBtn,
+            AutoCalibrationBtn, SendBtn, DeafultRFIDBtn, ReadRFIDBtn, SetRFIDBtn, LoadReadRFIDBtn, UpdatePI_W,
+            SearchAPBtn, DefaultWIFIBtn, TestWIFIBtn, LoadWIFIBtn, WriteWIFIBtn, UpdatePI_B, QueryBTMacBtn,
+            CompareBTBtn, DefaultBlueBtn, TestBlueBtn, LoadBlueBtn, WriteBlueBtn, DefaultRS232Btn, ReadRS232Btn,
+            SetRS232Btn, UpdatePI_E, ReadMACAddressBtn, SearchDHCPIPBtn, DefaultNetSettingBtn, SetMacAddressBtn,
+            ReadNetBtn, WriteNetBtn, LoadFileBtn, SaveFileBtn, RestartBtn, FactoryDefaultBtn, PrintTestPageBtn,
+            RTCBtn, CutForwardBtn, CutBackwardBtn, QueryBasBtn, EnableMStorageBtn, FormatDiskBtn, GetDiskInfoBtn,
+            BuzzOnBtn, BuzzOffBtn, WifiModuleBrandSetBtn, WifiFreqLoadBtn, WifiFreqWriteBtn, ModuleBrandSetBtn,
+            CutterOnOffLoadBtn, CutterOnOffWriteBtn, RewinderOnOffLoadBtn, RewinderOnOffWriteBtn,
+            GapDetTypeLoadBtn, GapDetTypeWriteBtn, AutoCalibrationBtn_Copy, LabelAutoCalibrationBtn,
+            SendCommandBtn, SendFileBtn, LoadFileListBtn, DeleteFileListBtn, SelectFileBtn, UploadFileBtn,
+            WriteDataGen2Btn, FeedBtn, ReadDataGen2Btn, WriteUHFBtn1, LoadUHFBtn1, KillWriteUHFBtn, LoadUHFBtn2,
+            SendUHFBtn, WriteGJB1Btn, SetStatusGJBBtn, WriteGJB2Btn, FeedGJBBtn, ReadDataGJBBtn, SendGJBBtn,
+            GPODeafultBtn, LoadAllGPOBtn, SetGPOBtn, GPIDeafultBtn, LoadAllGPIBtn, SetGPIBtn;
+        #endregion
+
+        #region Layout helpers
+        /// <summary>
+        /// Creates a button and, when a handler is given, attaches it to Click. Passing null leaves
+        /// the button with no click behaviour, which is the case for SendBtn.
+        /// </summary>
+        private Button CreateButton(RoutedEventHandler click = null)
+        {
+            Button button = new Button();
+            if (click != null)
+                button.Click += click;
+            return button;
+        }
+
+        /// <summary>
+        /// Creates a combo box and attaches the optional SelectionChanged handler. Several sections
+        /// share one handler, so a handler that inspects the sender must tell apart every box that
+        /// uses it.
+        /// </summary>
+        private ComboBox CreateComboBox(SelectionChangedEventHandler selectionChanged = null)
+        {
+            ComboBox comboBox = new ComboBox();
+            if (selectionChanged != null)
+                comboBox.SelectionChanged += selectionChanged;
+            return comboBox;
+        }
+
+        /// <summary>
+        /// Creates a radio button with an optional Checked handler. Only Checked is wired, so the
+        /// handler runs when a button becomes selected, not when it is deselected by another button
+        /// in its group.
+        /// </summary>
+        private RadioButton CreateRadioButton(RoutedEventHandler checkedHandler = null)
+        {
+            RadioButton radioButton = new RadioButton();
+            if (checkedHandler != null)
+                radioButton.Checked += checkedHandler;
+            return radioButton;
+        }
+
+        /// <summary>
+        /// Creates a check box with optional Checked and Unchecked handlers. Either may be null.
+        /// The same delegate may be passed for both when one handler should run on every state
+        /// change.
+        /// </summary>
+        private CheckBox CreateCheckBox(RoutedEventHandler checkedHandler = null, RoutedEventHandler uncheckedHandler = null)
+        {
+            CheckBox checkBox = new CheckBox();
+            if (checkedHandler != null)
+                checkBox.Checked += checkedHandler;
+            if (uncheckedHandler != null)
+                checkBox.Unchecked += uncheckedHandler;
+            return checkBox;
+        }
+
+        /// <summary>
+        /// Central text box factory. Each of the three handlers is optional and is attached to a
+        /// different event, so the order of the subscriptions below has no effect. PreviewTextInput
+        /// filters typed characters before they reach the text. Pasted text does not raise it, so
+        /// LostFocus and TextChanged handlers cannot assume the text passed the filter.
+        /// </summary>
+        private TextBox CreateTextBox(TextCompositionEventHandler validation = null, RoutedEventHandler lostFocus = null, TextChangedEventHandler textChanged = null)
+        {
+            TextBox textBox = new TextBox();
+            if (lostFocus != null)
+                textBox.LostFocus += lostFocus;
+            if (validation != null)
+                textBox.PreviewTextInput += validation;
+            if (textChanged != null)
+                textBox.TextChanged += textChanged;
+            return textBox;
+        }
+
+        /// <summary>
+        /// Text box whose value is checked when focus leaves, through LimitChk_LostFocus, on top of
+        /// the per-keystroke filter. Use this instead of CreateTextBox whenever a field must be
+        /// range-checked before it is read.
+        /// </summary>
+        private TextBox CreateLimitedBox(TextCompositionEventHandler validation, TextChangedEventHandler textChanged = null)
+        {
+            return CreateTextBox(validation, LimitChk_LostFocus, textChanged);
+        }
+
+        /// <summary>
+        /// Text box whose value is passed to AddZero_LostFocus when focus leaves. Unlike
+        /// CreateLimitedBox, it takes no TextChanged handler and no LimitChk_LostFocus check.
+        /// </summary>
+        private TextBox CreatePaddedBox(TextCompositionEventHandler validation)
+        {
+            return CreateTextBox(validation, AddZero_LostFocus);
+        }
+
+        /// <summary>
+        /// Every IP address box gets IPSubZero_LostFocus, so the Wi-Fi and Ethernet address,
+        /// gateway and mask fields all receive the same treatment on leaving focus.
+        /// </summary>
+        private IPAddrBox CreateAddressBox()
+        {
+            IPAddrBox addressBox = new IPAddrBox();
+            addressBox.LostFocus += IPSubZero_LostFocus;
+            return addressBox;
+        }
+
+        /// <summary>
+        /// Result text blocks react on PreviewMouseDown rather than a click event. The tunnelling
+        /// event reaches the block before any child element can handle the press.
+        /// </summary>
+        private TextBlock CreateResultLink()
+        {
+            TextBlock textBlock = new TextBlock();
+            textBlock.PreviewMouseDown += Hyperlink_Click;
+            return textBlock;
+        }
+        #endregion
+
+        #region Layout
+        /// <summary>
+        /// Builds every named control in code and attaches its handlers. Within this method, only
+        /// the six tab items and the combo box items below are added to a parent. A field read
+        /// before this method runs is still null.
+        /// </summary>
+        private void InitializeLayout()
+        {
+            // WindowTitle refers to this window itself, so anything set through it changes the
+            // main window.
+            WindowTitle = this;
+            LogoHeightRowDefin1 = new RowDefinition();
+            LogoHeightRowDefin2 = new RowDefinition();
+            Logo = new Image();
+
+            #region Printer information
+            PrinterInfoStackPanel = new StackPanel();
+            PirnterModuleNameTxt = new TextBox();
+            PirnterSNTxt = new TextBox();
+            KernelVersionTxt = new TextBox();
+            PirnterStatusTxt = new TextBox();
+            uBootVersionTxt = new TextBox();
+            PrinterMoreInfoStackPanel = new StackPanel();
+            BootstrapeVersionLab = new Label();
+            BootstrapeVersionTxt = new TextBox();
+            PrintedLengthTxt = new TextBox();
+            PrintedLabelsTxt = new TextBox();
+            CuttedCountTxt = new TextBox();
+            DPITxt = new TextBox();
+            UpdatePIBtn = CreateButton(UpdatPIButton_Click);
+            #endregion
+
+            #region Communication, unit, language and theme
+            CommunicationUIStackPanel = new StackPanel();
+            USBRadio = CreateRadioButton(ConnectType_SelectionChanged);
+            RS232Radio = CreateRadioButton(ConnectType_SelectionChanged);
+            EthernetRadio = CreateRadioButton(ConnectType_SelectionChanged);
+            WIFIRadio = CreateRadioButton(ConnectType_SelectionChanged);
+            DeviceSelect = CreateComboBox(Device_SelectionChanged);
+            ConnectSettingBtn = CreateButton(ConnectSettingBtn_Click);
+            ScanDeviceBtn = CreateButton(ScanDeviceBtn_Click);
+            ScanEthernetBtn = CreateButton(ScanEthernetBtn_Click);
+            UnitStackPanel = new StackPanel();
+            UnitCom = CreateComboBox(UnitCom_SelectionChanged);
+            UnitChageToolBtn = CreateButton(UnitChageToolBtn_Click);
+            languageBorder = new Border();
+            language = CreateComboBox(Language_SelectionChanged);
+            themeBorder = new Border();
+            themeCombobox = CreateComboBox(Theme_SelectionChanged);
+            // These three buttons are kept only in locals. After this method returns, they are
+            // reachable only through the tree they are placed in and their click handlers.
+            Button customizedUIButton = CreateButton(CustomizedUIButton_Click);
+            Button aboutButton = CreateButton(AboutButton_Click);
+            Button exitButton = CreateButton(ExitButton_Click);
+            #endregion
+
+            #region Tabs
+            PinterTabControl = new TabControl();
+            PrinterConfigTab = new TabItem();
+            PrinterFunctionTab = new TabItem();
+            CommandToolTab = new TabItem();
+            FileManagerTab = new TabItem();
+            RFIDTestTab = new TabItem();
+            GPIOSettingTab = new TabItem();
+            // The order of these Add calls fixes each tab's index in PinterTabControl. Selecting
+            // tabs by index depends on this order.
+            PinterTabControl.Items.Add(PrinterConfigTab);
+            PinterTabControl.Items.Add(PrinterFunctionTab);
+            PinterTabControl.Items.Add(CommandToolTab);
+            PinterTabControl.Items.Add(FileManagerTab);
+            PinterTabControl.Items.Add(RFIDTestTab);
+            PinterTabControl.Items.Add(GPIOSettingTab);
+            #endregion
+
+            #region Printer setup (GN)
+            PrinterSetupExpander = new Expander();
+            LabelWidthLab = new Label();
+            LabelHeightLab = new Label();
+            LayoutHeightLab = new Label();
+            GapDistanceLab = new Label();
+            GapOffsetLab = new Label();
+            BLineThicknessLab = new Label();
+            BLineFeedLenLab = new Label();
+            ContinueOffsetLab = new Label();
+            GNPanelLeft = new StackPanel();
+            // All printer setup combo boxes share GNCombobox_SelectionChanged, and the numeric
+            // boxes share GNTextbox_TextChanged. A new field in this section must use the same
+            // handlers to be treated like its neighbours.
+            SpeedCom = CreateComboBox(GNCombobox_SelectionChanged);
+            DensityCom = CreateComboBox(GNCombobox_SelectionChanged);
+            ThermalModeCom = CreateComboBox(GNCombobox_SelectionChanged);
+            LabelTypeCom = CreateComboBox(GNCombobox_SelectionChanged);
+            LabelWidthTxt = CreateLimitedBox(NumberValidationTextBox, GNTextbox_TextChanged);
+            LabelHeightTxt = CreateLimitedBox(NumberValidationTextBox, GNTextbox_TextChanged);
+            LayoutHeightTxt = CreateLimitedBox(NumberValidationTextBox, GNTextbox_TextChanged);
+            GapDistanceTxt = CreateLimitedBox(NumberValidationTextBox, GNTextbox_TextChanged);
+            GapOffsetTxt = CreateLimitedBox(NumberValidationTextBox, GNTextbox_TextChanged);
+            BLineThicknessTxt = CreateLimitedBox(NumberValidationTextBox, GNTextbox_TextChanged);
+            BLineFeedLenTxt = CreateLimitedBox(NumberValidationTextBox, GNTextbox_TextChanged);
+            ContinueOffsetTxt = CreateLimitedBox(NumberValidationTextBox, GNTextbox_TextChanged);
+            ReferenceXLab = new Label();
+            ReferenceYLab = new Label();
+            FeedOffsetLab = new Label();
+            GNPanelRight = new StackPanel();
+            DirectionCom = CreateComboBox(GNCombobox_SelectionChanged);
+            MirrorCom = CreateComboBox(GNCombobox_SelectionChanged);
+            ReferenceXTxt = CreateLimitedBox(NumberValidationTextBox, GNTextbox_TextChanged);
+            ReferenceYTxt = CreateLimitedBox(NumberValidationTextBox, GNTextbox_TextChanged);
+            DrawReverseCom = CreateComboBox(GNCombobox_SelectionChanged);
+            PostPrintActionCom = CreateComboBox(GNCombobox_SelectionChanged);
+            OnDemandCom = CreateComboBox(GNCombobox_SelectionChanged);
+            TypeCom = CreateComboBox(GNCombobox_SelectionChanged);
+            ReverseSensorCom = CreateComboBox(GNCombobox_SelectionChanged);
+            FeedOffsetBox = CreateLimitedBox(NumberValidationTextBox, GNTextbox_TextChanged);
+            CoverCloseAutoFeedCom = CreateComboBox(GNCombobox_SelectionChanged);
+            CutNumberTxt = CreateLimitedBox(NumberValidationTextBox, GNTextbox_TextChanged);
+            BackAfterCut = CreateComboBox(GNCombobox_SelectionChanged);
+            CutActionCom = CreateComboBox(GNCombobox_SelectionChanged);
+            CutModeCom = CreateComboBox(GNCombobox_SelectionChanged);
+            RemoveBlankCom = CreateComboBox(GNCombobox_SelectionChanged);
+            ReserveBlankLenLab = new Label();
+            ReserveBlankLenTxt = CreateLimitedBox(NumberValidationTextBox, GNTextbox_TextChanged);
+            DefalutGNBtn = CreateButton(DefalutGNBtn_Click);
+            // The read and write buttons of this section use the handlers
+            // ReadConfigurationButton_Click and CompleteSettingButton_Click, not handlers named
+            // after the section.
+            ReadGNBtn = CreateButton(ReadConfigurationButton_Click);
+            WriteGNBtn = CreateButton(CompleteSettingButton_Click);
+            #endregion
+
+            #region System setting (SYS1)
+            SystemSettingExpander = new Expander();
+            AutoEmulateLab = new Label();
+            EmulateTypeLab = new Label();
+            StorageDevLab = new Label();
+            AutoRunFileLab = new Label();
+            SysPanelLeft = new StackPanel();
+            AutoEmulateCom = CreateComboBox(AutoEmulateCom_SelectionChanged);
+            // Unlike AutoEmulateCom and CharBitCom, these system combo boxes have no
+            // SelectionChanged handler, so changing them triggers nothing by itself.
+            EmulationTypeCom = CreateComboBox();
+            StorageDeveCom = CreateComboBox();
+            AutoRunFileTxt = new TextBox();
+            CharBitLab = new Label();
+            CodePageLab = new Label();
+            KbdLanLab = new Label();
+            LcdLanLab = new Label();
+            SysPanelRight = new StackPanel();
+            CharBitCom = CreateComboBox(CharBitCom_Selected);
+            CodePageCom = CreateComboBox();
+            KBDLanCom = CreateComboBox();
+            LcdLanCom = CreateComboBox();
+            DefaultSysBtn = CreateButton(DefaultSysBtn_Click);
+            ReadSysBtn = CreateButton(ReadSysBtn_Click);
+            SetSysBtn = CreateButton(SetSysBtn_Click);
+            #endregion
+
+            #region Sensor setup (SYS2)
+            SensorSetupExpander = new Expander();
+            AutoSeeLevelLab = new Label();
+            ManSeeReadLevelLab = new Label();
+            ManSeeEmitLevelLab = new Label();
+            SensorPanelLeft = new StackPanel();
+            AutoSeeLevelCom = CreateComboBox(SensorCombobox_SelectionChanged);
+            ManSeeReadLevelCom = CreateComboBox(SensorCombobox_SelectionChanged);
+            ManSeeEmitLevelCom = CreateComboBox(SensorCombobox_SelectionChanged);
+            AutoRefLevelLab = new Label();
+            ManRefReadLevelLab = new Label();
+            ManRefEmitLevelLab = new Label();
+            SensorPanelRight = new StackPanel();
+            AutoRefLevelCom = CreateComboBox(SensorCombobox_SelectionChanged);
+            ManRefReadLevelCom = CreateComboBox(SensorCombobox_SelectionChanged);
+            ManRefEmitLevelCom = CreateComboBox(SensorCombobox_SelectionChanged);
+            RibbonSilverTailLab = new Label();
+            RibbonSilverTailCom = CreateComboBox(SensorCombobox_SelectionChanged);
+            DefaultSensorBtn = CreateButton(DefaultSensorBtn_Click);
+            ReadSensorBtn = CreateButton(ReadSensorBtn_Click);
+            SetSensorBtn = CreateButton(SetSensorBtn_Click);
+            #endregion
+
+            #region RFID module setup (RFM)
+            RFIDModuleSetupExpander = new Expander();
+            // RFID module text boxes use CreateTextBox with no LostFocus handler, so they get the
+            // input filter and RFMTextbox_TextChanged but no LimitChk_LostFocus check.
+            ModuleTypeTxt = CreateTextBox(NumberValidationTextBox, null, RFMTextbox_TextChanged);
+            ModuleProtocolTxt = CreateTextBox(NumberValidationTextBox, null, RFMTextbox_TextChanged);
+            RFOutputPowerCom = CreateComboBox(RFMCombobox_SelectionChanged);
+            ModuleVersionLab = new Label();
+            ModuleNumberLab = new Label();
+            RFIDRegulationsLab = new Label();
+            ModuleVersionTxt = CreateTextBox(NumberValidationTextBox, null, RFMTextbox_TextChanged);
+            ModuleNumberTxt = CreateTextBox(NumberValidationTextBox, null, RFMTextbox_TextChanged);
+            RFRegulationsCom = CreateComboBox(RFMCombobox_SelectionChanged);
+            RFID0EComboboxItem = new ComboBoxItem();
+            RFID0FComboboxItem = new ComboBoxItem();
+            RFID10ComboboxItem = new ComboBoxItem();
+            // The insertion order of these three items fixes their indexes in RFRegulationsCom.
+            // Code that maps SelectedIndex to a value depends on it.
+            RFRegulationsCom.Items.Add(RFID0EComboboxItem);
+            RFRegulationsCom.Items.Add(RFID0FComboboxItem);
+            RFRegulationsCom.Items.Add(RFID10ComboboxItem);
+            RFIDModuleDeafultBtn = CreateButton(DeafultRFIDModuleBtn_Click);
+            ReadRFIDModuleBtn = CreateButton(ReadRFIDModuleBtn_Click);
+            WriteRFIDModuleBtn = CreateButton(SetRFIDModuleBtn_Click);
+            #endregion
+
+            #region RFID setup (RM1)
+            RFIDSetupExpander = new Expander();
+            TagTypeLab = new Label();
+            AdaptiveAntennaLab = new Label();
+            PositionTagLab = new Label();
+            ReadWriteAfterCutLab = new Label();
+            NumOfValidLabelCheckbox = CreateCheckBox(NumOfValidLabelCheckbox_Checked);
+            NumOfVoidLabelCheckbox = CreateCheckBox(NumOfVoidLabelCheckbox_Checked);
+            RfidCalibrateModeLab = new Label();
+            TagSettingsLeft = new StackPanel();
+            TagTypeCom = CreateComboBox(RFIDCombobox_SelectionChanged);
+            AdaptiveAntennaCom = CreateComboBox(RFIDCombobox_SelectionChanged);
+            PositionTagTxt = CreateLimitedBox(NumberValidationTextBox, RFIDTextbox_TextChanged);
+            ReadWriteAfterCutCom = CreateComboBox(RFIDCombobox_SelectionChanged);
+            NumOfValidLabelTxt = CreateLimitedBox(NumberValidationTextBox, RFIDTextbox_TextChanged);
+            NumOfVoidLabelTxt = CreateLimitedBox(NumberValidationTextBox, RFIDTextbox_TextChanged);
+            RfidCalibrateModeCom = CreateComboBox(RFIDCombobox_SelectionChanged);
+            AutoCalibrationBtn = CreateButton(AutoCalibrationBtn_Click);
+            WriteRetriesLab = new Label();
+            TryEncodingLabelsLab = new Label();
+            LengthOfVoidPrintoutLab = new Label();
+            VoidPrintSpeedLab = new Label();
+            ErrorHandlingLab = new Label();
+            HandlingErrorsRight = new StackPanel();
+            WriteRetriesCom = CreateComboBox(RFIDCombobox_SelectionChanged);
+            TryEncodingLabelsCom = CreateComboBox(RFIDCombobox_SelectionChanged);
+            LengthOfVoidPrintoutTxt = CreateLimitedBox(NumberValidationTextBox, RFIDTextbox_TextChanged);
+            VoidPrintSpeedCom = CreateComboBox(RFIDCombobox_SelectionChanged);
+            ErrorHandlingCom = CreateComboBox(RFIDCombobox_SelectionChanged);
+            ShiftRWPositionLab = new Label();
+            ShiftRWPositionCom = CreateComboBox(RFIDCombobox_SelectionChanged);
+            // SendBtn is created without a click handler, and TestModeCom and MemoryAreaCom
+            // without a selection handler.
+            SendBtn = CreateButton();
+            TestModeCom = CreateComboBox();
+            MemoryAreaCom = CreateComboBox();
+            // These two boxes get the limit check on leaving focus, but no TextChanged handler,
+            // unlike the other RFID setup fields.
+            ContentsTxt = CreateLimitedBox(NumberValidationTextBox);
+            LengthByteTxt = CreateLimitedBox(NumberValidationTextBox);
+            DeafultRFIDBtn = CreateButton(DeafultRFIDBtn_Click);
+            ReadRFIDBtn = CreateButton(ReadRFIDBtn_Click);
+            SetRFIDBtn = CreateButton(SetRFIDBtn_Click);
+            #endregion
+
+            #region Read RFID setup
+            ReadRFIDSetupExpander = new Expander();
+            TagDataTxt = CreateTextBox(NumberValidationTextBox);
+            MemoryBankSizeTxt = CreateTextBox(NumberValidationTextBox);
+            // The last three read-RFID fields accept hex input, while the first two accept numbers
+            // only.
+            ProtocolBitsTxt = CreateTextBox(HexValidationTextBox);
+            TidInformationTxt = CreateTextBox(HexValidationTextBox);
+            PasswordStatusTxt = CreateTextBox(HexValidationTextBox);
+            LoadReadRFIDBtn = CreateButton(LoadReadRFIDBtn_Click);
+            #endregion
+
+            #region WIFI module setting
+            WifiModuleSettingExpander = new Expander();
+            WifiDeviceImg = new Image();
+            WifiStatusLabel = new Label();
+            UpdatePI_W = CreateButton(UpdatePI_W_Click);
+            WifiModeCome = CreateComboBox(WifiMode_SelectionChanged);
+            WifiConnectImg = new Image();
+            WifiConnectLabel = new Label();
+            SSIDNoteLabel = new Label();
+            SearchAPBtn = CreateButton(SearchAPBtn_Click);
+            APNameLabel = new Label();
+            APAddressLabel = new Label();
+            APPortNumberLabel = new Label();
+            APSSIDLabel = new Label();
+            AuthLabel = new Label();
+            IPModeLabel = new Label();
+            PrinterNameLabel = new Label();
+            PortNumberLabel = new Label();
+            WifiPanelLeft = new StackPanel();
+            APNameTxt = new TextBox();
+            APTxtBorder = new Border();
+            APTxt = CreateAddressBox();
+            // Port numbers use the filter that rejects a decimal point, since a port is a whole
+            // number.
+            APPortNoTxt = CreateLimitedBox(NumberWithoutDotValidationTextBox);
+            APSSIDTxt = new TextBox();
+            AuthCom = CreateComboBox(AuthCom_SelectionChanged);
+            IPModeCome = CreateComboBox(IPModeCome_SelectionChanged);
+            PrinterNameTxt = new TextBox();
+            PortNoTxt = CreateLimitedBox(NumberWithoutDotValidationTextBox);
+            EncryLabel = new Label();
+            PwdLabel = new Label();
+            IPAddressLabel = new Label();
+            GatewayLabel = new Label();
+            MaskLabel = new Label();
+            WifiPanelRight = new StackPanel();
+            EncrypCom = CreateComboBox();
+            NONEComboBoxItem = new ComboBoxItem();
+            TKIPComboBoxItem = new ComboBoxItem();
+            AESComboBoxItem = new ComboBoxItem();
+            // As with RFRegulationsCom, the position of NONE, TKIP and AES in EncrypCom fixes
+            // their indexes.
+            EncrypCom.Items.Add(NONEComboBoxItem);
+            EncrypCom.Items.Add(TKIPComboBoxItem);
+            EncrypCom.Items.Add(AESComboBoxItem);
+            PwdTxt = new PasswordBox();
+            IPTxt = CreateAddressBox();
+            GatewayTxt = CreateAddressBox();
+            MaskTxt = CreateAddressBox();
+            DefaultWIFIBtn = CreateButton(DefaultWIFIBtn_Click);
+            TestWIFIBtn = CreateButton(TestWIFIBtn_Click);
+            LoadWIFIBtn = CreateButton(LoadWIFIBtn_Click);
+            WriteWIFIBtn = CreateButton(WriteWIFIBtn_Click);
+            #endregion
+
+            #region Bluetooth setup
+            BluetoothSetupExpander = new Expander();
+            BlueDeviceImg = new Image();
+            BluetoothStatusLabel = new Label();
+            UpdatePI_B = CreateButton(UpdatePI_B_Click);
+            // The Bluetooth name accepts digits and letters, and the PIN accepts digits without a
+            // decimal point. Both are checked again on leaving focus.
+            BlueNameTxt = CreateLimitedBox(NumberAndLetterValidationTextBox);
+            BluePinTxt = CreateLimitedBox(NumberWithoutDotValidationTextBox);
+            QueryBTMacBtn = CreateButton(QueryBTMacBtn_Click);
+            CompareBTBtn = CreateButton(CompareBTBtn_Click);
+            DefaultBlueBtn = CreateButton(DefaultBlueBtn_Click);
+            TestBlueBtn = CreateButton(TestBlueBtn_Click);
+            LoadBlueBtn = CreateButton(LoadBlueBtn_Click);
+            WriteBlueBtn = CreateButton(WriteBlueBtn_Click);
+            #endregion
+
+            #region RS232 setup
+            RS232SetupExpander = new Expander();
+            RS232PanelLeft = new StackPanel();
+            // RS232 combo boxes carry no selection handlers. Their values are only used by the
+            // read, set and default buttons.
+            BaudRateCom = CreateComboBox();
+            ParityCom = CreateComboBox();
+            FlowControlCom = CreateComboBox();
+            RS232PanelRight = new StackPanel();
+            DatabitsCom = CreateComboBox();
+            StopBitsCom = CreateComboBox();
+            DefaultRS232Btn = CreateButton(DefaultRS232Btn_Click);
+            ReadRS232Btn = CreateButton(ReadRS232Btn_Click);
+            SetRS232Btn = CreateButton(SetRS232Btn_Click);
+            #endregion
+
+            #region Ethernet setup
+            EthernetSetupExpander = new Expander();
+            EtherDeviceImg = new Image();
+            EthernetStatusLabel = new Label();
+            UpdatePI_E = CreateButton(UpdatePI_E_Click);
+            NetMacAddLabel = new Label();
+            ReadMACAddressBtn = CreateButton(ReadMACAddressBtn_Click);
+            SearchDHCPIPBtn = CreateButton(SearchDHCPIPBtn_Click);
+            EthernetPanelLeft = new StackPanel();
+            NetIPModeCome = CreateComboBox(NetIPModeCome_SelectionChanged);
+            NetPrinterNameTxt = new TextBox();
+            NetPortNoTxt = CreateLimitedBox(NumberWithoutDotValidationTextBox);
+            // The DHCP timeout takes whole numbers only, like the port number.
+            DHCPTimeoutTxt = CreateLimitedBox(NumberWithoutDotValidationTextBox);
+            NetIPLabel = new Label();
+            NetGatewayLabel = new Label();
+            NetMaskLabel = new Label();
+            EthernetPanelRight = new StackPanel();
+            NetIPTxt = CreateAddressBox();
+            NetGatewayTxt = CreateAddressBox();
+            NetMaskTxt = CreateAddressBox();
+            DefaultNetSettingBtn = CreateButton(DefaultNetSettingBtn_Click);
+            SetMacAddressBtn = CreateButton(SetMacAddressBtn_Click);
+            ReadNetBtn = CreateButton(ReadNetBtn_Click);
+            WriteNetBtn = CreateButton(WriteNetBtn_Click);
+            #endregion
+
+            #region Setting file
+            SettingFileExpander = new Expander();
+            LoadFileBtn = CreateButton(LoadFileBtn_Click);
+            SaveFileBtn = CreateButton(SaveFileBtn_Click);
+            #endregion
+
+            #region Printer functions
+            RestartBtn = CreateButton(RestartBtn_Click);
+            FactoryDefaultBtn = CreateButton(FactoryDefaultBtn_Click);
+            PrintTestPageBtn = CreateButton(PrintTestPageBtn_Click);
+            RTCBtn = CreateButton(RTCBtn_Click);
+            CutForwardBtn = CreateButton(CutForwardBtn_Click);
+            CutBackwardBtn = CreateButton(CutBackwardBtn_Click);
+            QueryBasBtn = CreateButton(QueryBasBtn_Click);
+            EnableMStorageBtn = CreateButton(EnableMStorageBtn_Click);
+            DiskCom = CreateComboBox(DiskCom_SelectionChanged);
+            FormatDiskBtn = CreateButton(FormatDiskBtn_Click);
+            GetDiskInfoBtn = CreateButton(GetDiskInfoBtn_Click);
+            BuzzOnBtn = CreateButton(BuzzOnBtn_Click);
+            BuzzOffBtn = CreateButton(BuzzOffBtn_Click);
+            WifiModuleBrandImg = new Image();
+            WifiModuleBrandLab = new Label();
+            WifiModuleBrandCom = CreateComboBox();
+            WifiModuleBrandSetBtn = CreateButton(SetWifiModuleBrandBtn_Click);
+            WifiFreqImg = new Image();
+            WifiFreqLab = new Label();
+            WifiFreqCom = CreateComboBox();
+            WifiFreqLoadBtn = CreateButton(WifiFreqLoadBtn_Click);
+            WifiFreqWriteBtn = CreateButton(WifiFreqWriteBtn_Click);
+            RFIDModuleBrandImg = new Image();
+            RFIDModuleBrandLab = new Label();
+            ModuleBrandCom = CreateComboBox();
+            ModuleBrandSetBtn = CreateButton(SetRFIDModuleBrandBtn_Click);
+            CutterImg = new Image();
+            CutterLab = new Label();
+            CutterOnOffCom = CreateComboBox();
+            CutterOnOffLoadBtn = CreateButton(CutterOnOffLoadBtn_Click);
+            CutterOnOffWriteBtn = CreateButton(CutterOnOffWriteBtn_Click);
+            RewinderImg = new Image();
+            RewinderLab = new Label();
+            RewinderOnOffCom = CreateComboBox();
+            RewinderOnOffLoadBtn = CreateButton(RewinderOnOffLoadBtn_Click);
+            RewinderOnOffWriteBtn = CreateButton(RewinderOnOffWriteBtn_Click);
+            TagIDSettingsImg = new Image();
+            TagIDSettingsLab = new Label();
+            GapDetTypeCom = CreateComboBox();
+            GapDetTypeLoadBtn = CreateButton(GapDetTypeLoadBtn_Click);
+            GapDetTypeWriteBtn = CreateButton(GapDetTypeWriteBtn_Click);
+            // This second auto-calibration button shares AutoCalibrationBtn_Click with the one in
+            // the RFID setup section, so both run the same action.
+            AutoCalibrationBtn_Copy = CreateButton(AutoCalibrationBtn_Click);
+            LabelAutoCalibrationBtn = CreateButton(LabelAutoCalibrationBtn_Click);
+            #endregion
+
+            #region Command tool
+            SendCommandExpander = new Expander();
+            CommandContentTxt = new TextBox();
+            SendCommandBtn = CreateButton(SendCommandBtn_Click);
+            SendFileExpander = new Expander();
+            SendFileBtn = CreateButton(SendFileBtn_Click);
+            #endregion
+
+            #region File manager
+            ReadListExpander = new Expander();
+            FileContentTxt = new TextBox();
+            lvUsers1 = new ListView();
+            // These memory-type radio buttons have no Checked handler. Their state is only read
+            // when another action runs.
+            DramRadio = CreateRadioButton();
+            FlashRadio = CreateRadioButton();
+            NandRadio = CreateRadioButton();
+            LoadFileListBtn = CreateButton(LoadFileListBotton_Click);
+            DeleteFileListBtn = CreateButton(DeleteFileListBotton_Click);
+            FileNameTxt1 = new TextBox();
+            FileNameTxt2 = new TextBox();
+            LoadListExpander = new Expander();
+            FileNameTxt = new TextBox();
+            FileSizeTxt = new TextBox();
+            // MemoryCom is wired to UnitCom_SelectionChanged, the same handler as the unit
+            // selector.
+            MemoryCom = CreateComboBox(UnitCom_SelectionChanged);
+            SelectFileBtn = CreateButton(SelectFileBtn_Click);
+            UploadFileBtn = CreateButton(UpLoadFileBtn_Click);
+            #endregion
+
+            #region UHF Gen2 test
+            UHFGen2TestExpander = new Expander();
+            WriteDataUnlockCheckbox = CreateCheckBox();
+            // The same handler is attached to both Checked and Unchecked, so it runs on every
+            // state change and must read IsChecked itself to know the new state.
+            WriteDataCheckbox = CreateCheckBox(WriteDataCheckbox_Checked, WriteDataCheckbox_Checked);
+            // Only Checked is wired here, so unticking this box runs no handler.
+            WriteDataLockCheckbox = CreateCheckBox(WriteDataLockCheckboxBtn_Click);
+            WriteDataMemoryBankGen2Com = CreateComboBox(WriteDataMemoryBankGen2Com_SelectionChanged);
+            StartingBlockLab = new Label();
+            StartingBlockTxt = CreateLimitedBox(NumberWithoutDotValidationTextBox, StartingBlockTxt_TextChanged);
+            WriteDataUnlockCom = CreateComboBox();
+            UnlockAccessPwdLab = new Label();
+            WriteDataUnlockPwdTxt = CreateLimitedBox(HexValidationTextBox);
+            // Data and new-password fields are padded boxes handled by AddZero_LostFocus. Unlock
+            // and lock password fields are limited boxes handled by LimitChk_LostFocus.
+            WriteDataTxt = CreatePaddedBox(HexValidationTextBox);
+            WriteProtocolCtrlCheckbox = CreateCheckBox();
+            WriteProtocolCtrlTextblock = new TextBlock();
+            WriteDataLockCom = CreateComboBox();
+            LockAccessPwdLab = new Label();
+            WriteDataLockPwdTxt = CreatePaddedBox(HexValidationTextBox);
+            WriteDataResultGen2Lab = CreateResultLink();
+            // Result boxes use the numeric filter, while the data they sit next to uses the hex
+            // filter.
+            WriteDataUnlockResultTxt = CreateTextBox(NumberValidationTextBox);
+            WriteDataResultTxt = CreateTextBox(NumberValidationTextBox);
+            WriteDataLockResultTxt = CreateTextBox(NumberValidationTextBox);
+            WriteDataGen2Btn = CreateButton(WriteDataUHFBtn_Click);
+            // WriteAccessLockCheckbox reacts only to being checked, like WriteDataLockCheckbox.
+            WriteAccessLockCheckbox = CreateCheckBox(WriteAccessLockCheckboxBtn_Click);
+            ReadDataMemoryBankCom = CreateComboBox();
+            StartingBlockReadGen2Lab = new Label();
+            StartingBlockReadGen2Txt = CreateLimitedBox(NumberWithoutDotValidationTextBox);
+            NumberOfCharactersReadTxt = CreateLimitedBox(NumberWithoutDotValidationTextBox);
+            ReadDataGen2Txt = CreateTextBox(HexValidationTextBox);
+            ReadDataResultGen2Lab = CreateResultLink();
+            ReadDataResultGen2Txt = CreateTextBox(NumberValidationTextBox);
+            FeedBtn = CreateButton(FeedBtn_Click);
+            ReadDataGen2Btn = CreateButton(ReadDataUHFBtn_Click);
+            SetAccessPwdUnlockCheckbox = CreateCheckBox();
+            SetAccessPwdCheckbox = CreateCheckBox();
+            SetAccessPwdLockCheckbox = CreateCheckBox();
+            SetAccessPwdUnlockCom = CreateComboBox();
+            SetAccessPwdUnlockPwdTxt = CreateLimitedBox(HexValidationTextBox);
+            WriteAccessPwdTxt = CreatePaddedBox(HexValidationTextBox);
+            SetAccessPwdLockCom = CreateComboBox();
+            SetAccessPwdLockPwdTxt = CreateLimitedBox(HexValidationTextBox);
+            ReturnResult2 = CreateResultLink();
+            UnlockResultTxt1 = CreateTextBox(NumberValidationTextBox);
+            WriteAccessPwdResultTxt = CreateTextBox(NumberValidationTextBox);
+            LockResultTxt1 = CreateTextBox(NumberValidationTextBox);
+            WriteUHFBtn1 = CreateButton(SetAccessPwdUHFBtn_Click);
+            OldAccessPasswordCheckbox = CreateCheckBox();
+            OldAccessPwdTxt1 = CreateLimitedBox(HexValidationTextBox);
+            ReturnAccessPasswordLab = new Label();
+            ReturnAccessPwdTxt = CreateTextBox(HexValidationTextBox);
+            ReturnResult3 = CreateResultLink();
+            ReadAccessPwdResultTxt = CreateTextBox(NumberValidationTextBox);
+            LoadUHFBtn1 = CreateButton(ReadAccessPwdUHFBtn_Click);
+            KillUnlockCheckbox = CreateCheckBox();
+            WriteKillPasswordCheckbox = CreateCheckBox();
+            KillLockCheckbox = CreateCheckBox();
+            KillUnlockCom = CreateComboBox();
+            KillOldAccessPwdTxt = CreateLimitedBox(HexValidationTextBox);
+            WriteKillPwdTxt = CreatePaddedBox(HexValidationTextBox);
+            KillLockCom = CreateComboBox();
+            KillNewAccessPwdTxt = CreateLimitedBox(HexValidationTextBox);
+            KillReturnResult = CreateResultLink();
+            KillUnlockResultTxt = CreateTextBox(NumberValidationTextBox);
+            WriteKillPwdResultTxt = CreateTextBox(NumberValidationTextBox);
+            KillLockResultTxt = CreateTextBox(NumberValidationTextBox);
+            KillWriteUHFBtn = CreateButton(SetKillPwdUHFBtn_Click);
+            OldAccessPasswordCheckbox1 = CreateCheckBox();
+            OldAccessPwdTxt2 = CreateLimitedBox(HexValidationTextBox);
+            ReturnKillPasswordLab = new Label();
+            ReturnKillPwdTxt = CreateTextBox(HexValidationTextBox);
+            ReturnResult4 = CreateResultLink();
+            KillResultTxt = CreateTextBox(NumberValidationTextBox);
+            LoadUHFBtn2 = CreateButton(ReadKillPwdUHFBtn_Click);
+            KillPwdTxt1 = CreateLimitedBox(HexValidationTextBox);
+            ReturnResultRemoveTag = CreateResultLink();
+            KillResultTxt1 = CreateTextBox(NumberValidationTextBox);
+            SendUHFBtn = CreateButton(KillTagUHFBtn_Click);
+            #endregion
+
+            #region UHF GJB test
+            UHFGJBTestExpander = new Expander();
+            SetWritePwdCheckbox = CreateCheckBox();
+            SetReadPwdCheckbox = CreateCheckBox();
+            SetStatusPwdCheckbox = CreateCheckBox();
+            SetRemovePwdCheckbox = CreateCheckBox();
+            OldSetWritePwdTxt = CreateLimitedBox(HexValidationTextBox);
+            NewSetWritePwdTxt = CreatePaddedBox(HexValidationTextBox);
+            OldSetReadPwdTxt = CreateLimitedBox(HexValidationTextBox);
+            NewSetReadPwdTxt = CreatePaddedBox(HexValidationTextBox);
+            OldSetStatusPwdTxt = CreateLimitedBox(HexValidationTextBox);
+            NewSetStatusPwdTxt = CreatePaddedBox(HexValidationTextBox);
+            OldSetRemovePwdTxt = CreateLimitedBox(HexValidationTextBox);
+            NewSetRemovePwdTxt = CreatePaddedBox(HexValidationTextBox);
+            ReturnResultGJB1 = CreateResultLink();
+            SetWritePwdResultTxt = CreateTextBox(NumberValidationTextBox);
+            SetReadPwdResultTxt = CreateTextBox(NumberValidationTextBox);
+            SetStatusPwdResultTxt = CreateTextBox(NumberValidationTextBox);
+            SetRemovePwdResultTxt = CreateTextBox(NumberValidationTextBox);
+            WriteGJB1Btn = CreateButton(PwdSetupGJBBtn_Click);
+            StatusMemoryBankCom = CreateComboBox(StatusMemoryBankCom_SelectionChanged);
+            StatusPwdGJBTxt = CreateLimitedBox(HexValidationTextBox);
+            StatusCom = CreateComboBox();
+            StatusReturnResultGJB = CreateResultLink();
+            StatusGJBResultTxt = CreateTextBox(NumberValidationTextBox);
+            SetStatusGJBBtn = CreateButton(SetStatusGJBBtn_Click);
+            WriteDataMemoryBankCom = CreateComboBox();
+            StartingBlockGJBLab = new Label();
+            StartingBlockGJBTxt = CreateLimitedBox(NumberWithoutDotValidationTextBox);
+            WritePwdGJBTxt = CreateLimitedBox(HexValidationTextBox);
+            WriteDataGJBTxt = CreatePaddedBox(HexValidationTextBox);
+            ReturnResultGJB2 = CreateResultLink();
+            WriteDataGJBResultTxt = CreateTextBox(NumberValidationTextBox);
+            WriteGJB2Btn = CreateButton(WriteDataGJBBtn_Click);
+            ReadDataMemoryBankGJBCom = CreateComboBox(ReadDataMemoryBankGJBCom_SelectionChanged);
+            ReadStartingBlockGJBLab = new Label();
+            ReadStartingBlockGJBTxt = CreateLimitedBox(NumberWithoutDotValidationTextBox);
+            NumberOfCharactersReadGJBTxt = CreateLimitedBox(NumberValidationTextBox);
+            ReadPwdGJBTxt = CreateLimitedBox(HexValidationTextBox);
+            ReadDataGJBTxt = CreateTextBox(HexValidationTextBox);
+            ReturnResultGJB3 = CreateResultLink();
+            ReadDataResultGJBTxt = CreateTextBox(NumberValidationTextBox);
+            // The GJB feed button shares FeedBtn_Click with the Gen2 feed button.
+            FeedGJBBtn = CreateButton(FeedBtn_Click);
+            ReadDataGJBBtn = CreateButton(ReadDataGJBBtn_Click);
+            KillPwdGJBTxt = CreateLimitedBox(HexValidationTextBox);
+            ReturnResultRemoveTagGJB = CreateResultLink();
+            KillResultGJBTxt = CreateTextBox(NumberValidationTextBox);
+            SendGJBBtn = CreateButton(KillTagGJBBtn_Click);
+            #endregion
+
+            #region GPIO setting
+            GPIOTestExpander = new Expander();
+
+            // Each output has the same seven controls in the same order: an enable box, a signal
+            // state, two delay and pulse pairs, and a condition. The layout for outputs 2 to 7
+            // repeats this pattern.
+            GPO1Checkbox = CreateCheckBox();
+            SignalStateGPO1Com = CreateComboBox();
+            delay0GPO1Txt = CreateLimitedBox(NumberValidationTextBox);
+            pulse0GPO1Txt = CreateLimitedBox(NumberValidationTextBox);
+            delay1GPO1Txt = CreateLimitedBox(NumberValidationTextBox);
+            pulse1GPO1Txt = CreateLimitedBox(NumberValidationTextBox);
+            ConditionGPO1Com = CreateComboBox();
+
+            GPO2Checkbox = CreateCheckBox();
+            SignalStateGPO2Com = CreateComboBox();
+            delay0GPO2Txt = CreateLimitedBox(NumberValidationTextBox);
+            pulse0GPO2Txt = CreateLimitedBox(NumberValidationTextBox);
+            delay1GPO2Txt = CreateLimitedBox(NumberValidationTextBox);
+            pulse1GPO2Txt = CreateLimitedBox(NumberValidationTextBox);
+            ConditionGPO2Com = CreateComboBox();
+
+            GPO3Checkbox = CreateCheckBox();
+            SignalStateGPO3Com = CreateComboBox();
+            delay0GPO3Txt = CreateLimitedBox(NumberValidationTextBox);
+            pulse0GPO3Txt = CreateLimitedBox(NumberValidationTextBox);
+            delay1GPO3Txt = CreateLimitedBox(NumberValidationTextBox);
+            pulse1GPO3Txt = CreateLimitedBox(NumberValidationTextBox);
+            ConditionGPO3Com = CreateComboBox();
+
+            GPO4Checkbox = CreateCheckBox();
+            SignalStateGPO4Com = CreateComboBox();
+            delay0GPO4Txt = CreateLimitedBox(NumberValidationTextBox);
+            pulse0GPO4Txt = CreateLimitedBox(NumberValidationTextBox);
+            delay1GPO4Txt = CreateLimitedBox(NumberValidationTextBox);
+            pulse1GPO4Txt = CreateLimitedBox(NumberValidationTextBox);
+            ConditionGPO4Com = CreateComboBox();
+
+            GPO5Checkbox = CreateCheckBox();
+            SignalStateGPO5Com = CreateComboBox();
+            delay0GPO5Txt = CreateLimitedBox(NumberValidationTextBox);
+            pulse0GPO5Txt = CreateLimitedBox(NumberValidationTextBox);
+            delay1GPO5Txt = CreateLimitedBox(NumberValidationTextBox);
+            pulse1GPO5Txt = CreateLimitedBox(NumberValidationTextBox);
+            ConditionGPO5Com = CreateComboBox();
+
+            GPO6Checkbox = CreateCheckBox();
+            SignalStateGPO6Com = CreateComboBox();
+            delay0GPO6Txt = CreateLimitedBox(NumberValidationTextBox);
+            pulse0GPO6Txt = CreateLimitedBox(NumberValidationTextBox);
+            delay1GPO6Txt = CreateLimitedBox(NumberValidationTextBox);
+            pulse1GPO6Txt = CreateLimitedBox(NumberValidationTextBox);
+            ConditionGPO6Com = CreateComboBox();
+
+            GPO7Checkbox = CreateCheckBox();
+            SignalStateGPO7Com = CreateComboBox();
+            delay0GPO7Txt = CreateLimitedBox(NumberValidationTextBox);
+            pulse0GPO7Txt = CreateLimitedBox(NumberValidationTextBox);
+            delay1GPO7Txt = CreateLimitedBox(NumberValidationTextBox);
+            pulse1GPO7Txt = CreateLimitedBox(NumberValidationTextBox);
+            ConditionGPO7Com = CreateComboBox();
+
+            // The output and input default buttons share DefaultGPIOBtn_Click, so the handler must
+            // work out from the sender which group to reset.
+            GPODeafultBtn = CreateButton(DefaultGPIOBtn_Click);
+            LoadAllGPOBtn = CreateButton(ReadGPOBtn_Click);
+            SetGPOBtn = CreateButton(SetGPOBtn_Click);
+
+            GPI1Checkbox = CreateCheckBox();
+            SignalStateGPI1Com = CreateComboBox();
+            pulseGPI1Txt = CreateLimitedBox(NumberValidationTextBox);
+            // Only the input condition boxes have a selection handler. All four share
+            // GPIFunctionNum_SelectionChanged, so it must identify the input from the sender.
+            ConditionGPI1Com = CreateComboBox(GPIFunctionNum_SelectionChanged);
+            GPI1UnitTxt = CreateLimitedBox(NumberValidationTextBox);
+            GPI1UnitLab = new Label();
+
+            GPI2Checkbox = CreateCheckBox();
+            SignalStateGPI2Com = CreateComboBox();
+            pulseGPI2Txt = CreateLimitedBox(NumberValidationTextBox);
+            ConditionGPI2Com = CreateComboBox(GPIFunctionNum_SelectionChanged);
+            GPI2UnitTxt = CreateLimitedBox(NumberValidationTextBox);
+            GPI2UnitLab = new Label();
+
+            GPI3Checkbox = CreateCheckBox();
+            SignalStateGPI3Com = CreateComboBox();
+            pulseGPI3Txt = CreateLimitedBox(NumberValidationTextBox);
+            ConditionGPI3Com = CreateComboBox(GPIFunctionNum_SelectionChanged);
+            GPI3UnitTxt = CreateLimitedBox(NumberValidationTextBox);
+            GPI3UnitLab = new Label();
+
+            GPI4Checkbox = CreateCheckBox();
+            SignalStateGPI4Com = CreateComboBox();
+            pulseGPI4Txt = CreateLimitedBox(NumberValidationTextBox);
+            ConditionGPI4Com = CreateComboBox(GPIFunctionNum_SelectionChanged);
+            GPI4UnitTxt = CreateLimitedBox(NumberValidationTextBox);
+            GPI4UnitLab = new Label();
+
+            GPIDeafultBtn = CreateButton(DefaultGPIOBtn_Click);
+            LoadAllGPIBtn = CreateButton(ReadGPIBtn_Click);
+            SetGPIBtn = CreateButton(SetGPIBtn_Click);
+            #endregion
+        }
+        #endregion
+    }
+}

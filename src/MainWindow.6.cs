@@ -1,0 +1,8 @@
+using System.Windows;
+using System.Windows.Controls;
+namespace PirnterUtility
+{
+    partial class MainWindow : Window
+    {
+    }
+}

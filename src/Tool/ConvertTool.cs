@@ -1,0 +1,110 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Windows;
+using PirnterUtility.Properties;
+using PirnterUtility.Resources.Strings;
+
+namespace PirnterUtility.Tool
+{
+    class ConvertTool
+    {
+        public static object BytesToStruct(byte[] bytes, Type type)
+        {
+            int size = Marshal.SizeOf(type);
+            IntPtr buffer = IntPtr.Zero;
+            try
+            {
+                if (bytes.Length < size)
+                {
+                    buffer = Marshal.AllocHGlobal(bytes.Length);
+                    Marshal.Copy(bytes, 0, buffer, bytes.Length);
+                    for (int i = 0; i < bytes.Length; i++)
+                    {
+                        Marshal.WriteByte(buffer, i, bytes[i]);
+                    }
+                    return Marshal.PtrToStructure(buffer, type);
+                }
+                else
+                {
+                    buffer = Marshal.AllocHGlobal(size);
+                    Marshal.Copy(bytes, 0, buffer, size);
+                    for (int i = 0; i < size; i++)
+                    {
+                        Marshal.WriteByte(buffer, i, bytes[i]);
+                    }
+                    return Marshal.PtrToStructure(buffer, type);
+                }
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(buffer);
+            }
+        }
+
+        public static String getCombineValue(byte[] data, string dataType)
+        {
+            String value = null;
+            for (int i = 0; i < data.Length; i++)
+            {
+                if (dataType == "MAC")
+                {
+                    if (i == data.Length - 1)
+                    {
+                        value += data[i].ToString("X2");
+                    }
+                    else
+                    {
+                        value += data[i].ToString("X2") + ":";
+                    }
+                }
+                else
+                {
+                    if (i == data.Length - 1)
+                    {
+                        value += data[i].ToString();
+                    }
+                    else
+                    {
+                        value += data[i].ToString() + ".";
+                    }
+                }
+            }
+
+            return value;
+        }
+
+        public static byte[] removeRedundantBtye(byte[] recBuffer)
+        {
+            List<byte> newrecBuffer = recBuffer.ToList<byte>();
+            newrecBuffer.RemoveAt(recBuffer.Length - 1);
+            newrecBuffer.RemoveAt(recBuffer.Length - 2);
+            newrecBuffer.RemoveAt(0);
+            newrecBuffer.RemoveAt(0);
+            newrecBuffer.RemoveAt(0);
+
+            return newrecBuffer.ToArray();
+        }
+
+
+        public static byte[] StringToHexToByteArray(string datastring)
+        {
+            string dataString_new = string.Concat(datastring.Split('.').Select(x => int.Parse(x).ToString("X2")));
+            var afterConvert = dataString_new.Replace(" ", "");
+            byte[] mSendBytes = null;
+            try
+            {
+                mSendBytes = Enumerable.Range(0, afterConvert.Length).Where(x => x % 2 == 0).Select(x => Convert.ToByte(afterConvert.Substring(x, 2), 16)).ToArray();
+            }
+            catch (Exception)
+            {
+
+                MessageBox.Show(Application.Current.FindResource("HexStringError") as string);
+            }
+
+            return mSendBytes;
+        }
+
+    }
+}

@@ -1,0 +1,19 @@
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+
+namespace PirnterUtility.ViewModels
+{
+    class ViewModelBase : INotifyPropertyChanged
+    {
+
+        public event PropertyChangedEventHandler PropertyChanged;
+        protected void OnPropertyChanged(string PropertyName = null)
+        {
+            PropertyChangedEventHandler handler = PropertyChanged;
+            if (PropertyName != null && handler != null)
+            {
+                handler(this, new PropertyChangedEventArgs(PropertyName));
+            }
+        }
+    }
+}
