@@ -3,8 +3,6 @@ using System.Windows;
 using System;
 using System.Windows.Controls;
 using PirnterUtility.Models;
-using PirnterUtility.Properties;
-using PirnterUtility.Resources.Strings;
 using System.Windows.Media.Animation;
 using InTheHand.Net.Sockets;
 using InTheHand.Net;
@@ -13,7 +11,6 @@ using PirnterUtility.ViewModels;
 using System.Linq.Expressions;
 using System.Windows.Forms;
 using System.Net.Sockets;
-using PirnterUtility.CommandClass;
 
 namespace PirnterUtility.Tool
 {

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows;
-using PirnterUtility.Properties;
-using PirnterUtility.Resources.Strings;
 
 namespace PirnterUtility.Tool
 {

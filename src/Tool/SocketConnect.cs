@@ -6,8 +6,6 @@ using System.Net.Sockets;
 using System.Net;
 using System.Net.NetworkInformation;
 using System.Threading;
-using PirnterUtility.Resources.Strings;
-using PirnterUtility.Properties;
 
 namespace PirnterUtility.Tool
 {

@@ -1,0 +1,10 @@
+namespace PirnterUtility.Tool
+{
+    //the result of connectToPrinter
+    enum PrinterConnectStatus
+    {
+        failed = 0,
+        connect = 1,
+        timeout = 2
+    }
+}
