@@ -10,17 +10,11 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Threading.Tasks;
 using System.Text.RegularExpressions;
-using PrinterUtility.CommunicationManagementLib;
-using PrinterUtility.CommunicationLib;
 using System.Windows.Threading;
-using IWshRuntimeLibrary;
 using PirnterUtility;
 using PirnterUtility.Tool;
-using PirnterUtility.CommunicationLib;
-using PirnterUtility.CommunicationManagementLib;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media.TextFormatting;
-using PirnterUtility.WifiLib;
 
 using System.Windows.Shell;
 using System.Windows.Media.Effects;
@@ -48,7 +42,7 @@ namespace PirnterUtility
         /// dataCmd is passed on only for the generic "Size" read at the end. isSetWifi is forwarded
         /// to every send and also picks the post-setting path for SetDevice and Test.
         /// </summary>
-        private void SerialPortConnect(string dataType, string sizeCmd, string dataCmd, bool isSetWifi)
+        private void SerialPortConnect(string dataType, string sizeCmd = null, string dataCmd = null, bool isSetWifi = false)
         {
             // The port is closed first so every call starts from a fresh open. This matters
             // because the FileList branch calls this method again while a port is in use.

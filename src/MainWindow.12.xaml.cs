@@ -35,7 +35,7 @@ namespace PirnterUtility
         /// channel value leaves connectStatus at 0, which is reported as a failed connection.
         /// Everything here, including the waits, runs on the calling thread.
         /// </summary>
-        private void SocketConnectAndSendCmd(string channel, string dataType, string sizeCmd, string dataCmd,bool isSetWIFI)
+        private void SocketConnectAndSendCmd(string channel, string dataType, string sizeCmd = null, string dataCmd = null,bool isSetWIFI = false)
         {
             // Starting at 0 means that when the address for the chosen channel is not set, the
             // "not set" box is followed by the connect-failure box in the switch below, and

@@ -1,6 +1,5 @@
 using Microsoft.Win32;
 using PirnterUtility.Models;
-using PirnterUtility.PrintCommand;
 using PirnterUtility.Tool;
 using PirnterUtility.ViewModels;
 using System;

@@ -1,5 +1,4 @@
 using PirnterUtility.Models;
-using PirnterUtility.Properties;
 using PirnterUtility.Tool;
 using GalaSoft.MvvmLight.Messaging;
 using Microsoft.Win32;
@@ -13,7 +12,6 @@ using InTheHand.Net.Bluetooth;
 using InTheHand.Net.Sockets;
 using System.Windows.Threading;
 using PirnterUtility.ViewModels;
-using PirnterUtility.Resources.Strings;
 using System.Runtime.CompilerServices;
 
 namespace PirnterUtility

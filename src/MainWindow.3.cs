@@ -1,10 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using PirnterUtility.Command;
-using PirnterUtility.Generate;
 using Microsoft.Win32;
-using PropertiesTile;
 using InTheHand.Net.Bluetooth;
 using System.Net.NetworkInformation;
 using System.Media;

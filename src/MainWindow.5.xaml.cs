@@ -1,4 +1,3 @@
-using ComboBox_DataBind;
 using GalaSoft.MvvmLight.Messaging;
 using InTheHand.Net;
 using InTheHand.Net.Bluetooth;
@@ -11,16 +10,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Resources;
 using System.Windows.Threading;
-using BarcodeDemo;
-using Link.WPF.Toolkit.Core;
-using PirnterUtility.Struct.DeviceStruct.Bluetooth;
-using PirnterUtility.Struct.DeviceStruct.Ethernet;
-using PirnterUtility.Struct.RFIDModuleSettings;
-using PirnterUtility.Struct.RFIDSettings;
-using PirnterUtility.Struct.ReadRFIDSettings;
-using PirnterUtility.Struct.SystemSettings;
 using PirnterUtility.Tool;
-using PirnterUtility.ViewMode;
 
 namespace PirnterUtility
 {

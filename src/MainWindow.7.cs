@@ -29,7 +29,7 @@ namespace PirnterUtility
         /// closed. Most branches end by calling EnableOrDisableBtn(true), so the caller's controls
         /// stay disabled until a reply or a result has been handled.
         /// </summary>
-        void USBConnectAndSendCmd(string dataType, string sizeCmd, string dataCmd, bool isSetWifi)
+        void USBConnectAndSendCmd(string dataType, string sizeCmd = null, string dataCmd = null, bool isSetWifi = false)
         {
             if (USBpath != null)
             {
@@ -2242,6 +2242,25 @@ namespace PirnterUtility
                 MessageBox.Show(FindResource("NotSettingUSBport") as string);
                 USBConnect.closeHandle();
             }
+        }
+
+        // Appends text to a file; a failed write is only logged, so the caller goes on.
+        private void Append_String_To_File(string path, string text)
+        {
+            try
+            {
+                File.AppendAllText(path, text);
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+            }
+        }
+
+        // Bytes as two-digit hex, separated by spaces.
+        private string ToHexStrFromByte(byte[] data)
+        {
+            return BitConverter.ToString(data).Replace("-", " ");
         }
 
     }

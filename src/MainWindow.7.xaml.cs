@@ -24,7 +24,6 @@ namespace PirnterUtility
 {
     public partial class MainWindow : Window
     {
-        internal System.Windows.Controls.ComboBox UnitCom;
 
         private void WriteWIFIBtn_Click(object sender, RoutedEventArgs e)
         {

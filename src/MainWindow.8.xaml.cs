@@ -13,7 +13,6 @@ using InTheHand.Net.Bluetooth;
 using InTheHand.Net;
 using Microsoft.Win32;
 using System.Windows.Threading;
-using Link.WPF.ConfirmDialog;
 
 namespace PirnterUtility
 {

@@ -110,7 +110,6 @@ namespace PirnterUtility
         /// </summary>
         private Thread ThreadPingIP = null;            //检测线程
         private int diskSelection = 0;
-        byte[] macArray;
         private int ListViewClickNumber = 0;
         //U盘路径
         public static string USBpath;          //U盘路径

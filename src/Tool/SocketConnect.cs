@@ -331,7 +331,7 @@ namespace PirnterUtility.Tool
                 IPEndPoint ip = new IPEndPoint(IPAddress.Parse(IP), port);
                 SocketClient = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 
-                if (SocketClient.BeginConnect(ip, new AsyncCallback(CallBackMethod), SocketClient).AsyncWaitHandle.WaitOne(3000, true))
+                if (SocketClient.BeginConnect(ip, new AsyncCallback(CallBackMethod), SocketClient).AsyncWaitHandle.WaitOne(3000, true) && SocketClient.Connected)
                 {
                     result = 1;
                 }
