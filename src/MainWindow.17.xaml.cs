@@ -1,5 +1,7 @@
+using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using System.Windows.Input;
 using Link.WPF.Toolkit;
 
@@ -952,6 +954,248 @@ namespace PirnterUtility
             LoadAllGPIBtn = CreateButton(ReadGPIBtn_Click);
             SetGPIBtn = CreateButton(SetGPIBtn_Click);
             #endregion
+
+            PlaceLayout(customizedUIButton, aboutButton, exitButton);
+            NameAndCaptionControls();
+            InitializeComboBoxItems();
+        }
+
+        /// <summary>
+        /// Puts every control into the tree in the order InitializeLayout creates it. A panel holds
+        /// the controls after it up to the next panel, or up to a label that follows its fields
+        /// (labels come before the fields they name), so the empty-field checks see only the
+        /// fields they check. Controls outside a panel go into the section's expander, a border
+        /// holds the one control after it.
+        /// </summary>
+        private void PlaceLayout(Button customizedUIButton, Button aboutButton, Button exitButton)
+        {
+            customizedUIButton.SetResourceReference(ContentProperty, "CustomizedUIButton");
+            aboutButton.SetResourceReference(ContentProperty, "AboutButton");
+            exitButton.SetResourceReference(ContentProperty, "ExitButton");
+            DeviceSelect.SetBinding(ItemsControl.ItemsSourceProperty, new Binding("Device"));
+
+            // The logo and the printer information share the two rows the no-brand layout resizes.
+            // The info panel needs 11 children before the no-brand layout inserts at 11 and 12.
+            Grid logoGrid = new Grid();
+            LogoHeightRowDefin1.Height = LogoHeightRowDefin2.Height = GridLength.Auto;
+            logoGrid.RowDefinitions.Add(LogoHeightRowDefin1);
+            logoGrid.RowDefinitions.Add(LogoHeightRowDefin2);
+            Grid.SetRow(PrinterInfoStackPanel, 1);
+            Place(logoGrid, Logo, Place(PrinterInfoStackPanel,
+                Caption("ModelName"), PirnterModuleNameTxt, Caption("SerialNumber"), PirnterSNTxt,
+                Caption("KernelVersion"), KernelVersionTxt, Caption("PrinterStatus"), PirnterStatusTxt,
+                Caption("uBootVersion"), uBootVersionTxt,
+                Place(PrinterMoreInfoStackPanel, BootstrapeVersionLab, BootstrapeVersionTxt, PrintedLengthTxt,
+                    PrintedLabelsTxt, CuttedCountTxt, DPITxt, UpdatePIBtn)));
+            UIElement top = Place(new WrapPanel(), logoGrid,
+                Place(CommunicationUIStackPanel, USBRadio, RS232Radio, EthernetRadio, WIFIRadio, DeviceSelect,
+                    ConnectSettingBtn, ScanDeviceBtn, ScanEthernetBtn),
+                Place(UnitStackPanel, UnitCom, UnitChageToolBtn, Wrap(languageBorder, language),
+                    Wrap(themeBorder, themeCombobox), customizedUIButton, aboutButton, exitButton));
+            DockPanel.SetDock(top, Dock.Top);
+            Content = Place(new DockPanel(), top, PinterTabControl);
+
+            Tab(PrinterConfigTab,
+                Fill(PrinterSetupExpander, LabelWidthLab, LabelHeightLab, LayoutHeightLab, GapDistanceLab, GapOffsetLab,
+                    BLineThicknessLab, BLineFeedLenLab, ContinueOffsetLab,
+                    Place(GNPanelLeft, SpeedCom, DensityCom, ThermalModeCom, LabelTypeCom, LabelWidthTxt, LabelHeightTxt,
+                        LayoutHeightTxt, GapDistanceTxt, GapOffsetTxt, BLineThicknessTxt, BLineFeedLenTxt, ContinueOffsetTxt),
+                    ReferenceXLab, ReferenceYLab, FeedOffsetLab,
+                    Place(GNPanelRight, DirectionCom, MirrorCom, ReferenceXTxt, ReferenceYTxt, DrawReverseCom,
+                        PostPrintActionCom, OnDemandCom, TypeCom, ReverseSensorCom, FeedOffsetBox, CoverCloseAutoFeedCom,
+                        CutNumberTxt, BackAfterCut, CutActionCom, CutModeCom, RemoveBlankCom),
+                    ReserveBlankLenLab, ReserveBlankLenTxt, DefalutGNBtn, ReadGNBtn, WriteGNBtn),
+                Fill(SystemSettingExpander, AutoEmulateLab, EmulateTypeLab, StorageDevLab, AutoRunFileLab,
+                    Place(SysPanelLeft, AutoEmulateCom, EmulationTypeCom, StorageDeveCom, AutoRunFileTxt),
+                    CharBitLab, CodePageLab, KbdLanLab, LcdLanLab,
+                    Place(SysPanelRight, CharBitCom, CodePageCom, KBDLanCom, LcdLanCom, DefaultSysBtn, ReadSysBtn, SetSysBtn)),
+                Fill(SensorSetupExpander, AutoSeeLevelLab, ManSeeReadLevelLab, ManSeeEmitLevelLab,
+                    Place(SensorPanelLeft, AutoSeeLevelCom, ManSeeReadLevelCom, ManSeeEmitLevelCom),
+                    AutoRefLevelLab, ManRefReadLevelLab, ManRefEmitLevelLab,
+                    Place(SensorPanelRight, AutoRefLevelCom, ManRefReadLevelCom, ManRefEmitLevelCom),
+                    RibbonSilverTailLab, RibbonSilverTailCom, DefaultSensorBtn, ReadSensorBtn, SetSensorBtn),
+                Fill(RFIDModuleSetupExpander, ModuleTypeTxt, ModuleProtocolTxt, RFOutputPowerCom, ModuleVersionLab,
+                    ModuleNumberLab, RFIDRegulationsLab, ModuleVersionTxt, ModuleNumberTxt, RFRegulationsCom,
+                    RFIDModuleDeafultBtn, ReadRFIDModuleBtn, WriteRFIDModuleBtn),
+                // ShiftRWPositionCom and the test fields stay out of HandlingErrorsRight: SetRFIDBtn_Click
+                // checks ShiftRWPositionCom apart, and the test fields are not settings.
+                Fill(RFIDSetupExpander, TagTypeLab, AdaptiveAntennaLab, PositionTagLab, ReadWriteAfterCutLab,
+                    NumOfValidLabelCheckbox, NumOfVoidLabelCheckbox, RfidCalibrateModeLab,
+                    Place(TagSettingsLeft, TagTypeCom, AdaptiveAntennaCom, PositionTagTxt, ReadWriteAfterCutCom,
+                        NumOfValidLabelTxt, NumOfVoidLabelTxt, RfidCalibrateModeCom, AutoCalibrationBtn),
+                    WriteRetriesLab, TryEncodingLabelsLab, LengthOfVoidPrintoutLab, VoidPrintSpeedLab, ErrorHandlingLab,
+                    Place(HandlingErrorsRight, WriteRetriesCom, TryEncodingLabelsCom, LengthOfVoidPrintoutTxt,
+                        VoidPrintSpeedCom, ErrorHandlingCom),
+                    ShiftRWPositionLab, ShiftRWPositionCom, SendBtn, TestModeCom, MemoryAreaCom, ContentsTxt,
+                    LengthByteTxt, DeafultRFIDBtn, ReadRFIDBtn, SetRFIDBtn),
+                Fill(ReadRFIDSetupExpander, TagDataTxt, MemoryBankSizeTxt, ProtocolBitsTxt, TidInformationTxt,
+                    PasswordStatusTxt, LoadReadRFIDBtn),
+                // The Wi-Fi and Ethernet checks look for the address boxes inside borders.
+                Fill(WifiModuleSettingExpander, WifiDeviceImg, WifiStatusLabel, UpdatePI_W, WifiModeCome, WifiConnectImg,
+                    WifiConnectLabel, SSIDNoteLabel, SearchAPBtn, APNameLabel, APAddressLabel, APPortNumberLabel,
+                    APSSIDLabel, AuthLabel, IPModeLabel, PrinterNameLabel, PortNumberLabel,
+                    Place(WifiPanelLeft, APNameTxt, Wrap(APTxtBorder, APTxt), APPortNoTxt, APSSIDTxt, AuthCom,
+                        IPModeCome, PrinterNameTxt, PortNoTxt),
+                    EncryLabel, PwdLabel, IPAddressLabel, GatewayLabel, MaskLabel,
+                    Place(WifiPanelRight, EncrypCom, PwdTxt, Wrap(new Border(), IPTxt), Wrap(new Border(), GatewayTxt),
+                        Wrap(new Border(), MaskTxt), DefaultWIFIBtn, TestWIFIBtn, LoadWIFIBtn, WriteWIFIBtn)),
+                Fill(BluetoothSetupExpander, BlueDeviceImg, BluetoothStatusLabel, UpdatePI_B, BlueNameTxt, BluePinTxt,
+                    QueryBTMacBtn, CompareBTBtn, DefaultBlueBtn, TestBlueBtn, LoadBlueBtn, WriteBlueBtn),
+                Fill(RS232SetupExpander, Place(RS232PanelLeft, BaudRateCom, ParityCom, FlowControlCom),
+                    Place(RS232PanelRight, DatabitsCom, StopBitsCom, DefaultRS232Btn, ReadRS232Btn, SetRS232Btn)),
+                Fill(EthernetSetupExpander, EtherDeviceImg, EthernetStatusLabel, UpdatePI_E, NetMacAddLabel,
+                    ReadMACAddressBtn, SearchDHCPIPBtn,
+                    Place(EthernetPanelLeft, NetIPModeCome, NetPrinterNameTxt, NetPortNoTxt, DHCPTimeoutTxt),
+                    NetIPLabel, NetGatewayLabel, NetMaskLabel,
+                    Place(EthernetPanelRight, Wrap(new Border(), NetIPTxt), Wrap(new Border(), NetGatewayTxt),
+                        Wrap(new Border(), NetMaskTxt), DefaultNetSettingBtn, SetMacAddressBtn, ReadNetBtn, WriteNetBtn)),
+                Fill(SettingFileExpander, LoadFileBtn, SaveFileBtn));
+            Tab(PrinterFunctionTab, Place(new WrapPanel(), RestartBtn, FactoryDefaultBtn, PrintTestPageBtn, RTCBtn,
+                CutForwardBtn, CutBackwardBtn, QueryBasBtn, EnableMStorageBtn, DiskCom, FormatDiskBtn, GetDiskInfoBtn,
+                BuzzOnBtn, BuzzOffBtn, WifiModuleBrandImg, WifiModuleBrandLab, WifiModuleBrandCom, WifiModuleBrandSetBtn,
+                WifiFreqImg, WifiFreqLab, WifiFreqCom, WifiFreqLoadBtn, WifiFreqWriteBtn, RFIDModuleBrandImg,
+                RFIDModuleBrandLab, ModuleBrandCom, ModuleBrandSetBtn, CutterImg, CutterLab, CutterOnOffCom,
+                CutterOnOffLoadBtn, CutterOnOffWriteBtn, RewinderImg, RewinderLab, RewinderOnOffCom, RewinderOnOffLoadBtn,
+                RewinderOnOffWriteBtn, TagIDSettingsImg, TagIDSettingsLab, GapDetTypeCom, GapDetTypeLoadBtn,
+                GapDetTypeWriteBtn, AutoCalibrationBtn_Copy, LabelAutoCalibrationBtn));
+            Tab(CommandToolTab, Fill(SendCommandExpander, CommandContentTxt, SendCommandBtn),
+                Fill(SendFileExpander, SendFileBtn));
+            Tab(FileManagerTab,
+                Fill(ReadListExpander, FileContentTxt, lvUsers1, DramRadio, FlashRadio, NandRadio, LoadFileListBtn,
+                    DeleteFileListBtn, FileNameTxt1, FileNameTxt2),
+                Fill(LoadListExpander, FileNameTxt, FileSizeTxt, MemoryCom, SelectFileBtn, UploadFileBtn));
+            Tab(RFIDTestTab,
+                Fill(UHFGen2TestExpander, WriteDataUnlockCheckbox, WriteDataCheckbox, WriteDataLockCheckbox,
+                    WriteDataMemoryBankGen2Com, StartingBlockLab, StartingBlockTxt, WriteDataUnlockCom, UnlockAccessPwdLab,
+                    WriteDataUnlockPwdTxt, WriteDataTxt, WriteProtocolCtrlCheckbox, WriteProtocolCtrlTextblock,
+                    WriteDataLockCom, LockAccessPwdLab, WriteDataLockPwdTxt, WriteDataResultGen2Lab,
+                    WriteDataUnlockResultTxt, WriteDataResultTxt, WriteDataLockResultTxt, WriteDataGen2Btn,
+                    WriteAccessLockCheckbox, ReadDataMemoryBankCom, StartingBlockReadGen2Lab, StartingBlockReadGen2Txt,
+                    NumberOfCharactersReadTxt, ReadDataGen2Txt, ReadDataResultGen2Lab, ReadDataResultGen2Txt, FeedBtn,
+                    ReadDataGen2Btn, SetAccessPwdUnlockCheckbox, SetAccessPwdCheckbox, SetAccessPwdLockCheckbox,
+                    SetAccessPwdUnlockCom, SetAccessPwdUnlockPwdTxt, WriteAccessPwdTxt, SetAccessPwdLockCom,
+                    SetAccessPwdLockPwdTxt, ReturnResult2, UnlockResultTxt1, WriteAccessPwdResultTxt, LockResultTxt1,
+                    WriteUHFBtn1, OldAccessPasswordCheckbox, OldAccessPwdTxt1, ReturnAccessPasswordLab, ReturnAccessPwdTxt,
+                    ReturnResult3, ReadAccessPwdResultTxt, LoadUHFBtn1, KillUnlockCheckbox, WriteKillPasswordCheckbox,
+                    KillLockCheckbox, KillUnlockCom, KillOldAccessPwdTxt, WriteKillPwdTxt, KillLockCom,
+                    KillNewAccessPwdTxt, KillReturnResult, KillUnlockResultTxt, WriteKillPwdResultTxt, KillLockResultTxt,
+                    KillWriteUHFBtn, OldAccessPasswordCheckbox1, OldAccessPwdTxt2, ReturnKillPasswordLab,
+                    ReturnKillPwdTxt, ReturnResult4, KillResultTxt, LoadUHFBtn2, KillPwdTxt1, ReturnResultRemoveTag,
+                    KillResultTxt1, SendUHFBtn),
+                Fill(UHFGJBTestExpander, SetWritePwdCheckbox, SetReadPwdCheckbox, SetStatusPwdCheckbox,
+                    SetRemovePwdCheckbox, OldSetWritePwdTxt, NewSetWritePwdTxt, OldSetReadPwdTxt, NewSetReadPwdTxt,
+                    OldSetStatusPwdTxt, NewSetStatusPwdTxt, OldSetRemovePwdTxt, NewSetRemovePwdTxt, ReturnResultGJB1,
+                    SetWritePwdResultTxt, SetReadPwdResultTxt, SetStatusPwdResultTxt, SetRemovePwdResultTxt, WriteGJB1Btn,
+                    StatusMemoryBankCom, StatusPwdGJBTxt, StatusCom, StatusReturnResultGJB, StatusGJBResultTxt,
+                    SetStatusGJBBtn, WriteDataMemoryBankCom, StartingBlockGJBLab, StartingBlockGJBTxt, WritePwdGJBTxt,
+                    WriteDataGJBTxt, ReturnResultGJB2, WriteDataGJBResultTxt, WriteGJB2Btn, ReadDataMemoryBankGJBCom,
+                    ReadStartingBlockGJBLab, ReadStartingBlockGJBTxt, NumberOfCharactersReadGJBTxt, ReadPwdGJBTxt,
+                    ReadDataGJBTxt, ReturnResultGJB3, ReadDataResultGJBTxt, FeedGJBBtn, ReadDataGJBBtn, KillPwdGJBTxt,
+                    ReturnResultRemoveTagGJB, KillResultGJBTxt, SendGJBBtn));
+            Tab(GPIOSettingTab, Fill(GPIOTestExpander,
+                GPO1Checkbox, SignalStateGPO1Com, delay0GPO1Txt, pulse0GPO1Txt, delay1GPO1Txt, pulse1GPO1Txt, ConditionGPO1Com,
+                GPO2Checkbox, SignalStateGPO2Com, delay0GPO2Txt, pulse0GPO2Txt, delay1GPO2Txt, pulse1GPO2Txt, ConditionGPO2Com,
+                GPO3Checkbox, SignalStateGPO3Com, delay0GPO3Txt, pulse0GPO3Txt, delay1GPO3Txt, pulse1GPO3Txt, ConditionGPO3Com,
+                GPO4Checkbox, SignalStateGPO4Com, delay0GPO4Txt, pulse0GPO4Txt, delay1GPO4Txt, pulse1GPO4Txt, ConditionGPO4Com,
+                GPO5Checkbox, SignalStateGPO5Com, delay0GPO5Txt, pulse0GPO5Txt, delay1GPO5Txt, pulse1GPO5Txt, ConditionGPO5Com,
+                GPO6Checkbox, SignalStateGPO6Com, delay0GPO6Txt, pulse0GPO6Txt, delay1GPO6Txt, pulse1GPO6Txt, ConditionGPO6Com,
+                GPO7Checkbox, SignalStateGPO7Com, delay0GPO7Txt, pulse0GPO7Txt, delay1GPO7Txt, pulse1GPO7Txt, ConditionGPO7Com,
+                GPODeafultBtn, LoadAllGPOBtn, SetGPOBtn,
+                GPI1Checkbox, SignalStateGPI1Com, pulseGPI1Txt, ConditionGPI1Com, GPI1UnitTxt, GPI1UnitLab,
+                GPI2Checkbox, SignalStateGPI2Com, pulseGPI2Txt, ConditionGPI2Com, GPI2UnitTxt, GPI2UnitLab,
+                GPI3Checkbox, SignalStateGPI3Com, pulseGPI3Txt, ConditionGPI3Com, GPI3UnitTxt, GPI3UnitLab,
+                GPI4Checkbox, SignalStateGPI4Com, pulseGPI4Txt, ConditionGPI4Com, GPI4UnitTxt, GPI4UnitLab,
+                GPIDeafultBtn, LoadAllGPIBtn, SetGPIBtn));
+        }
+
+        /// <summary>
+        /// Names every control field after itself in the window's name scope, for FindName and the
+        /// handlers' Name checks; gives labels, buttons, boxes, expanders, tabs and items their
+        /// caption by resource key, result links their text, and text and combo boxes a usable width.
+        /// </summary>
+        private void NameAndCaptionControls()
+        {
+            NameScope.SetNameScope(this, new NameScope());
+            foreach (FieldInfo field in typeof(MainWindow).GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                FrameworkElement element = field.GetValue(this) as FrameworkElement;
+                if (element == null || element == this)
+                    continue;
+                element.Name = field.Name;
+                RegisterName(field.Name, element);
+                if (element is HeaderedContentControl)
+                    element.SetResourceReference(HeaderedContentControl.HeaderProperty, CaptionKey(field.Name));
+                else if (element is ContentControl)
+                    element.SetResourceReference(ContentProperty, CaptionKey(field.Name));
+                else if (element is Control)
+                    element.MinWidth = 60;
+                else if (element is TextBlock)
+                    element.SetResourceReference(TextBlock.TextProperty, field.Name == "WriteProtocolCtrlTextblock" ? field.Name : "ResultLink");
+            }
+        }
+
+        /// <summary>
+        /// A caption's key is its control's name, unless an existing key holds the caption (Dram,
+        /// Flash, Nand) or later fills the label (setLableUnitType, the status and GPI unit code).
+        /// </summary>
+        private static string CaptionKey(string name)
+        {
+            string bare = name.EndsWith("Lab") ? name.Remove(name.Length - 3) : name.Replace("Radio", "");
+            if (" LabelWidth LabelHeight LayoutHeight GapDistance GapOffset BLineThickness BLineFeedLen ContinueOffset ReferenceX ReferenceY FeedOffset ReserveBlankLen LengthOfVoidPrintout Dram Flash Nand ".Contains(" " + bare + " "))
+                return bare;
+            if (name == "PositionTagLab")
+                return "Read/WritePositionOfTheTag(FromTheLabelTop)";
+            if (name == "WifiConnectLabel")
+                return "Disonnected";
+            if (name.EndsWith("StatusLabel"))
+                return "NotReady";
+            return name.EndsWith("UnitLab") ? "dot" : name;
+        }
+
+        /// <summary>
+        /// Adds the children to the panel in order and returns the panel.
+        /// </summary>
+        private static Panel Place(Panel panel, params UIElement[] children)
+        {
+            foreach (UIElement child in children)
+                panel.Children.Add(child);
+            return panel;
+        }
+
+        /// <summary>
+        /// Gives the border its one child and returns the border.
+        /// </summary>
+        private static Border Wrap(Border border, UIElement child)
+        {
+            border.Child = child;
+            return border;
+        }
+
+        /// <summary>
+        /// Fills the expander with the section's controls and returns it.
+        /// </summary>
+        private static Expander Fill(Expander expander, params UIElement[] children)
+        {
+            expander.Content = Place(new WrapPanel(), children);
+            return expander;
+        }
+
+        /// <summary>
+        /// Stacks the tab's contents in a scroll viewer.
+        /// </summary>
+        private static void Tab(TabItem tab, params UIElement[] children)
+        {
+            tab.Content = new ScrollViewer { Content = Place(new StackPanel(), children) };
+        }
+
+        /// <summary>
+        /// A label whose caption follows the resource key.
+        /// </summary>
+        private static Label Caption(string key)
+        {
+            Label label = new Label();
+            label.SetResourceReference(ContentProperty, key);
+            return label;
         }
         #endregion
     }

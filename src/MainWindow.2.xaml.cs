@@ -13,7 +13,6 @@ using PirnterUtility.Tool;
 using System.IO.Ports;
 using PirnterUtility.Models;
 using Microsoft.Win32;
-using PirnterUtility.Converters;
 using System.Text.RegularExpressions;
 using System.Windows.Resources;
 using System.Windows.Markup;
@@ -319,6 +318,112 @@ namespace PirnterUtility
             CharBitCom.ItemsSource = ListItems.getCharBitsList();
             EmulationTypeCom.ItemsSource = ListItems.getEmulationList();
             KBDLanCom.ItemsSource = ListItems.getKBDCountryList();
+        }
+
+        // Fills the combo boxes that initialCombobox, InitializeLayout and the run-time code leave
+        // empty. Item i is the SelectedIndex the code maps, so the order matters.
+        private void InitializeComboBoxItems()
+        {
+            // Numbers and codes are shown as they are; words come from the language dictionary.
+            void AddTexts(ComboBox box, params string[] texts)
+            {
+                foreach (string text in texts)
+                    box.Items.Add(text);
+            }
+            void AddKeys(ComboBox box, params string[] keys)
+            {
+                foreach (string key in keys)
+                {
+                    ComboBoxItem item = new ComboBoxItem();
+                    item.SetResourceReference(ContentControl.ContentProperty, key);
+                    box.Items.Add(item);
+                }
+            }
+            string[] Numbers(int from, int count)
+            {
+                return Enumerable.Range(from, count).Select(i => i.ToString()).ToArray();
+            }
+
+            AddTexts(UnitCom, "dot", "mm", "cm", "inch");
+            AddTexts(language, "繁體中文", "简体中文", "English");
+            AddKeys(themeCombobox, "ItemDark", "ItemLight");
+            // GN settings
+            AddKeys(ThermalModeCom, "ItemThermalTransfer", "ItemDirectThermal");
+            AddKeys(LabelTypeCom, "ItemGap", "ItemBlackMark", "ItemContinuous");
+            AddTexts(DirectionCom, "0", "1");
+            foreach (ComboBox box in new[] { MirrorCom, DrawReverseCom, OnDemandCom, ReverseSensorCom,
+                CoverCloseAutoFeedCom, BackAfterCut, CutActionCom, RemoveBlankCom })
+                AddKeys(box, "ItemOff", "ItemOn");
+            // Item 4 is sent as 5.
+            AddKeys(PostPrintActionCom, "ItemNone", "ItemTearOff", "ItemPeelOff", "ItemCutter", "ItemRewind");
+            AddKeys(TypeCom, "ItemSeeThrough", "ItemReflective");
+            AddKeys(CutModeCom, "ItemFullCut", "ItemPartialCut");
+            // System settings
+            AddKeys(AutoEmulateCom, "ItemOff", "ItemOn");
+            AddKeys(StorageDeveCom, "Dram", "Flash", "Nand");
+            AddTexts(LcdLanCom, "English", "繁體中文", "简体中文");
+            // Sensor settings: emit levels are sent as index + 1, read levels as the index
+            foreach (ComboBox box in new[] { AutoSeeLevelCom, AutoRefLevelCom, RibbonSilverTailCom })
+                AddKeys(box, "ItemOff", "ItemOn");
+            AddTexts(ManSeeEmitLevelCom, Numbers(1, 16));
+            AddTexts(ManRefEmitLevelCom, Numbers(1, 16));
+            AddTexts(ManSeeReadLevelCom, Numbers(0, 16));
+            AddTexts(ManRefReadLevelCom, Numbers(0, 16));
+            // RFID settings
+            foreach (ComboBox box in new[] { AdaptiveAntennaCom, ReadWriteAfterCutCom, RfidCalibrateModeCom, ShiftRWPositionCom })
+                AddKeys(box, "ItemOff", "ItemOn");
+            // Sent as 'N', 'P', 'E'.
+            AddKeys(ErrorHandlingCom, "ItemNone", "ItemPause", "ItemError");
+            // Wi-Fi, RS232, Ethernet
+            AddTexts(WifiModeCome, "AP");
+            AddKeys(WifiModeCome, "ItemInfrastructure");
+            // Auth codes 0, 2, 3.
+            AddTexts(AuthCom, "OPEN", "WPA-PSK", "WPA2-PSK");
+            AddKeys(IPModeCome, "ItemStaticIP");
+            AddTexts(IPModeCome, "DHCP");
+            AddKeys(ParityCom, "ItemNone", "ItemOdd", "ItemEven");
+            AddKeys(FlowControlCom, "ItemNone");
+            AddTexts(FlowControlCom, "XON/XOFF", "RTS/CTS");
+            AddTexts(DatabitsCom, "7", "8");
+            AddTexts(StopBitsCom, "1", "2");
+            AddKeys(NetIPModeCome, "ItemStaticIP");
+            AddTexts(NetIPModeCome, "DHCP");
+            // Printer functions
+            AddKeys(DiskCom, "Dram", "Flash", "Nand");
+            AddTexts(WifiModuleBrandCom, "0", "1");
+            // Read back as FB:1, FB:2, FB:3.
+            AddTexts(WifiFreqCom, "2.4 GHz", "5 GHz", "2.4 GHz + 5 GHz");
+            // Sent as index + 1.
+            AddTexts(ModuleBrandCom, "1", "2");
+            AddKeys(CutterOnOffCom, "ItemOn", "ItemOff");
+            AddKeys(RewinderOnOffCom, "ItemOn", "ItemOff");
+            AddTexts(GapDetTypeCom, "0", "1");
+            // Sent as r, f, e.
+            AddKeys(MemoryCom, "Dram", "Flash", "Nand");
+            // UHF Gen2 and GJB: unlock is sent as U or O, lock as L or P
+            AddTexts(WriteDataMemoryBankGen2Com, "EPC", "USER");
+            AddTexts(ReadDataMemoryBankCom, "EPC", "TID", "USER");
+            foreach (ComboBox box in new[] { WriteDataUnlockCom, SetAccessPwdUnlockCom, KillUnlockCom })
+                AddKeys(box, "ItemUnlock", "ItemPermaUnlock");
+            foreach (ComboBox box in new[] { WriteDataLockCom, SetAccessPwdLockCom, KillLockCom })
+                AddKeys(box, "ItemLock", "ItemPermaLock");
+            // Sent as E, U, 2, 3, F, T.
+            AddTexts(StatusMemoryBankCom, "EPC", "USER", "USER 2", "USER 3");
+            AddKeys(StatusMemoryBankCom, "ItemSecurity");
+            AddTexts(StatusMemoryBankCom, "TID");
+            AddTexts(WriteDataMemoryBankCom, "EPC", "USER", "USER 2", "USER 3");
+            AddTexts(ReadDataMemoryBankGJBCom, "EPC", "TID", "USER", "USER 2", "USER 3");
+            // GPIO: the texts of SetGPIOSignalState, SetGPOCondition and SetGPIFunction
+            foreach (ComboBox box in new[] { SignalStateGPO1Com, SignalStateGPO2Com, SignalStateGPO3Com, SignalStateGPO4Com,
+                SignalStateGPO5Com, SignalStateGPO6Com, SignalStateGPO7Com,
+                SignalStateGPI1Com, SignalStateGPI2Com, SignalStateGPI3Com, SignalStateGPI4Com })
+                AddTexts(box, "HIGH", "LOW", "POS", "NEG");
+            foreach (ComboBox box in new[] { ConditionGPO1Com, ConditionGPO2Com, ConditionGPO3Com, ConditionGPO4Com,
+                ConditionGPO5Com, ConditionGPO6Com, ConditionGPO7Com })
+                AddTexts(box, "FAULT", "FAULT RIBBON", "FAULT PAPER", "FAULT CARRIAGE", "FAULT CUTTER", "PAUSE",
+                    "TAKELABEL", "IDLE", "PRINT");
+            foreach (ComboBox box in new[] { ConditionGPI1Com, ConditionGPI2Com, ConditionGPI3Com, ConditionGPI4Com })
+                AddTexts(box, "PAUSE", "PAUSE ON", "PAUSE OFF", "PRINT", "PRINT n", "CUT", "FEED n", "FORMFEED");
         }
 
         //Combobox選擇換單位

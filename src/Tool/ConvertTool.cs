@@ -98,7 +98,7 @@ namespace PirnterUtility.Tool
             catch (Exception)
             {
 
-                MessageBox.Show(Application.Current.FindResource("HexStringError") as string);
+                MessageBox.Show(Application.Current.MainWindow.FindResource("HexStringError") as string);
             }
 
             return mSendBytes;
