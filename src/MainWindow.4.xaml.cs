@@ -872,6 +872,7 @@ namespace PirnterUtility
         {
             WifiSearch win = new WifiSearch();
             widowInitial(win);
+            ConnectType_SelectionChanged(sender, e);
         }
 
         private void ConnectSettingBtn_Click(object sender, RoutedEventArgs e)
@@ -890,6 +891,7 @@ namespace PirnterUtility
         {
             UDPSearch win = new UDPSearch();
             widowInitial(win);
+            ConnectType_SelectionChanged(sender, e);
         }
 
         /// <summary>
