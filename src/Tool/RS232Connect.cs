@@ -1,6 +1,7 @@
 using System;
 using System.IO.Ports;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows;
 
@@ -28,6 +29,7 @@ namespace PirnterUtility.Tool
         public class ReceiveClass
         {
             public int dataLength;
+            public int timeout = USBConnect.ReplyTimeout;
 
             public string dataCmd { get; set; }
             public string msg { get; set; }
@@ -36,8 +38,8 @@ namespace PirnterUtility.Tool
             // Reads a reply; nothing at all within the wait is a timeout
             int Receive(byte[] buffer, bool whole)
             {
-                int got = USBConnect.ReadReply((b, offset, count) => serialPort.BytesToRead > 0 ? serialPort.Read(b, offset, count) : 0,
-                    buffer, whole, USBConnect.ReplyTimeout);
+                int got = USBConnect.ReadReply((b, offset, count, wait) => serialPort.BytesToRead > 0 ? serialPort.Read(b, offset, count) : 0,
+                    buffer, whole, timeout);
                 if (got == 0) isTimeout = true;
                 return got;
             }
@@ -144,6 +146,8 @@ namespace PirnterUtility.Tool
                     Console.WriteLine(ex.Message + "\r\n");
                     isTimeout = true;
                 }
+                // A module check that got no answer is no "update needed"
+                if (isTimeout) isOldModule = false;
                 isReceiveData = true;
                 isSettingOK = true;
             }
@@ -203,6 +207,15 @@ namespace PirnterUtility.Tool
             }
         }
 
+        // Tag reads, RFID and Wi-Fi module writes and Flash/Nand uploads and deletes wait as long as
+        // on USB
+        internal static int TimeoutFor(byte[] data)
+        {
+            string head = Encoding.Default.GetString(data, 0, Math.Min(data.Length, 64));
+            return Regex.IsMatch(head, @"RFTI|^&SET,RFM,|^&WIFI_MODULE,|,MODULE,BRAND,|^&FILE(UPLOAD|DELETE),R,[fe],")
+                ? USBConnect.LongTimeout : USBConnect.ReplyTimeout;
+        }
+
         public static void CloseSerialPort()
         {
             if (serialPort != null && serialPort.IsOpen) serialPort.Close();
@@ -218,6 +231,7 @@ namespace PirnterUtility.Tool
             receiveFunc.dataCmd = dataCmd;
             receiveFunc.msg = msg;
             receiveFunc.errMsg = errMsg;
+            receiveFunc.timeout = TimeoutFor(data);
 
             try
             {

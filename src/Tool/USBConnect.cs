@@ -15,13 +15,18 @@ namespace PirnterUtility.Tool
         [DllImport("kernel32.dll", SetLastError = true, CharSet = CharSet.Auto)]
         static extern IntPtr CreateFile(string fileName, uint access, uint share, IntPtr security, uint creation, uint flags, IntPtr template);
         [DllImport("kernel32.dll", SetLastError = true)]
-        static extern bool ReadFile(IntPtr handle, byte[] buffer, uint toRead, out uint read, IntPtr overlapped);
+        static extern bool ReadFile(IntPtr handle, IntPtr buffer, uint toRead, IntPtr read, IntPtr overlapped);
         [DllImport("kernel32.dll", SetLastError = true)]
-        static extern bool WriteFile(IntPtr handle, byte[] buffer, uint toWrite, out uint written, IntPtr overlapped);
+        static extern bool WriteFile(IntPtr handle, IntPtr buffer, uint toWrite, IntPtr written, IntPtr overlapped);
+        [DllImport("kernel32.dll", SetLastError = true)]
+        static extern bool GetOverlappedResult(IntPtr handle, IntPtr overlapped, out uint transferred, bool wait);
+        [DllImport("kernel32.dll", SetLastError = true)]
+        static extern bool CancelIoEx(IntPtr handle, IntPtr overlapped);
         [DllImport("kernel32.dll", SetLastError = true)]
         static extern bool CloseHandle(IntPtr handle);
 
         static readonly IntPtr INVALID_HANDLE_VALUE = new IntPtr(-1);
+        const int ERROR_IO_PENDING = 997;
         static IntPtr usbHandle = INVALID_HANDLE_VALUE;
 
         // Wait for a reply; setting the RFID/Wi-Fi module, reading a tag and writing to flash
@@ -102,7 +107,7 @@ namespace PirnterUtility.Tool
                     byte[] buffer = new byte[dataLength + 5];
                     Receive(buffer, true);
                     Console.WriteLine(Encoding.Default.GetString(buffer));
-                    mRecevieData = buffer;
+                    mRecevieData = DataBlock(buffer, dataLength);
                 }
                 catch (Exception ex)
                 {
@@ -170,6 +175,8 @@ namespace PirnterUtility.Tool
                     Console.WriteLine(ex.Message + "\r\n");
                     isTimeout = true;
                 }
+                // A module check that got no answer is no "update needed"
+                if (isTimeout) isOldModule = false;
                 isReceiveData = true;
                 isSettingOK = true;
             }
@@ -241,18 +248,33 @@ namespace PirnterUtility.Tool
             return -1;
         }
 
-        // Fills buffer through read (bytes got, 0 = none yet): a block (whole) ends when the buffer
-        // is full, a text reply also once nothing more comes for a moment; both end after timeout ms
-        internal static int ReadReply(Func<byte[], int, int, int> read, byte[] buffer, bool whole, int timeout)
+        // A data reply is "FB:" + block + "\r\n"; the window reads the USB block from offset 0
+        internal static byte[] DataBlock(byte[] reply, int length)
+        {
+            int head = reply.Length >= 3 && Encoding.Default.GetString(reply, 0, 3) == "FB:" ? 3 : 0;
+            byte[] block = new byte[length];
+            Array.Copy(reply, head, block, 0, Math.Min(length, reply.Length - head));
+            return block;
+        }
+
+        // Fills buffer through read (buffer, offset, count, ms it may wait; bytes got, 0 = none
+        // yet): a block (whole) ends when the buffer is full, a text reply also once nothing more
+        // comes for a moment; both end when nothing has come for timeout ms
+        internal static int ReadReply(Func<byte[], int, int, int, int> read, byte[] buffer, bool whole, int timeout)
         {
             int got = 0;
             bool quiet = false;
             DateTime end = DateTime.Now.AddMilliseconds(timeout);
             while (got < buffer.Length && DateTime.Now < end)
             {
-                int n = read(buffer, got, buffer.Length - got);
+                int wait = got > 0 && !whole ? 50 : Math.Max(0, (int)(end - DateTime.Now).TotalMilliseconds);
+                int n = read(buffer, got, buffer.Length - got, wait);
                 got += n;
-                if (n > 0) quiet = false;
+                if (n > 0)
+                {
+                    quiet = false;
+                    end = DateTime.Now.AddMilliseconds(timeout);
+                }
                 else if (got > 0 && !whole && quiet) break;
                 else
                 {
@@ -263,23 +285,50 @@ namespace PirnterUtility.Tool
             return got;
         }
 
-        // ReadFile answers with 0 bytes (or fails) while the printer has nothing to send; a longer
-        // answer than asked for is cut
-        static int ReadUSB(byte[] buffer, int offset, int count)
+        // Waits at most wait ms for the printer's answer; a longer answer than asked for is cut
+        static int ReadUSB(byte[] buffer, int offset, int count, int wait)
         {
-            byte[] part = new byte[4096];
-            uint read;
-            if (!ReadFile(usbHandle, part, (uint)part.Length, out read, IntPtr.Zero)) return 0;
-            int n = Math.Min((int)read, count);
-            Array.Copy(part, 0, buffer, offset, n);
-            return n;
+            return Math.Max(0, Transfer(false, buffer, offset, count, wait));
+        }
+
+        // One read or write on the handle, which is opened for overlapped I/O: it waits at most
+        // wait ms, then cancels. Gives the bytes moved (0 = none within the wait), -1 = failed
+        static int Transfer(bool write, byte[] data, int offset, int count, int wait)
+        {
+            int size = write ? count : Math.Max(count, 4096);
+            IntPtr memory = Marshal.AllocHGlobal(size);
+            IntPtr overlapped = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(NativeOverlapped)));
+            try
+            {
+                using (ManualResetEvent done = new ManualResetEvent(false))
+                {
+                    Marshal.StructureToPtr(new NativeOverlapped { EventHandle = done.SafeWaitHandle.DangerousGetHandle() }, overlapped, false);
+                    if (write) Marshal.Copy(data, offset, memory, count);
+                    bool started = write ? WriteFile(usbHandle, memory, (uint)size, IntPtr.Zero, overlapped)
+                        : ReadFile(usbHandle, memory, (uint)size, IntPtr.Zero, overlapped);
+                    if (!started && Marshal.GetLastWin32Error() != ERROR_IO_PENDING) return -1;
+                    if (!done.WaitOne(wait)) CancelIoEx(usbHandle, overlapped);
+                    // Also after a cancel: the transfer has ended once this returns
+                    uint moved;
+                    if (!GetOverlappedResult(usbHandle, overlapped, out moved, true)) moved = 0;
+                    int n = Math.Min((int)moved, count);
+                    if (!write) Marshal.Copy(memory, data, offset, n);
+                    return n;
+                }
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(memory);
+                Marshal.FreeHGlobal(overlapped);
+            }
         }
 
         public static int ConnectUSBDevice(string devicePath)
         {
             closeHandle();
-            // GENERIC_READ | GENERIC_WRITE, FILE_SHARE_READ | FILE_SHARE_WRITE, OPEN_EXISTING
-            usbHandle = CreateFile(devicePath, 0xC0000000, 3, IntPtr.Zero, 3, 0, IntPtr.Zero);
+            // GENERIC_READ | GENERIC_WRITE, FILE_SHARE_READ | FILE_SHARE_WRITE, OPEN_EXISTING,
+            // FILE_FLAG_OVERLAPPED
+            usbHandle = CreateFile(devicePath, 0xC0000000, 3, IntPtr.Zero, 3, 0x40000000, IntPtr.Zero);
             return usbHandle == INVALID_HANDLE_VALUE ? 0 : 1;
         }
 
@@ -295,8 +344,9 @@ namespace PirnterUtility.Tool
             receiveFunc.errMsg = errMsg;
             receiveFunc.timeout = ReplyTimeout;
 
-            uint written;
-            if (!WriteFile(usbHandle, data, (uint)data.Length, out written, IntPtr.Zero))
+            // A reply belongs to the command just sent: what an earlier one left is dropped
+            while (ReadUSB(new byte[4096], 0, 4096, 50) > 0) { }
+            if (Transfer(true, data, 0, data.Length, ReplyTimeout) != data.Length)
             {
                 Console.WriteLine("USB write failed: " + Marshal.GetLastWin32Error());
                 isReceiveData = true;

@@ -40,7 +40,7 @@ namespace PrinterUtility.Tests
             // reads give "FB:", nothing once, "OK\r\n", then nothing
             string[] parts = { "FB:", "", "OK\r\n" };
             int call = 0;
-            Func<byte[], int, int, int> read = (b, offset, count) =>
+            Func<byte[], int, int, int, int> read = (b, offset, count, wait) =>
             {
                 byte[] part = Bytes(call < parts.Length ? parts[call++] : "");
                 part.CopyTo(b, offset);
@@ -54,6 +54,32 @@ namespace PrinterUtility.Tests
             DateTime start = DateTime.Now;
             Assert.Equal(7, USBConnect.ReadReply(read, block, true, 300));
             Assert.True(DateTime.Now - start >= TimeSpan.FromMilliseconds(300));
+
+            // a byte every 200 ms: the 300 ms wait counts from the last byte, not from the send
+            Func<byte[], int, int, int, int> slow = (b, offset, count, wait) =>
+            {
+                System.Threading.Thread.Sleep(200);
+                b[offset] = 1;
+                return 1;
+            };
+            Assert.Equal(5, USBConnect.ReadReply(slow, new byte[5], true, 300));
+        }
+
+        [Fact]
+        public void Rs232WaitsLongForTagReadsModuleWritesAndFlashFiles()
+        {
+            Assert.Equal(USBConnect.LongTimeout, RS232Connect.TimeoutFor(Bytes("&GET,RFTI,R,s\r\n")));
+            Assert.Equal(USBConnect.LongTimeout, RS232Connect.TimeoutFor(Bytes("&SET,RFM,R,130,")));
+            Assert.Equal(USBConnect.LongTimeout, RS232Connect.TimeoutFor(Bytes("&FILEDELETE,R,f,A.PRN\r\n")));
+            Assert.Equal(USBConnect.ReplyTimeout, RS232Connect.TimeoutFor(Bytes("&FILEDELETE,R,r,A.PRN\r\n")));
+            Assert.Equal(USBConnect.ReplyTimeout, RS232Connect.TimeoutFor(Bytes("&WIFI_OLDMODULECHECK,r\r\n")));
+        }
+
+        [Fact]
+        public void UsbDataReplyIsTheBlockAlone()
+        {
+            Assert.Equal(Bytes("GN1"), USBConnect.DataBlock(Bytes("FB:GN1\r\n"), 3));
+            Assert.Equal(Bytes("GN1"), USBConnect.DataBlock(Bytes("GN1\r\n"), 3));
         }
     }
 }
