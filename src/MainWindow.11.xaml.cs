@@ -1714,6 +1714,8 @@ namespace PirnterUtility
                         }
                         countTimer = 7;
                         timeoutSetting = 7;
+                        // The check is over: later Set replies are read as settings again
+                        RS232Connect.isOldModule = false;
 
                     }
                     else if (dataType == "File")

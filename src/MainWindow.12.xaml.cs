@@ -2227,6 +2227,8 @@ namespace PirnterUtility
                         }
                         countTimer = 7;
                         timeoutSetting = 7;
+                        // The check is over: later Set replies are read as settings again
+                        SocketConnect.isOldModule = false;
                     }
                     else if (dataType == "File")
                     {
@@ -2385,7 +2387,7 @@ namespace PirnterUtility
                                 // completion message is shown.
                                 if (DramRadio.IsChecked == true)
                                 {
-                                    USBConnectAndSendCmd("LoadMemoryFile", "&TEST,FILELIST,U,s,r\r\n", "&TEST,FILELIST,U,d,r\r\n",false);
+                                    SocketConnectAndSendCmd(channel, "LoadMemoryFile", "&TEST,FILELIST," + channel + ",s,r\r\n", "&TEST,FILELIST," + channel + ",d,r\r\n", false);
 
                                     if (dataType.Equals("UploadFileList"))
                                     {
@@ -2406,7 +2408,7 @@ namespace PirnterUtility
                                 }
                                 else if (FlashRadio.IsChecked == true)
                                 {
-                                    USBConnectAndSendCmd("LoadMemoryFile", "&TEST,FILELIST,U,s,f\r\n", "&TEST,FILELIST,U,d,f\r\n", false);
+                                    SocketConnectAndSendCmd(channel, "LoadMemoryFile", "&TEST,FILELIST," + channel + ",s,f\r\n", "&TEST,FILELIST," + channel + ",d,f\r\n", false);
 
                                     if (dataType.Equals("UploadFileList"))
                                     {
@@ -2427,7 +2429,7 @@ namespace PirnterUtility
                                 else if (NandRadio.IsChecked == true)
                                 {
 
-                                    USBConnectAndSendCmd("LoadMemoryFile", "&TEST,FILELIST,U,s,e\r\n", "&TEST,FILELIST,U,d,e\r\n", false);
+                                    SocketConnectAndSendCmd(channel, "LoadMemoryFile", "&TEST,FILELIST," + channel + ",s,e\r\n", "&TEST,FILELIST," + channel + ",d,e\r\n", false);
 
                                     if (dataType.Equals("UploadFileList"))
                                     {

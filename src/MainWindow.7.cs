@@ -1870,6 +1870,8 @@ namespace PirnterUtility
                         // branch ended the loop.
                         countTimer = 7;
                         timeoutSetting = 7;
+                        // The check is over: later Set replies are read as settings again
+                        USBConnect.isOldModule = false;
                     }
                     else if (dataType == "File")
                     {
@@ -1934,8 +1936,7 @@ namespace PirnterUtility
                                 }
                                 else if (dataType.Equals("ReceiveStrMS"))
                                 {
-                                    // "ReceiveStrMS" and any unlisted "ReceiveStr…" type leave the
-                                    // loop without showing anything or re-enabling buttons.
+                                    enableMStorageResult(Encoding.Default.GetString(USBConnect.mRecevieData).Contains("OK"));
                                     break;
                                 }
                                 else if (dataType.Equals("ReceiveStrFormat"))
