@@ -687,6 +687,8 @@ namespace PirnterUtility
             #region Command tool
             SendCommandExpander = new Expander();
             CommandContentTxt = new TextBox();
+            // A typed command can end with the CR LF that every printer command ends with
+            CommandContentTxt.AcceptsReturn = true;
             SendCommandBtn = CreateButton(SendCommandBtn_Click);
             SendFileExpander = new Expander();
             SendFileBtn = CreateButton(SendFileBtn_Click);
@@ -972,6 +974,8 @@ namespace PirnterUtility
             customizedUIButton.SetResourceReference(ContentProperty, "CustomizedUIButton");
             aboutButton.SetResourceReference(ContentProperty, "AboutButton");
             exitButton.SetResourceReference(ContentProperty, "ExitButton");
+            // The title when no brand flag is set
+            SetResourceReference(TitleProperty, "WindowTitleRelease");
             DeviceSelect.SetBinding(ItemsControl.ItemsSourceProperty, new Binding("Device"));
 
             // The logo and the printer information share the two rows the no-brand layout resizes.
@@ -1034,8 +1038,8 @@ namespace PirnterUtility
                 Fill(WifiModuleSettingExpander, WifiDeviceImg, WifiStatusLabel, UpdatePI_W, WifiModeCome, WifiConnectImg,
                     WifiConnectLabel, SSIDNoteLabel, SearchAPBtn, APNameLabel, APAddressLabel, APPortNumberLabel,
                     APSSIDLabel, AuthLabel, IPModeLabel, PrinterNameLabel, PortNumberLabel,
-                    Place(WifiPanelLeft, APNameTxt, Wrap(APTxtBorder, APTxt), APPortNoTxt, APSSIDTxt, AuthCom,
-                        IPModeCome, PrinterNameTxt, PortNoTxt),
+                    Wrap(APTxtBorder, APTxt),
+                    Place(WifiPanelLeft, APNameTxt, APPortNoTxt, APSSIDTxt, AuthCom, IPModeCome, PrinterNameTxt, PortNoTxt),
                     EncryLabel, PwdLabel, IPAddressLabel, GatewayLabel, MaskLabel,
                     Place(WifiPanelRight, EncrypCom, PwdTxt, Wrap(new Border(), IPTxt), Wrap(new Border(), GatewayTxt),
                         Wrap(new Border(), MaskTxt), DefaultWIFIBtn, TestWIFIBtn, LoadWIFIBtn, WriteWIFIBtn)),

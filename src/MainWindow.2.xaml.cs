@@ -90,6 +90,11 @@ namespace PirnterUtility
             SetRFIDBtn.IsEnabled = false;
             WriteRFIDModuleBtn.IsEnabled = false;
             SetSensorBtn.IsEnabled = false;
+            // Like the four above, these are turned on once their data is read or file chosen
+            foreach (UIElement element in new UIElement[] { SetSysBtn, WriteNetBtn, SetRS232Btn, WriteWIFIBtn, WriteBlueBtn,
+                UploadFileBtn, GapDetTypeWriteBtn, CutterOnOffWriteBtn, RewinderOnOffWriteBtn, WifiFreqWriteBtn, LabelWidthTxt,
+                LayoutHeightTxt, GapOffsetTxt, BLineFeedLenTxt, ContinueOffsetTxt, ReferenceXTxt, ReferenceYTxt })
+                element.IsEnabled = false;
             isOptionDeviceBtnEnabled(false, false, false);
 
             PrinterUtility.Tool.MessageBoxManager.Register();
@@ -400,6 +405,11 @@ namespace PirnterUtility
             AddTexts(GapDetTypeCom, "0", "1");
             // Sent as r, f, e.
             AddKeys(MemoryCom, "Dram", "Flash", "Nand");
+            MemoryCom.SelectedIndex = 0;
+            DramRadio.IsChecked = true;
+            // Regulation codes 1 to 13 stand before the named items of codes 14 to 16
+            for (int code = 1; code <= 13; code++)
+                RFRegulationsCom.Items.Insert(code - 1, code.ToString("X2"));
             // UHF Gen2 and GJB: unlock is sent as U or O, lock as L or P
             AddTexts(WriteDataMemoryBankGen2Com, "EPC", "USER");
             AddTexts(ReadDataMemoryBankCom, "EPC", "TID", "USER");
@@ -721,8 +731,7 @@ namespace PirnterUtility
                         {
                             if (((TextBox)ui).Name == "APNameTxt")
                             {
-                                TextBoxEmpty = false;
-                                break;
+                                continue;
                             }
                         }
 

@@ -24,11 +24,26 @@ namespace PirnterUtility.ViewModels
             }
         }
 
+        // A device of the same type on the same port or address is the same device: the newer
+        // one takes its place
         public void addDevice(Device d)
         {
-            if (!allDevices.Contains(d))
+            allDevices.RemoveAll(old => old.DeviceType == d.DeviceType && Port(old) == Port(d));
+            allDevices.Add(d);
+        }
+
+        private static string Port(Device d)
+        {
+            switch (d.DeviceType)
             {
-                allDevices.Add(d);
+                case "usb":
+                    return d.USBPortName;
+                case "rs232":
+                    return d.RS232PortName;
+                case "wifi":
+                    return d.WIFIIP;
+                default:
+                    return d.EthernetIP;
             }
         }
 

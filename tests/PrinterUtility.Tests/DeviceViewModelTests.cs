@@ -29,5 +29,24 @@ namespace PrinterUtility.Tests
             viewmodel.getDeviceObserve("rs232");
             Assert.Equal("COM1", viewmodel.Device.Single().ToString());
         }
+
+        [Fact]
+        public void AFoundAgainPrinterReplacesItsEarlierEntry()
+        {
+            DeviceViewModel viewmodel = new DeviceViewModel();
+            Device before = new Device { DeviceType = "usb", USBPortName = "USB001" };
+            Device again = new Device { DeviceType = "usb", USBPortName = "USB001" };
+            viewmodel.addDevice(before);
+            viewmodel.addDevice(new Device { DeviceType = "rs232", RS232PortName = "USB001" });
+            viewmodel.addDevice(again);
+
+            viewmodel.getDeviceObserve("usb");
+            Assert.Same(again, viewmodel.Device.Single());
+            viewmodel.removePort(new List<Device> { again });
+            viewmodel.getDeviceObserve("usb");
+            Assert.Empty(viewmodel.Device);
+            viewmodel.getDeviceObserve("rs232");
+            Assert.Single(viewmodel.Device);
+        }
     }
 }
