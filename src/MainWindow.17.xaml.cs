@@ -1,3 +1,6 @@
+using System;
+using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
@@ -963,153 +966,247 @@ namespace PirnterUtility
         }
 
         /// <summary>
-        /// Puts every control into the tree in the order InitializeLayout creates it. A panel holds
-        /// the controls after it up to the next panel, or up to a label that follows its fields
-        /// (labels come before the fields they name), so the empty-field checks see only the
-        /// fields they check. Controls outside a panel go into the section's expander, a border
-        /// holds the one control after it.
+        /// Puts every control into the tree in the order InitializeLayout creates it, each section
+        /// a vertical stack of lines. Each input has its caption on its left: the named label where
+        /// there is one. A panel the empty-field checks walk keeps its fields as direct children,
+        /// with their captions in a column beside it. A label that the language code pulls up
+        /// beside the control above it (a negative top margin) stands under that control in a
+        /// stack of their own, as in the lost markup, so it does not cover another field.
         /// </summary>
         private void PlaceLayout(Button customizedUIButton, Button aboutButton, Button exitButton)
         {
             customizedUIButton.SetResourceReference(ContentProperty, "CustomizedUIButton");
             aboutButton.SetResourceReference(ContentProperty, "AboutButton");
             exitButton.SetResourceReference(ContentProperty, "ExitButton");
-            // The title when no brand flag is set
+            // The title when no brand flag is set, and the theme's window look
             SetResourceReference(TitleProperty, "WindowTitleRelease");
+            SetResourceReference(StyleProperty, typeof(Window));
             DeviceSelect.SetBinding(ItemsControl.ItemsSourceProperty, new Binding("Device"));
 
             // The logo and the printer information share the two rows the no-brand layout resizes.
-            // The info panel needs 11 children before the no-brand layout inserts at 11 and 12.
+            // The info panel needs 11 children before the no-brand layout inserts at 11 and 12, and
+            // the bootstrap label and box stay direct children of the more-info panel it takes
+            // them from.
             Grid logoGrid = new Grid();
             LogoHeightRowDefin1.Height = LogoHeightRowDefin2.Height = GridLength.Auto;
             logoGrid.RowDefinitions.Add(LogoHeightRowDefin1);
             logoGrid.RowDefinitions.Add(LogoHeightRowDefin2);
             Grid.SetRow(PrinterInfoStackPanel, 1);
+            PrinterMoreInfoStackPanel.Orientation = Orientation.Horizontal;
+            Follow(BootstrapeVersionLab, BootstrapeVersionTxt);
             Place(logoGrid, Logo, Place(PrinterInfoStackPanel,
-                Caption("ModelName"), PirnterModuleNameTxt, Caption("SerialNumber"), PirnterSNTxt,
-                Caption("KernelVersion"), KernelVersionTxt, Caption("PrinterStatus"), PirnterStatusTxt,
-                Caption("uBootVersion"), uBootVersionTxt,
-                Place(PrinterMoreInfoStackPanel, BootstrapeVersionLab, BootstrapeVersionTxt, PrintedLengthTxt,
-                    PrintedLabelsTxt, CuttedCountTxt, DPITxt, UpdatePIBtn)));
+                Row(Caption("ModelName"), PirnterModuleNameTxt), Row(Caption("SerialNumber"), PirnterSNTxt),
+                Row(Caption("KernelVersion"), KernelVersionTxt), Row(Caption("PrinterStatus"), PirnterStatusTxt),
+                Row(Caption("uBootVersion"), uBootVersionTxt),
+                Place(PrinterMoreInfoStackPanel, BootstrapeVersionLab, BootstrapeVersionTxt),
+                Row(Caption("PrintedLength"), PrintedLengthTxt), Row(Caption("PrintedLabels"), PrintedLabelsTxt),
+                Row(Caption("CuttedCount"), CuttedCountTxt), Row(Caption("DPI"), DPITxt), UpdatePIBtn));
             UIElement top = Place(new WrapPanel(), logoGrid,
-                Place(CommunicationUIStackPanel, USBRadio, RS232Radio, EthernetRadio, WIFIRadio, DeviceSelect,
-                    ConnectSettingBtn, ScanDeviceBtn, ScanEthernetBtn),
-                Place(UnitStackPanel, UnitCom, UnitChageToolBtn, Wrap(languageBorder, language),
-                    Wrap(themeBorder, themeCombobox), customizedUIButton, aboutButton, exitButton));
+                Place(CommunicationUIStackPanel, USBRadio, RS232Radio, EthernetRadio, WIFIRadio,
+                    Row(Caption("Device"), DeviceSelect), ConnectSettingBtn, ScanDeviceBtn, ScanEthernetBtn),
+                Place(UnitStackPanel, Row(Caption("Unit"), UnitCom), UnitChageToolBtn,
+                    Row(Caption("Language"), Wrap(languageBorder, language)),
+                    Row(Caption("Theme"), Wrap(themeBorder, themeCombobox)),
+                    customizedUIButton, aboutButton, exitButton));
             DockPanel.SetDock(top, Dock.Top);
             Content = Place(new DockPanel(), top, PinterTabControl);
 
+            // The combo boxes under a pulled-up label end before it
+            foreach (ComboBox box in new[] { WriteDataMemoryBankGen2Com, WriteDataUnlockCom, WriteDataLockCom })
+                box.Width = 88;
+            ReadDataMemoryBankCom.Width = WriteDataMemoryBankCom.Width = 76;
+            ReadDataMemoryBankGJBCom.Width = 72;
+            OldAccessPwdTxt1.Width = OldAccessPwdTxt2.Width = 64;
+
             Tab(PrinterConfigTab,
-                Fill(PrinterSetupExpander, LabelWidthLab, LabelHeightLab, LayoutHeightLab, GapDistanceLab, GapOffsetLab,
-                    BLineThicknessLab, BLineFeedLenLab, ContinueOffsetLab,
-                    Place(GNPanelLeft, SpeedCom, DensityCom, ThermalModeCom, LabelTypeCom, LabelWidthTxt, LabelHeightTxt,
-                        LayoutHeightTxt, GapDistanceTxt, GapOffsetTxt, BLineThicknessTxt, BLineFeedLenTxt, ContinueOffsetTxt),
-                    ReferenceXLab, ReferenceYLab, FeedOffsetLab,
-                    Place(GNPanelRight, DirectionCom, MirrorCom, ReferenceXTxt, ReferenceYTxt, DrawReverseCom,
-                        PostPrintActionCom, OnDemandCom, TypeCom, ReverseSensorCom, FeedOffsetBox, CoverCloseAutoFeedCom,
-                        CutNumberTxt, BackAfterCut, CutActionCom, CutModeCom, RemoveBlankCom),
-                    ReserveBlankLenLab, ReserveBlankLenTxt, DefalutGNBtn, ReadGNBtn, WriteGNBtn),
-                Fill(SystemSettingExpander, AutoEmulateLab, EmulateTypeLab, StorageDevLab, AutoRunFileLab,
-                    Place(SysPanelLeft, AutoEmulateCom, EmulationTypeCom, StorageDeveCom, AutoRunFileTxt),
-                    CharBitLab, CodePageLab, KbdLanLab, LcdLanLab,
-                    Place(SysPanelRight, CharBitCom, CodePageCom, KBDLanCom, LcdLanCom, DefaultSysBtn, ReadSysBtn, SetSysBtn)),
-                Fill(SensorSetupExpander, AutoSeeLevelLab, ManSeeReadLevelLab, ManSeeEmitLevelLab,
-                    Place(SensorPanelLeft, AutoSeeLevelCom, ManSeeReadLevelCom, ManSeeEmitLevelCom),
-                    AutoRefLevelLab, ManRefReadLevelLab, ManRefEmitLevelLab,
-                    Place(SensorPanelRight, AutoRefLevelCom, ManRefReadLevelCom, ManRefEmitLevelCom),
-                    RibbonSilverTailLab, RibbonSilverTailCom, DefaultSensorBtn, ReadSensorBtn, SetSensorBtn),
-                Fill(RFIDModuleSetupExpander, ModuleTypeTxt, ModuleProtocolTxt, RFOutputPowerCom, ModuleVersionLab,
-                    ModuleNumberLab, RFIDRegulationsLab, ModuleVersionTxt, ModuleNumberTxt, RFRegulationsCom,
-                    RFIDModuleDeafultBtn, ReadRFIDModuleBtn, WriteRFIDModuleBtn),
+                Fill(PrinterSetupExpander,
+                    Line(Captioned(Place(GNPanelLeft, SpeedCom, DensityCom, ThermalModeCom, LabelTypeCom, LabelWidthTxt,
+                                LabelHeightTxt, LayoutHeightTxt, GapDistanceTxt, GapOffsetTxt, BLineThicknessTxt,
+                                BLineFeedLenTxt, ContinueOffsetTxt),
+                            Caption("Speed"), Caption("Density"), Caption("ThermalMode"), Caption("LabelType"), LabelWidthLab,
+                            LabelHeightLab, LayoutHeightLab, GapDistanceLab, GapOffsetLab, BLineThicknessLab,
+                            BLineFeedLenLab, ContinueOffsetLab),
+                        Captioned(Place(GNPanelRight, DirectionCom, MirrorCom, ReferenceXTxt, ReferenceYTxt, DrawReverseCom,
+                                PostPrintActionCom, OnDemandCom, TypeCom, ReverseSensorCom, FeedOffsetBox, CoverCloseAutoFeedCom,
+                                CutNumberTxt, BackAfterCut, CutActionCom, CutModeCom, RemoveBlankCom),
+                            Caption("Direction"), Caption("Mirror"), ReferenceXLab, ReferenceYLab, Caption("DrawReverse"),
+                            Caption("PostPrintAction"), Caption("OnDemand"), Caption("SensorType"), Caption("ReverseSensor"),
+                            FeedOffsetLab, Caption("CoverCloseAutoFeed"), Caption("CutNumber"), Caption("BackAfterCut"),
+                            Caption("CutAction"), Caption("CutMode"), Caption("RemoveBlank"))),
+                    Row(ReserveBlankLenLab, ReserveBlankLenTxt), Line(DefalutGNBtn, ReadGNBtn, WriteGNBtn)),
+                Fill(SystemSettingExpander,
+                    Line(Captioned(Place(SysPanelLeft, AutoEmulateCom, EmulationTypeCom, StorageDeveCom, AutoRunFileTxt),
+                            AutoEmulateLab, EmulateTypeLab, StorageDevLab, AutoRunFileLab),
+                        Captioned(Place(SysPanelRight, CharBitCom, CodePageCom, KBDLanCom, LcdLanCom, DefaultSysBtn, ReadSysBtn,
+                                SetSysBtn),
+                            CharBitLab, CodePageLab, KbdLanLab, LcdLanLab))),
+                Fill(SensorSetupExpander,
+                    Line(Captioned(Place(SensorPanelLeft, AutoSeeLevelCom, ManSeeReadLevelCom, ManSeeEmitLevelCom),
+                            AutoSeeLevelLab, ManSeeReadLevelLab, ManSeeEmitLevelLab),
+                        Captioned(Place(SensorPanelRight, AutoRefLevelCom, ManRefReadLevelCom, ManRefEmitLevelCom),
+                            AutoRefLevelLab, ManRefReadLevelLab, ManRefEmitLevelLab)),
+                    Line(RibbonSilverTailLab, RibbonSilverTailCom), Line(DefaultSensorBtn, ReadSensorBtn, SetSensorBtn)),
+                Fill(RFIDModuleSetupExpander, Row(Caption("ModuleType"), ModuleTypeTxt),
+                    Row(Caption("ModuleProtocol"), ModuleProtocolTxt), Row(Caption("RFOutputPower"), RFOutputPowerCom),
+                    Row(ModuleVersionLab, ModuleVersionTxt), Row(ModuleNumberLab, ModuleNumberTxt),
+                    Row(RFIDRegulationsLab, RFRegulationsCom), Line(RFIDModuleDeafultBtn, ReadRFIDModuleBtn, WriteRFIDModuleBtn)),
                 // ShiftRWPositionCom and the test fields stay out of HandlingErrorsRight: SetRFIDBtn_Click
                 // checks ShiftRWPositionCom apart, and the test fields are not settings.
-                Fill(RFIDSetupExpander, TagTypeLab, AdaptiveAntennaLab, PositionTagLab, ReadWriteAfterCutLab,
-                    NumOfValidLabelCheckbox, NumOfVoidLabelCheckbox, RfidCalibrateModeLab,
-                    Place(TagSettingsLeft, TagTypeCom, AdaptiveAntennaCom, PositionTagTxt, ReadWriteAfterCutCom,
-                        NumOfValidLabelTxt, NumOfVoidLabelTxt, RfidCalibrateModeCom, AutoCalibrationBtn),
-                    WriteRetriesLab, TryEncodingLabelsLab, LengthOfVoidPrintoutLab, VoidPrintSpeedLab, ErrorHandlingLab,
-                    Place(HandlingErrorsRight, WriteRetriesCom, TryEncodingLabelsCom, LengthOfVoidPrintoutTxt,
-                        VoidPrintSpeedCom, ErrorHandlingCom),
-                    ShiftRWPositionLab, ShiftRWPositionCom, SendBtn, TestModeCom, MemoryAreaCom, ContentsTxt,
-                    LengthByteTxt, DeafultRFIDBtn, ReadRFIDBtn, SetRFIDBtn),
-                Fill(ReadRFIDSetupExpander, TagDataTxt, MemoryBankSizeTxt, ProtocolBitsTxt, TidInformationTxt,
-                    PasswordStatusTxt, LoadReadRFIDBtn),
-                // The Wi-Fi and Ethernet checks look for the address boxes inside borders.
-                Fill(WifiModuleSettingExpander, WifiDeviceImg, WifiStatusLabel, UpdatePI_W, WifiModeCome, WifiConnectImg,
-                    WifiConnectLabel, SSIDNoteLabel, SearchAPBtn, APNameLabel, APAddressLabel, APPortNumberLabel,
-                    APSSIDLabel, AuthLabel, IPModeLabel, PrinterNameLabel, PortNumberLabel,
-                    Wrap(APTxtBorder, APTxt),
-                    Place(WifiPanelLeft, APNameTxt, APPortNoTxt, APSSIDTxt, AuthCom, IPModeCome, PrinterNameTxt, PortNoTxt),
-                    EncryLabel, PwdLabel, IPAddressLabel, GatewayLabel, MaskLabel,
-                    Place(WifiPanelRight, EncrypCom, PwdTxt, Wrap(new Border(), IPTxt), Wrap(new Border(), GatewayTxt),
-                        Wrap(new Border(), MaskTxt), DefaultWIFIBtn, TestWIFIBtn, LoadWIFIBtn, WriteWIFIBtn)),
-                Fill(BluetoothSetupExpander, BlueDeviceImg, BluetoothStatusLabel, UpdatePI_B, BlueNameTxt, BluePinTxt,
-                    QueryBTMacBtn, CompareBTBtn, DefaultBlueBtn, TestBlueBtn, LoadBlueBtn, WriteBlueBtn),
-                Fill(RS232SetupExpander, Place(RS232PanelLeft, BaudRateCom, ParityCom, FlowControlCom),
-                    Place(RS232PanelRight, DatabitsCom, StopBitsCom, DefaultRS232Btn, ReadRS232Btn, SetRS232Btn)),
-                Fill(EthernetSetupExpander, EtherDeviceImg, EthernetStatusLabel, UpdatePI_E, NetMacAddLabel,
-                    ReadMACAddressBtn, SearchDHCPIPBtn,
-                    Place(EthernetPanelLeft, NetIPModeCome, NetPrinterNameTxt, NetPortNoTxt, DHCPTimeoutTxt),
-                    NetIPLabel, NetGatewayLabel, NetMaskLabel,
-                    Place(EthernetPanelRight, Wrap(new Border(), NetIPTxt), Wrap(new Border(), NetGatewayTxt),
-                        Wrap(new Border(), NetMaskTxt), DefaultNetSettingBtn, SetMacAddressBtn, ReadNetBtn, WriteNetBtn)),
-                Fill(SettingFileExpander, LoadFileBtn, SaveFileBtn));
-            Tab(PrinterFunctionTab, Place(new WrapPanel(), RestartBtn, FactoryDefaultBtn, PrintTestPageBtn, RTCBtn,
-                CutForwardBtn, CutBackwardBtn, QueryBasBtn, EnableMStorageBtn, DiskCom, FormatDiskBtn, GetDiskInfoBtn,
-                BuzzOnBtn, BuzzOffBtn, WifiModuleBrandImg, WifiModuleBrandLab, WifiModuleBrandCom, WifiModuleBrandSetBtn,
-                WifiFreqImg, WifiFreqLab, WifiFreqCom, WifiFreqLoadBtn, WifiFreqWriteBtn, RFIDModuleBrandImg,
-                RFIDModuleBrandLab, ModuleBrandCom, ModuleBrandSetBtn, CutterImg, CutterLab, CutterOnOffCom,
-                CutterOnOffLoadBtn, CutterOnOffWriteBtn, RewinderImg, RewinderLab, RewinderOnOffCom, RewinderOnOffLoadBtn,
-                RewinderOnOffWriteBtn, TagIDSettingsImg, TagIDSettingsLab, GapDetTypeCom, GapDetTypeLoadBtn,
-                GapDetTypeWriteBtn, AutoCalibrationBtn_Copy, LabelAutoCalibrationBtn));
-            Tab(CommandToolTab, Fill(SendCommandExpander, CommandContentTxt, SendCommandBtn),
+                Fill(RFIDSetupExpander,
+                    Line(Captioned(Place(TagSettingsLeft, TagTypeCom, AdaptiveAntennaCom, PositionTagTxt, ReadWriteAfterCutCom,
+                                NumOfValidLabelTxt, NumOfVoidLabelTxt, RfidCalibrateModeCom, AutoCalibrationBtn),
+                            TagTypeLab, AdaptiveAntennaLab, PositionTagLab, ReadWriteAfterCutLab, NumOfValidLabelCheckbox,
+                            NumOfVoidLabelCheckbox, RfidCalibrateModeLab),
+                        Captioned(Place(HandlingErrorsRight, WriteRetriesCom, TryEncodingLabelsCom, LengthOfVoidPrintoutTxt,
+                                VoidPrintSpeedCom, ErrorHandlingCom),
+                            WriteRetriesLab, TryEncodingLabelsLab, LengthOfVoidPrintoutLab, VoidPrintSpeedLab, ErrorHandlingLab)),
+                    Row(ShiftRWPositionLab, ShiftRWPositionCom),
+                    Line(SendBtn, Row(Caption("TestMode"), TestModeCom), Row(Caption("MemoryArea"), MemoryAreaCom),
+                        Row(Caption("Contents"), ContentsTxt), Row(Caption("LengthByte"), LengthByteTxt)),
+                    Line(DeafultRFIDBtn, ReadRFIDBtn, SetRFIDBtn)),
+                Fill(ReadRFIDSetupExpander, Row(Caption("TagData"), TagDataTxt),
+                    Row(Caption("MemoryBankSize"), MemoryBankSizeTxt), Row(Caption("ProtocolBits"), ProtocolBitsTxt),
+                    Row(Caption("TidInformation"), TidInformationTxt), Row(Caption("PasswordStatus"), PasswordStatusTxt),
+                    LoadReadRFIDBtn),
+                // The Wi-Fi and Ethernet checks look for the address boxes inside borders. The AP
+                // address box is outside the Wi-Fi panels: no code fills it and no write reads it.
+                Fill(WifiModuleSettingExpander, Line(WifiDeviceImg, WifiStatusLabel, UpdatePI_W),
+                    Row(Caption("WifiMode"), WifiModeCome), Line(WifiConnectImg, WifiConnectLabel),
+                    Line(SSIDNoteLabel, SearchAPBtn), Row(APAddressLabel, Wrap(APTxtBorder, APTxt)),
+                    Line(Captioned(Place(WifiPanelLeft, APNameTxt, APPortNoTxt, APSSIDTxt, AuthCom, IPModeCome, PrinterNameTxt,
+                                PortNoTxt),
+                            APNameLabel, APPortNumberLabel, APSSIDLabel, AuthLabel, IPModeLabel, PrinterNameLabel, PortNumberLabel),
+                        Captioned(Place(WifiPanelRight, EncrypCom, PwdTxt, Wrap(new Border(), IPTxt), Wrap(new Border(), GatewayTxt),
+                                Wrap(new Border(), MaskTxt), DefaultWIFIBtn, TestWIFIBtn, LoadWIFIBtn, WriteWIFIBtn),
+                            EncryLabel, PwdLabel, IPAddressLabel, GatewayLabel, MaskLabel))),
+                Fill(BluetoothSetupExpander, Line(BlueDeviceImg, BluetoothStatusLabel, UpdatePI_B),
+                    Row(Caption("BlueName"), BlueNameTxt), Row(Caption("BluePin"), BluePinTxt),
+                    Line(QueryBTMacBtn, CompareBTBtn, DefaultBlueBtn, TestBlueBtn, LoadBlueBtn, WriteBlueBtn)),
+                Fill(RS232SetupExpander,
+                    Line(Captioned(Place(RS232PanelLeft, BaudRateCom, ParityCom, FlowControlCom),
+                            Caption("SerialBaudRate"), Caption("SerialParity"), Caption("SerialFlowControl")),
+                        Captioned(Place(RS232PanelRight, DatabitsCom, StopBitsCom, DefaultRS232Btn, ReadRS232Btn, SetRS232Btn),
+                            Caption("SerialDataBits"), Caption("SerialStopBits")))),
+                Fill(EthernetSetupExpander, Line(EtherDeviceImg, EthernetStatusLabel, UpdatePI_E),
+                    Line(NetMacAddLabel, ReadMACAddressBtn, SearchDHCPIPBtn),
+                    Line(Captioned(Place(EthernetPanelLeft, NetIPModeCome, NetPrinterNameTxt, NetPortNoTxt, DHCPTimeoutTxt),
+                            Caption("IPModeLabel"), Caption("PrinterNameLabel"), Caption("PortNumberLabel"), Caption("DHCPTimeout")),
+                        Captioned(Place(EthernetPanelRight, Wrap(new Border(), NetIPTxt), Wrap(new Border(), NetGatewayTxt),
+                                Wrap(new Border(), NetMaskTxt), DefaultNetSettingBtn, SetMacAddressBtn, ReadNetBtn, WriteNetBtn),
+                            NetIPLabel, NetGatewayLabel, NetMaskLabel))),
+                Fill(SettingFileExpander, Line(LoadFileBtn, SaveFileBtn)));
+            // Its negative top margin would lift it out of its line
+            RibbonSilverTailCom.VerticalAlignment = VerticalAlignment.Bottom;
+            Tab(PrinterFunctionTab,
+                Line(RestartBtn, FactoryDefaultBtn, PrintTestPageBtn, RTCBtn, CutForwardBtn, CutBackwardBtn, QueryBasBtn,
+                    EnableMStorageBtn),
+                Row(Caption("Disk"), DiskCom, FormatDiskBtn, GetDiskInfoBtn), Line(BuzzOnBtn, BuzzOffBtn),
+                Line(WifiModuleBrandImg, Row(WifiModuleBrandLab, WifiModuleBrandCom, WifiModuleBrandSetBtn)),
+                Line(WifiFreqImg, Row(WifiFreqLab, WifiFreqCom, WifiFreqLoadBtn, WifiFreqWriteBtn)),
+                Line(RFIDModuleBrandImg, Row(RFIDModuleBrandLab, ModuleBrandCom, ModuleBrandSetBtn)),
+                Line(CutterImg, Row(CutterLab, CutterOnOffCom, CutterOnOffLoadBtn, CutterOnOffWriteBtn)),
+                Line(RewinderImg, Row(RewinderLab, RewinderOnOffCom, RewinderOnOffLoadBtn, RewinderOnOffWriteBtn)),
+                Line(TagIDSettingsImg, Row(TagIDSettingsLab, GapDetTypeCom, GapDetTypeLoadBtn, GapDetTypeWriteBtn)),
+                Line(AutoCalibrationBtn_Copy, LabelAutoCalibrationBtn));
+            Tab(CommandToolTab, Fill(SendCommandExpander, Row(Caption("Command"), CommandContentTxt, SendCommandBtn)),
                 Fill(SendFileExpander, SendFileBtn));
             Tab(FileManagerTab,
-                Fill(ReadListExpander, FileContentTxt, lvUsers1, DramRadio, FlashRadio, NandRadio, LoadFileListBtn,
-                    DeleteFileListBtn, FileNameTxt1, FileNameTxt2),
-                Fill(LoadListExpander, FileNameTxt, FileSizeTxt, MemoryCom, SelectFileBtn, UploadFileBtn));
+                Fill(ReadListExpander, Row(Caption("Contents"), FileContentTxt), lvUsers1,
+                    Line(DramRadio, FlashRadio, NandRadio, LoadFileListBtn, DeleteFileListBtn),
+                    Row(Caption("FileName"), FileNameTxt1), Row(Caption("FileName"), FileNameTxt2)),
+                Fill(LoadListExpander, Row(Caption("FileName"), FileNameTxt), Row(Caption("FileSize"), FileSizeTxt),
+                    Row(Caption("Memory"), MemoryCom), Line(SelectFileBtn, UploadFileBtn)));
+            // Each test is a stack of lines, the memory bank first, then one line for each option: its
+            // check box and its fields. Beside the stack stand the test's results and its buttons,
+            // as the margins that UHFUI sets expect.
             Tab(RFIDTestTab,
-                Fill(UHFGen2TestExpander, WriteDataUnlockCheckbox, WriteDataCheckbox, WriteDataLockCheckbox,
-                    WriteDataMemoryBankGen2Com, StartingBlockLab, StartingBlockTxt, WriteDataUnlockCom, UnlockAccessPwdLab,
-                    WriteDataUnlockPwdTxt, WriteDataTxt, WriteProtocolCtrlCheckbox, WriteProtocolCtrlTextblock,
-                    WriteDataLockCom, LockAccessPwdLab, WriteDataLockPwdTxt, WriteDataResultGen2Lab,
-                    WriteDataUnlockResultTxt, WriteDataResultTxt, WriteDataLockResultTxt, WriteDataGen2Btn,
-                    WriteAccessLockCheckbox, ReadDataMemoryBankCom, StartingBlockReadGen2Lab, StartingBlockReadGen2Txt,
-                    NumberOfCharactersReadTxt, ReadDataGen2Txt, ReadDataResultGen2Lab, ReadDataResultGen2Txt, FeedBtn,
-                    ReadDataGen2Btn, SetAccessPwdUnlockCheckbox, SetAccessPwdCheckbox, SetAccessPwdLockCheckbox,
-                    SetAccessPwdUnlockCom, SetAccessPwdUnlockPwdTxt, WriteAccessPwdTxt, SetAccessPwdLockCom,
-                    SetAccessPwdLockPwdTxt, ReturnResult2, UnlockResultTxt1, WriteAccessPwdResultTxt, LockResultTxt1,
-                    WriteUHFBtn1, OldAccessPasswordCheckbox, OldAccessPwdTxt1, ReturnAccessPasswordLab, ReturnAccessPwdTxt,
-                    ReturnResult3, ReadAccessPwdResultTxt, LoadUHFBtn1, KillUnlockCheckbox, WriteKillPasswordCheckbox,
-                    KillLockCheckbox, KillUnlockCom, KillOldAccessPwdTxt, WriteKillPwdTxt, KillLockCom,
-                    KillNewAccessPwdTxt, KillReturnResult, KillUnlockResultTxt, WriteKillPwdResultTxt, KillLockResultTxt,
-                    KillWriteUHFBtn, OldAccessPasswordCheckbox1, OldAccessPwdTxt2, ReturnKillPasswordLab,
-                    ReturnKillPwdTxt, ReturnResult4, KillResultTxt, LoadUHFBtn2, KillPwdTxt1, ReturnResultRemoveTag,
-                    KillResultTxt1, SendUHFBtn),
-                Fill(UHFGJBTestExpander, SetWritePwdCheckbox, SetReadPwdCheckbox, SetStatusPwdCheckbox,
-                    SetRemovePwdCheckbox, OldSetWritePwdTxt, NewSetWritePwdTxt, OldSetReadPwdTxt, NewSetReadPwdTxt,
-                    OldSetStatusPwdTxt, NewSetStatusPwdTxt, OldSetRemovePwdTxt, NewSetRemovePwdTxt, ReturnResultGJB1,
-                    SetWritePwdResultTxt, SetReadPwdResultTxt, SetStatusPwdResultTxt, SetRemovePwdResultTxt, WriteGJB1Btn,
-                    StatusMemoryBankCom, StatusPwdGJBTxt, StatusCom, StatusReturnResultGJB, StatusGJBResultTxt,
-                    SetStatusGJBBtn, WriteDataMemoryBankCom, StartingBlockGJBLab, StartingBlockGJBTxt, WritePwdGJBTxt,
-                    WriteDataGJBTxt, ReturnResultGJB2, WriteDataGJBResultTxt, WriteGJB2Btn, ReadDataMemoryBankGJBCom,
-                    ReadStartingBlockGJBLab, ReadStartingBlockGJBTxt, NumberOfCharactersReadGJBTxt, ReadPwdGJBTxt,
-                    ReadDataGJBTxt, ReturnResultGJB3, ReadDataResultGJBTxt, FeedGJBBtn, ReadDataGJBBtn, KillPwdGJBTxt,
-                    ReturnResultRemoveTagGJB, KillResultGJBTxt, SendGJBBtn));
+                Fill(UHFGen2TestExpander,
+                    Line(Stack(
+                            Row(Caption("MemoryBank"), Stack(WriteDataMemoryBankGen2Com, StartingBlockLab), StartingBlockTxt),
+                            Line(WriteDataUnlockCheckbox, Stack(WriteDataUnlockCom, UnlockAccessPwdLab), WriteDataUnlockPwdTxt),
+                            Line(WriteDataCheckbox, WriteDataTxt, WriteProtocolCtrlCheckbox, WriteProtocolCtrlTextblock),
+                            Line(WriteDataLockCheckbox, Stack(WriteDataLockCom, LockAccessPwdLab), WriteDataLockPwdTxt)),
+                        Results(WriteDataResultGen2Lab, WriteDataUnlockResultTxt, WriteDataResultTxt, WriteDataLockResultTxt),
+                        WriteDataGen2Btn, WriteAccessLockCheckbox),
+                    Line(Stack(
+                            Line(Row(Caption("MemoryBank"),
+                                    Stack(ReadDataMemoryBankCom, StartingBlockReadGen2Lab, StartingBlockReadGen2Txt)),
+                                Row(Caption("NumberOfCharacters"), NumberOfCharactersReadTxt)),
+                            Row(Caption("ReadData"), ReadDataGen2Txt)),
+                        Results(ReadDataResultGen2Lab, ReadDataResultGen2Txt), Stack(FeedBtn, ReadDataGen2Btn)),
+                    Line(Stack(
+                            Line(SetAccessPwdUnlockCheckbox, SetAccessPwdUnlockCom,
+                                Row(Caption("UnlockAccessPwdLab"), SetAccessPwdUnlockPwdTxt)),
+                            Line(SetAccessPwdCheckbox, WriteAccessPwdTxt),
+                            Line(SetAccessPwdLockCheckbox, SetAccessPwdLockCom,
+                                Row(Caption("LockAccessPwdLab"), SetAccessPwdLockPwdTxt))),
+                        Results(ReturnResult2, UnlockResultTxt1, WriteAccessPwdResultTxt, LockResultTxt1), WriteUHFBtn1),
+                    Line(OldAccessPasswordCheckbox, Stack(OldAccessPwdTxt1, ReturnAccessPasswordLab, ReturnAccessPwdTxt),
+                        Results(ReturnResult3, ReadAccessPwdResultTxt), LoadUHFBtn1),
+                    Line(Stack(
+                            Line(KillUnlockCheckbox, KillUnlockCom, Row(Caption("UnlockAccessPwdLab"), KillOldAccessPwdTxt)),
+                            Line(WriteKillPasswordCheckbox, WriteKillPwdTxt),
+                            Line(KillLockCheckbox, KillLockCom, Row(Caption("LockAccessPwdLab"), KillNewAccessPwdTxt))),
+                        Results(KillReturnResult, KillUnlockResultTxt, WriteKillPwdResultTxt, KillLockResultTxt),
+                        KillWriteUHFBtn),
+                    Line(OldAccessPasswordCheckbox1, Stack(OldAccessPwdTxt2, ReturnKillPasswordLab, ReturnKillPwdTxt),
+                        Results(ReturnResult4, KillResultTxt), LoadUHFBtn2),
+                    Line(Row(Caption("SetRemovePwdCheckbox"), KillPwdTxt1), Results(ReturnResultRemoveTag, KillResultTxt1),
+                        SendUHFBtn)),
+                Fill(UHFGJBTestExpander,
+                    Line(Stack(
+                            Line(SetWritePwdCheckbox, Row(Caption("OldPassword"), OldSetWritePwdTxt),
+                                Row(Caption("NewPassword"), NewSetWritePwdTxt)),
+                            Line(SetReadPwdCheckbox, Row(Caption("OldPassword"), OldSetReadPwdTxt),
+                                Row(Caption("NewPassword"), NewSetReadPwdTxt)),
+                            Line(SetStatusPwdCheckbox, Row(Caption("OldPassword"), OldSetStatusPwdTxt),
+                                Row(Caption("NewPassword"), NewSetStatusPwdTxt)),
+                            Line(SetRemovePwdCheckbox, Row(Caption("OldPassword"), OldSetRemovePwdTxt),
+                                Row(Caption("NewPassword"), NewSetRemovePwdTxt))),
+                        Results(ReturnResultGJB1, SetWritePwdResultTxt, SetReadPwdResultTxt, SetStatusPwdResultTxt,
+                            SetRemovePwdResultTxt),
+                        WriteGJB1Btn),
+                    Line(Row(Caption("MemoryBank"), StatusMemoryBankCom), Row(Caption("PwdLabel"), StatusPwdGJBTxt),
+                        Row(Caption("Status"), StatusCom), Results(StatusReturnResultGJB, StatusGJBResultTxt), SetStatusGJBBtn),
+                    Line(Stack(
+                            Row(Caption("MemoryBank"), Stack(WriteDataMemoryBankCom, StartingBlockGJBLab), StartingBlockGJBTxt),
+                            Row(Caption("PwdLabel"), WritePwdGJBTxt), Row(Caption("WriteDataCheckbox"), WriteDataGJBTxt)),
+                        Results(ReturnResultGJB2, WriteDataGJBResultTxt), WriteGJB2Btn),
+                    Line(Stack(
+                            Line(Row(Caption("MemoryBank"), Stack(ReadDataMemoryBankGJBCom, ReadStartingBlockGJBLab),
+                                    ReadStartingBlockGJBTxt),
+                                Row(Caption("NumberOfCharacters"), NumberOfCharactersReadGJBTxt)),
+                            Row(Caption("PwdLabel"), ReadPwdGJBTxt), Row(Caption("ReadData"), ReadDataGJBTxt)),
+                        Results(ReturnResultGJB3, ReadDataResultGJBTxt), Stack(FeedGJBBtn, ReadDataGJBBtn)),
+                    Line(Row(Caption("SetRemovePwdCheckbox"), KillPwdGJBTxt), Results(ReturnResultRemoveTagGJB, KillResultGJBTxt),
+                        SendGJBBtn)));
+            // A GPIO row: its check box, then each field with its caption
+            StackPanel Gpo(CheckBox box, ComboBox signal, TextBox delay0, TextBox pulse0, TextBox delay1, TextBox pulse1,
+                ComboBox condition)
+            {
+                return Line(box, Row(Caption("SignalState"), signal), Row(Caption("Delay0"), delay0),
+                    Row(Caption("Pulse0"), pulse0), Row(Caption("Delay1"), delay1), Row(Caption("Pulse1"), pulse1),
+                    Row(Caption("Condition"), condition));
+            }
+            StackPanel Gpi(CheckBox box, ComboBox signal, TextBox pulse, ComboBox function, TextBox value, Label unit)
+            {
+                return Line(box, Row(Caption("SignalState"), signal), Row(Caption("Pulse"), pulse),
+                    Row(Caption("GPIFunction"), function), Row(Caption("GPIValue"), value, unit));
+            }
             Tab(GPIOSettingTab, Fill(GPIOTestExpander,
-                GPO1Checkbox, SignalStateGPO1Com, delay0GPO1Txt, pulse0GPO1Txt, delay1GPO1Txt, pulse1GPO1Txt, ConditionGPO1Com,
-                GPO2Checkbox, SignalStateGPO2Com, delay0GPO2Txt, pulse0GPO2Txt, delay1GPO2Txt, pulse1GPO2Txt, ConditionGPO2Com,
-                GPO3Checkbox, SignalStateGPO3Com, delay0GPO3Txt, pulse0GPO3Txt, delay1GPO3Txt, pulse1GPO3Txt, ConditionGPO3Com,
-                GPO4Checkbox, SignalStateGPO4Com, delay0GPO4Txt, pulse0GPO4Txt, delay1GPO4Txt, pulse1GPO4Txt, ConditionGPO4Com,
-                GPO5Checkbox, SignalStateGPO5Com, delay0GPO5Txt, pulse0GPO5Txt, delay1GPO5Txt, pulse1GPO5Txt, ConditionGPO5Com,
-                GPO6Checkbox, SignalStateGPO6Com, delay0GPO6Txt, pulse0GPO6Txt, delay1GPO6Txt, pulse1GPO6Txt, ConditionGPO6Com,
-                GPO7Checkbox, SignalStateGPO7Com, delay0GPO7Txt, pulse0GPO7Txt, delay1GPO7Txt, pulse1GPO7Txt, ConditionGPO7Com,
-                GPODeafultBtn, LoadAllGPOBtn, SetGPOBtn,
-                GPI1Checkbox, SignalStateGPI1Com, pulseGPI1Txt, ConditionGPI1Com, GPI1UnitTxt, GPI1UnitLab,
-                GPI2Checkbox, SignalStateGPI2Com, pulseGPI2Txt, ConditionGPI2Com, GPI2UnitTxt, GPI2UnitLab,
-                GPI3Checkbox, SignalStateGPI3Com, pulseGPI3Txt, ConditionGPI3Com, GPI3UnitTxt, GPI3UnitLab,
-                GPI4Checkbox, SignalStateGPI4Com, pulseGPI4Txt, ConditionGPI4Com, GPI4UnitTxt, GPI4UnitLab,
-                GPIDeafultBtn, LoadAllGPIBtn, SetGPIBtn));
+                Gpo(GPO1Checkbox, SignalStateGPO1Com, delay0GPO1Txt, pulse0GPO1Txt, delay1GPO1Txt, pulse1GPO1Txt, ConditionGPO1Com),
+                Gpo(GPO2Checkbox, SignalStateGPO2Com, delay0GPO2Txt, pulse0GPO2Txt, delay1GPO2Txt, pulse1GPO2Txt, ConditionGPO2Com),
+                Gpo(GPO3Checkbox, SignalStateGPO3Com, delay0GPO3Txt, pulse0GPO3Txt, delay1GPO3Txt, pulse1GPO3Txt, ConditionGPO3Com),
+                Gpo(GPO4Checkbox, SignalStateGPO4Com, delay0GPO4Txt, pulse0GPO4Txt, delay1GPO4Txt, pulse1GPO4Txt, ConditionGPO4Com),
+                Gpo(GPO5Checkbox, SignalStateGPO5Com, delay0GPO5Txt, pulse0GPO5Txt, delay1GPO5Txt, pulse1GPO5Txt, ConditionGPO5Com),
+                Gpo(GPO6Checkbox, SignalStateGPO6Com, delay0GPO6Txt, pulse0GPO6Txt, delay1GPO6Txt, pulse1GPO6Txt, ConditionGPO6Com),
+                Gpo(GPO7Checkbox, SignalStateGPO7Com, delay0GPO7Txt, pulse0GPO7Txt, delay1GPO7Txt, pulse1GPO7Txt, ConditionGPO7Com),
+                Line(GPODeafultBtn, LoadAllGPOBtn, SetGPOBtn),
+                Gpi(GPI1Checkbox, SignalStateGPI1Com, pulseGPI1Txt, ConditionGPI1Com, GPI1UnitTxt, GPI1UnitLab),
+                Gpi(GPI2Checkbox, SignalStateGPI2Com, pulseGPI2Txt, ConditionGPI2Com, GPI2UnitTxt, GPI2UnitLab),
+                Gpi(GPI3Checkbox, SignalStateGPI3Com, pulseGPI3Txt, ConditionGPI3Com, GPI3UnitTxt, GPI3UnitLab),
+                Gpi(GPI4Checkbox, SignalStateGPI4Com, pulseGPI4Txt, ConditionGPI4Com, GPI4UnitTxt, GPI4UnitLab),
+                Line(GPIDeafultBtn, LoadAllGPIBtn, SetGPIBtn)));
         }
 
         /// <summary>
@@ -1176,11 +1273,11 @@ namespace PirnterUtility
         }
 
         /// <summary>
-        /// Fills the expander with the section's controls and returns it.
+        /// Fills the expander with the section's lines, one under another, and returns it.
         /// </summary>
         private static Expander Fill(Expander expander, params UIElement[] children)
         {
-            expander.Content = Place(new WrapPanel(), children);
+            expander.Content = Place(new StackPanel(), children);
             return expander;
         }
 
@@ -1200,6 +1297,94 @@ namespace PirnterUtility
             Label label = new Label();
             label.SetResourceReference(ContentProperty, key);
             return label;
+        }
+
+        /// <summary>
+        /// Controls one under another.
+        /// </summary>
+        private static StackPanel Stack(params UIElement[] children)
+        {
+            return (StackPanel)Place(new StackPanel(), children);
+        }
+
+        /// <summary>
+        /// Controls side by side, each centred on the line.
+        /// </summary>
+        private static StackPanel Line(params UIElement[] children)
+        {
+            StackPanel line = (StackPanel)Place(new StackPanel { Orientation = Orientation.Horizontal }, children);
+            foreach (FrameworkElement child in line.Children)
+                child.VerticalAlignment = VerticalAlignment.Center;
+            return line;
+        }
+
+        /// <summary>
+        /// A field with its caption on its left, and the controls that follow it on its line.
+        /// </summary>
+        private static StackPanel Row(Control caption, FrameworkElement field, params UIElement[] more)
+        {
+            Follow(caption, field);
+            return Line(new UIElement[] { caption, field }.Concat(more).ToArray());
+        }
+
+        /// <summary>
+        /// The panel with a column of captions on its left, one for each of its children in
+        /// order (an empty one for a button), so the panel keeps its fields as direct children.
+        /// </summary>
+        private static StackPanel Captioned(Panel panel, params Control[] captions)
+        {
+            StackPanel column = new StackPanel();
+            for (int i = 0; i < panel.Children.Count; i++)
+            {
+                Control caption = i < captions.Length ? captions[i] : new Label();
+                Follow(caption, (FrameworkElement)panel.Children[i]);
+                column.Children.Add(caption);
+            }
+            return (StackPanel)Place(new StackPanel { Orientation = Orientation.Horizontal }, column, panel);
+        }
+
+        /// <summary>
+        /// A column of results under the test's result link, each result box with its caption.
+        /// </summary>
+        private static StackPanel Results(TextBlock link, params TextBox[] results)
+        {
+            StackPanel column = Stack(link);
+            foreach (TextBox result in results)
+                column.Children.Add(Row(Caption("ResultLink"), result));
+            // Room for the negative left margins of the link and of the button after the column
+            column.Margin = new Thickness(10, 0, 10, 0);
+            return column;
+        }
+
+        /// <summary>
+        /// Keeps the caption on its field's line: it takes the field's height, top and bottom
+        /// margin and visibility (a border's child's), so it moves and hides with the field.
+        /// </summary>
+        private static void Follow(Control caption, FrameworkElement field)
+        {
+            // The right padding takes the small negative left margins of the result boxes
+            caption.Padding = new Thickness(5, 0, 10, 0);
+            caption.VerticalContentAlignment = VerticalAlignment.Center;
+            caption.SetBinding(HeightProperty, new Binding("ActualHeight") { Source = field });
+            caption.SetBinding(MarginProperty, new Binding("Margin") { Source = field, Converter = new VerticalMargin() });
+            caption.SetBinding(VisibilityProperty, new Binding("Visibility") { Source = (field as Border)?.Child ?? field });
+        }
+
+        /// <summary>
+        /// A field's top and bottom margin, for the caption beside it.
+        /// </summary>
+        private class VerticalMargin : IValueConverter
+        {
+            public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+            {
+                Thickness margin = (Thickness)value;
+                return new Thickness(0, margin.Top, 0, margin.Bottom);
+            }
+
+            public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+            {
+                throw new NotSupportedException();
+            }
         }
         #endregion
     }

@@ -359,6 +359,8 @@ namespace PirnterUtility
 
             window.WindowStartupLocation = System.Windows.WindowStartupLocation.CenterScreen;
             window.Owner = this;
+            // The theme's window look: its implicit style reaches the Window type alone
+            window.SetResourceReference(StyleProperty, typeof(Window));
 
             // The dictionary file is named from the current Resourecs value, and the URI text ends
             // with a trailing space before the closing quote.

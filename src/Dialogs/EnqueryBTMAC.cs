@@ -15,7 +15,7 @@ namespace PirnterUtility
         {
             BtMaceTxt.IsReadOnly = true;
             BtMaceTxt.Width = 150;
-            DialogLayout.Build(this, "EnqueryBTMACTitle", BtMaceTxt,
+            DialogLayout.Build(this, "EnqueryBTMACTitle", DialogLayout.Row(DialogLayout.Caption("NetMacAddLabel"), BtMaceTxt),
                 DialogLayout.KeyButton("OK", (sender, e) => Close()));
         }
     }
