@@ -346,7 +346,8 @@ namespace PirnterUtility.Tool
 
             // A reply belongs to the command just sent: what an earlier one left is dropped
             while (ReadUSB(new byte[4096], 0, 4096, 50) > 0) { }
-            if (Transfer(true, data, 0, data.Length, ReplyTimeout) != data.Length)
+            // The write waits until the printer has taken all of it
+            if (Transfer(true, data, 0, data.Length, Timeout.Infinite) != data.Length)
             {
                 Console.WriteLine("USB write failed: " + Marshal.GetLastWin32Error());
                 isReceiveData = true;
