@@ -530,14 +530,14 @@ namespace PirnterUtility
             items = new List<FileListItems>();
             lvUsers1.ItemsSource = null;
             string text = null;
-            for (int i = addFBLen; i < (buffer.Length + addFBLen); i++)
+            for (int i = addFBLen; i < buffer.Length; i++)
             {
                 text += Convert.ToChar(buffer[i]);
             }
             if (text.Contains("FB:1\r\n") == false)
             {
                 text = null;
-                for (int i = addFBLen; i < (buffer.Length + addFBLen); i++)
+                for (int i = addFBLen; i < buffer.Length; i++)
                 {
                     if (text == "FB:")
                     {

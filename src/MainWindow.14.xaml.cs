@@ -242,11 +242,9 @@ namespace PirnterUtility
                 int MergedDictionariesCount = this.Resources.MergedDictionaries.Count;
                 if (MergedDictionariesCount > 0)
                 {
-                    // The loop starts at 1, so the dictionary at index 0 is always kept. Removing
-                    // entries shifts later ones down while i keeps rising and the count stays
-                    // fixed, so once more than one dictionary follows the first, some are skipped
-                    // and RemoveAt can run past the end of the list.
-                    for (int i = 1; i < MergedDictionariesCount; i++)
+                    // The loop stops at 1, so the dictionary at index 0 is always kept. It runs
+                    // from the end, so removing an entry shifts none that are still to go.
+                    for (int i = MergedDictionariesCount - 1; i >= 1; i--)
                     {
                         this.Resources.MergedDictionaries.RemoveAt(i);
                     }

@@ -232,6 +232,7 @@ namespace PirnterUtility
             RegistryKey installedVersions = rkLocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\NET Framework Setup\\NDP");
             bool findFramework4 = false;
             string[] versionNames = installedVersions.GetSubKeyNames();
+            installedVersions.Close();
             foreach(string versionName in versionNames)
             {
                 if(versionName == "v4")
@@ -777,10 +778,11 @@ namespace PirnterUtility
         //文字框驗證只接受數字
         private void NumberValidationTextBox(object sender, TextCompositionEventArgs e)
         {
-            // The pattern is tested on each typed piece alone, not on the resulting text. So a "-"
-            // is accepted at any position, and only a second "." is refused.
+            // The pattern is tested on the text the box would hold, so a "-" is accepted only at
+            // the start, and a second "." is refused.
+            TextBox box = (TextBox)sender;
             Regex regex = new Regex("^-{0,1}\\d*(?:\\.[0-9]*)?$"); //regex that matches allows to add . (dot) and - (minus) in text box
-            if (regex.IsMatch(e.Text))
+            if (regex.IsMatch(box.Text.Remove(box.SelectionStart, box.SelectionLength).Insert(box.SelectionStart, e.Text)))
             {
                 //prevent allow to enter dot if text already contains it
                 if (e.Text == "." && ((TextBox)sender).Text.Contains(e.Text))

@@ -367,12 +367,11 @@ namespace PirnterUtility
             ResourceDictionary langRd = Application.LoadComponent(new Uri(@"Language\" + Resourecs + ".xaml ", UriKind.Relative)) as ResourceDictionary;
             int countRD = window.Resources.MergedDictionaries.Count;
 
-            // This keeps merged dictionary 0 and aims to drop the rest before the language
-            // dictionary is added. Removing by index while i grows shifts the list, so with three
-            // or more entries some are skipped.
+            // This keeps merged dictionary 0 and drops the rest, from the end, before the language
+            // dictionary is added.
             if (countRD > 0)
             {
-                for (int i = 1; i < countRD; i++)
+                for (int i = countRD - 1; i >= 1; i--)
                 {
                     window.Resources.MergedDictionaries.RemoveAt(i);
                 }

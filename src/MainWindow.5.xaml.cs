@@ -652,7 +652,7 @@ namespace PirnterUtility
 					if (UnitChange.PrinterDPI == 0)
 					{
 						//取得DPI，才可以讀取所有設定
-						SocketConnectAndSendCmd("E", "PI", "&GET,PI,W,s\r\n", "&GET,PI,W,d\r\n", false);
+						SocketConnectAndSendCmd("E", "PI", "&GET,PI,E,s\r\n", "&GET,PI,E,d\r\n", false);
 					}
 					SocketConnectAndSendCmd("E", "RFM", "&GET,RFM,E,s\r\n", "&GET,RFM,E,d\r\n", false);//一次執行的指令
 					break;
@@ -868,14 +868,19 @@ namespace PirnterUtility
 		/// <param name="e"></param>
 		private void ReadDataUHFBtn_Click(object sender, RoutedEventArgs e)
 		{
-			// All three fields must be filled. int.Parse below still throws on text that is not a
-			// whole number, such as a blank or a decimal.
+			// All three fields must be filled, and the character count and starting block must be
+			// whole numbers.
 			if (ReadDataMemoryBankCom.SelectedIndex != -1 && NumberOfCharactersReadTxt.Text != "" && StartingBlockReadGen2Txt.Text != "")
 			{
 
 				//先寫字串數量判斷
 				//字串數量需為2的倍數，否則無法讀取字串
-				if (int.Parse(NumberOfCharactersReadTxt.Text) % 2 != 0)
+				if (!int.TryParse(NumberOfCharactersReadTxt.Text, out int charCount) || !short.TryParse(StartingBlockReadGen2Txt.Text, out _))
+				{
+					MessageBox.Show(FindResource("ErrorFormat") as string);
+					return;
+				}
+				if (charCount % 2 != 0)
 				{
 					MessageBox.Show(FindResource("Char2MultipleLen") as string);
 					return;

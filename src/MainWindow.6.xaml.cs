@@ -51,6 +51,11 @@ namespace PirnterUtility
                         {
                             isEmpty = true;
                         }
+                        else if (!short.TryParse(StartingBlockTxt.Text, out _))
+                        {
+                            isLengthOut = true;
+                            MessageBox.Show(this.FindResource("ErrorFormat") as string);
+                        }
                         else if (WriteDataTxt.Text != "Please input Hex format." && WriteDataTxt.Text != "请输入Hex格式" && WriteDataTxt.Text != "請輸入Hex格式" && WriteDataTxt.Text.Length % 4 != 0)
                         {
                             isLengthOut = true;
@@ -86,8 +91,9 @@ namespace PirnterUtility
                         }
                     }
 
-                    // Every ticked option is validated before anything is sent; a length error has
-                    // already shown its own hint, so only the empty case needs a message here.
+                    // Every ticked option is validated before anything is sent; a length or format
+                    // error has already shown its own hint, so only the empty case needs a message
+                    // here.
                     if (!isEmpty && !isLengthOut)
                     {
                         // Each transport sends the same three-step sequence; the letter after the

@@ -324,9 +324,10 @@ namespace PirnterUtility
         private void LoadFileBtn_Click(object sender, RoutedEventArgs e)
         {
             IFormatter ifor = new BinaryFormatter();
+            Stream streamFileInfo = null;
             try
             {
-                Stream streamFileInfo = new FileStream("SettingFile.gns", FileMode.Open, FileAccess.Read, FileShare.Read);
+                streamFileInfo = new FileStream("SettingFile.gns", FileMode.Open, FileAccess.Read, FileShare.Read);
                 if (!(streamFileInfo.Length == 0))
                 {
                     UnitCom.SelectedIndex = 0;
@@ -351,6 +352,14 @@ namespace PirnterUtility
             catch (FileNotFoundException)
             {
                 System.Windows.MessageBox.Show((string)this.FindResource("NotFoundSettingFile"));
+            }
+            catch (Exception ex) when (ex is SerializationException || ex is InvalidCastException)
+            {
+                System.Windows.MessageBox.Show((string)this.FindResource("LoadFail"));
+            }
+            finally
+            {
+                streamFileInfo?.Close();
             }
 
         }

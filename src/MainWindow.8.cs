@@ -22,7 +22,12 @@ namespace PirnterUtility
                     MessageBox.Show(FindResource("HintPwd8Len") as string);
                     return;
                 }
-                else if (int.Parse(NumberOfCharactersReadGJBTxt.Text) % 2 != 0)
+                else if (!int.TryParse(NumberOfCharactersReadGJBTxt.Text, out int charCount))
+                {
+                    MessageBox.Show(FindResource("ErrorFormat") as string);
+                    return;
+                }
+                else if (charCount % 2 != 0)
                 {
                     MessageBox.Show(FindResource("Char2MultipleLen") as string);
                     return;
