@@ -623,7 +623,7 @@ namespace PirnterUtility
                     if (portlist[i] == portlist[j])
                     {
                         //有時候會顯示兩個相同的com名稱 所以要去掉一個
-                        portlist.Remove(portlist[i]);
+                        portlist.RemoveAt(j--);
                     }
 
                 }

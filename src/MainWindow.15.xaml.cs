@@ -408,24 +408,25 @@ namespace PirnterUtility
             else
             {
                 // IndexOf starting at the last character returns 1 only when that two-character
-                // string ends with the given letter. A trailing A, C or E is replaced by the digit
-                // or letter just below it. Any other octet containing a letter is kept as is.
-                if ((mac_1.IndexOf("A", mac_1.Length - 1)) == 1)
+                // string ends with the given letter. A trailing B, D or F (odd) is replaced by the
+                // letter just below it, so the octet becomes even as in the digit branch. Any other
+                // octet containing a letter is kept as is.
+                if ((mac_1.IndexOf("B", mac_1.Length - 1)) == 1)
                 {
-                    mac_1 = (mac_1.Remove((mac_1.Length - 1), 1)) + "9";
+                    mac_1 = (mac_1.Remove((mac_1.Length - 1), 1)) + "A";
                 }
-                else if ((mac_1.IndexOf("C", mac_1.Length - 1)) == 1)
+                else if ((mac_1.IndexOf("D", mac_1.Length - 1)) == 1)
                 {
-                    mac_1 = (mac_1.Remove((mac_1.Length - 1), 1)) + "B";
+                    mac_1 = (mac_1.Remove((mac_1.Length - 1), 1)) + "C";
                 }
-                else if ((mac_1.IndexOf("E", mac_1.Length - 1)) == 1)
+                else if ((mac_1.IndexOf("F", mac_1.Length - 1)) == 1)
                 {
-                    mac_1 = (mac_1.Remove((mac_1.Length - 1), 1)) + "D";
+                    mac_1 = (mac_1.Remove((mac_1.Length - 1), 1)) + "E";
                 }
             }
 
             // Only the first adapter of type Ethernet is used. Wireless and other adapter types
-            // are skipped.
+            // are skipped; with no Ethernet adapter the setting fails and this returns null.
             NetworkInterface[] adapters = NetworkInterface.GetAllNetworkInterfaces();
             string address = null;
             foreach (NetworkInterface adapter in adapters)
@@ -435,6 +436,11 @@ namespace PirnterUtility
                     address = BitConverter.ToString(adapter.GetPhysicalAddress().GetAddressBytes());
                     break;
                 }
+            }
+            if (address == null)
+            {
+                System.Windows.MessageBox.Show(this.FindResource("SetFail") as String);
+                return null;
             }
             // BitConverter yields "AA-BB-CC-DD-EE-FF"; dropping the dashes leaves twelve hex
             // characters.
@@ -479,9 +485,8 @@ namespace PirnterUtility
                     {
                         isNullColumn = true;
                     }
-                    // Only the old password is checked for eight characters (32 bits as hex). A
-                    // new password only has to be non-empty.
-                    if (OldSetWritePwdTxt.Text.Length != 8)//add for uhf rev:0321
+                    // Both passwords must have eight characters (32 bits as hex).
+                    if (OldSetWritePwdTxt.Text.Length != 8 || NewSetWritePwdTxt.Text.Length != 8)//add for uhf rev:0321
                     {
                         isHex8Column = true;
                     }
@@ -492,7 +497,7 @@ namespace PirnterUtility
                     {
                         isNullColumn = true;
                     }
-                    if (OldSetReadPwdTxt.Text.Length != 8)//add for uhf rev:0321
+                    if (OldSetReadPwdTxt.Text.Length != 8 || NewSetReadPwdTxt.Text.Length != 8)//add for uhf rev:0321
                     {
                         isHex8Column = true;
                     }
@@ -503,7 +508,7 @@ namespace PirnterUtility
                     {
                         isNullColumn = true;
                     }
-                    if (OldSetStatusPwdTxt.Text.Length != 8)//add for uhf rev:0321
+                    if (OldSetStatusPwdTxt.Text.Length != 8 || NewSetStatusPwdTxt.Text.Length != 8)//add for uhf rev:0321
                     {
                         isHex8Column = true;
                     }
@@ -514,7 +519,7 @@ namespace PirnterUtility
                     {
                         isNullColumn = true;
                     }
-                    if (OldSetRemovePwdTxt.Text.Length != 8)//add for uhf rev:0321
+                    if (OldSetRemovePwdTxt.Text.Length != 8 || NewSetRemovePwdTxt.Text.Length != 8)//add for uhf rev:0321
                     {
                         isHex8Column = true;
                     }

@@ -62,8 +62,9 @@ namespace PirnterUtility
                     else if (dataType == "SetMac")
                     {
                         // The MAC list must be collected before getCmdArray builds the command
-                        // from it.
+                        // from it. Null means no address could be made, and its message is shown.
                         macArray = collectMacAddress();
+                        if (macArray == null) return;
                         cmdArr = getCmdArray();
                         USBConnect.USBSendCMD(dataType, cmdArr, dataCmd, null, null, false);
                         // This branch waits on USBConnect.isReceiveData rather than on the value
