@@ -16,11 +16,12 @@ namespace PirnterUtility.Tool
             {
                 if (bytes.Length < size)
                 {
-                    buffer = Marshal.AllocHGlobal(bytes.Length);
+                    // A short reply fills the start of a whole struct; the rest reads as zero
+                    buffer = Marshal.AllocHGlobal(size);
                     Marshal.Copy(bytes, 0, buffer, bytes.Length);
-                    for (int i = 0; i < bytes.Length; i++)
+                    for (int i = 0; i < size; i++)
                     {
-                        Marshal.WriteByte(buffer, i, bytes[i]);
+                        Marshal.WriteByte(buffer, i, i < bytes.Length ? bytes[i] : (byte)0);
                     }
                     return Marshal.PtrToStructure(buffer, type);
                 }
@@ -88,11 +89,12 @@ namespace PirnterUtility.Tool
 
         public static byte[] StringToHexToByteArray(string datastring)
         {
-            string dataString_new = string.Concat(datastring.Split('.').Select(x => int.Parse(x).ToString("X2")));
-            var afterConvert = dataString_new.Replace(" ", "");
             byte[] mSendBytes = null;
             try
             {
+                // Each part is one byte, so a part that is not a number from 0 to 255 is refused
+                string dataString_new = string.Concat(datastring.Split('.').Select(x => byte.Parse(x).ToString("X2")));
+                var afterConvert = dataString_new.Replace(" ", "");
                 mSendBytes = Enumerable.Range(0, afterConvert.Length).Where(x => x % 2 == 0).Select(x => Convert.ToByte(afterConvert.Substring(x, 2), 16)).ToArray();
             }
             catch (Exception)

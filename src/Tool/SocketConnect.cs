@@ -107,7 +107,10 @@ namespace PirnterUtility.Tool
                 try
                 {
                     byte[] buffer = new byte[dataLength+5];
-                    SocketClient.Receive(buffer);
+                    // The block may come in several pieces: read until the buffer is full
+                    int got = 0, read;
+                    while (got < buffer.Length && (read = SocketClient.Receive(buffer, got, buffer.Length - got, SocketFlags.None)) > 0)
+                        got += read;
                     Console.WriteLine(Encoding.Default.GetString(buffer));
                     SocketConnect.mRecevieData = buffer;
                 }
@@ -558,7 +561,8 @@ namespace PirnterUtility.Tool
 
         public static void disconnect()
         {
-            if (ThreadClient != null && ThreadClient.IsAlive)
+            // A receive thread that disconnects itself is not aborted, so the socket below is closed
+            if (ThreadClient != null && ThreadClient.IsAlive && ThreadClient != Thread.CurrentThread)
             {
                 try
                 {

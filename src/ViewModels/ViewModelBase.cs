@@ -7,7 +7,7 @@ namespace PirnterUtility.ViewModels
     {
 
         public event PropertyChangedEventHandler PropertyChanged;
-        protected void OnPropertyChanged(string PropertyName = null)
+        protected void OnPropertyChanged([CallerMemberName] string PropertyName = null)
         {
             PropertyChangedEventHandler handler = PropertyChanged;
             if (PropertyName != null && handler != null)

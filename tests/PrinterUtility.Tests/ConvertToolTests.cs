@@ -80,6 +80,16 @@ namespace PrinterUtility.Tests
         }
 
         [Fact]
+        public void ShortReplyLeavesTheRestOfTheStructZero()
+        {
+            var ip = (IPINFO.IP_INFO)ConvertTool.BytesToStruct(new byte[] { 192, 168, 1, 10 }, typeof(IPINFO.IP_INFO));
+
+            Assert.Equal("192.168.1.10", ConvertTool.getCombineValue(ip.ausAddr_IP, "IP"));
+            Assert.Equal(new byte[4], ip.ausAddr_NetMask);
+            Assert.Equal(new byte[4], ip.ausAddr_Gateway);
+        }
+
+        [Fact]
         public void MacIsHexWithColons()
         {
             Assert.Equal("00:1A:2B:3C:4D:5E", ConvertTool.getCombineValue(new byte[] { 0x00, 0x1A, 0x2B, 0x3C, 0x4D, 0x5E }, "MAC"));

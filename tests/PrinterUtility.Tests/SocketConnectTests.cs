@@ -1,5 +1,8 @@
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using PirnterUtility.Tool;
 using Xunit;
 
@@ -25,6 +28,41 @@ namespace PrinterUtility.Tests
                 printer.Stop();
             }
             Assert.Equal(0, SocketConnect.connectStatus);
+        }
+
+        [Fact]
+        public void DataBlockSplitAcrossReadsArrivesWhole()
+        {
+            TcpListener printer = new TcpListener(IPAddress.Loopback, 0);
+            printer.Start();
+            int port = ((IPEndPoint)printer.LocalEndpoint).Port;
+            byte[] block = Encoding.ASCII.GetBytes("FB:0123456789\r\n");
+            Task answer = Task.Run(() =>
+            {
+                using (TcpClient client = printer.AcceptTcpClient())
+                {
+                    NetworkStream stream = client.GetStream();
+                    stream.Write(block, 0, 8);
+                    Thread.Sleep(300);
+                    stream.Write(block, 8, block.Length - 8);
+                    stream.Read(new byte[1], 0, 1);
+                }
+            });
+            try
+            {
+                Assert.Equal((int)PrinterConnectStatus.connect, SocketConnect.SocketConnectStatus("127.0.0.1", port));
+                // the data read that the size reply "FB:10" starts
+                SocketConnect.receiveFunc.dataLength = 10;
+                SocketConnect.receiveFunc.ReceiveInfo();
+
+                Assert.Equal(block, SocketConnect.mRecevieData);
+            }
+            finally
+            {
+                SocketConnect.disconnect();
+                printer.Stop();
+            }
+            answer.Wait(5000);
         }
 
         [Fact]
