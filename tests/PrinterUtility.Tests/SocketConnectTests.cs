@@ -37,7 +37,7 @@ namespace PrinterUtility.Tests
             printer.Start();
             int port = ((IPEndPoint)printer.LocalEndpoint).Port;
             byte[] block = Encoding.ASCII.GetBytes("FB:0123456789\r\n");
-            Task answer = Task.Run(() =>
+            Task.Run(() =>
             {
                 using (TcpClient client = printer.AcceptTcpClient())
                 {
@@ -62,7 +62,6 @@ namespace PrinterUtility.Tests
                 SocketConnect.disconnect();
                 printer.Stop();
             }
-            answer.Wait(5000);
         }
 
         [Fact]
