@@ -1,8 +1,0 @@
-using System.Windows;
-using System.Windows.Controls;
-namespace PirnterUtility
-{
-    partial class MainWindow : Window
-    {
-    }
-}
