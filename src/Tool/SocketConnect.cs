@@ -94,7 +94,7 @@ namespace PirnterUtility.Tool
                 {
                     Console.WriteLine(ex.Message + "\r\n");
                     isReceiveData = true;
-                    connectStatus = 2;
+                    connectStatus = (int)PrinterConnectStatus.timeout;
                     disconnect();
                 }
 
@@ -118,7 +118,7 @@ namespace PirnterUtility.Tool
                 {
                     Console.WriteLine(ex.Message + "\r\n");
                     isReceiveData = true;
-                    connectStatus = 2;
+                    connectStatus = (int)PrinterConnectStatus.timeout;
                     disconnect();
                 }
 
@@ -130,7 +130,7 @@ namespace PirnterUtility.Tool
                 {
                     byte[] buffer = new byte[64];
                     byte[] readRFIDBuffer = new byte[264];
-                    byte[] testBuffer = new byte[512];
+                    byte[] gpioBuffer = new byte[512];
 
                     if (SocketConnect.IsReadRFID)
                     {
@@ -140,9 +140,9 @@ namespace PirnterUtility.Tool
                     }
                     else if (SocketConnect.IsGPIO)
                     {
-                        SocketClient.Receive(testBuffer);
-                        Console.WriteLine("回覆：" + Encoding.Default.GetString(testBuffer));
-                        SocketConnect.mRecevieData = testBuffer;
+                        SocketClient.Receive(gpioBuffer);
+                        Console.WriteLine("回覆：" + Encoding.Default.GetString(gpioBuffer));
+                        SocketConnect.mRecevieData = gpioBuffer;
                     }
                     else
                     {
@@ -156,7 +156,7 @@ namespace PirnterUtility.Tool
                 {
                     Console.WriteLine(ex.Message + "\r\n");
                     isReceiveData = true;
-                    connectStatus = 2;
+                    connectStatus = (int)PrinterConnectStatus.timeout;
                     disconnect();
                 }
 
@@ -177,7 +177,7 @@ namespace PirnterUtility.Tool
                 {
                     Console.WriteLine(ex.Message + "\r\n");
                     isReceiveData = true;
-                    connectStatus = 2;
+                    connectStatus = (int)PrinterConnectStatus.timeout;
                     disconnect();
                 }
             }
@@ -233,14 +233,14 @@ namespace PirnterUtility.Tool
 
 
                     SocketConnect.isReceiveData = true;
-                    SocketConnect.connectStatus = 1;
+                    SocketConnect.connectStatus = (int)PrinterConnectStatus.connect;
                     SocketConnect.isSettingOK = true;
                 }
                 catch (Exception ex)
                 {
                     Console.WriteLine(ex.Message + "\r\n");
                     SocketConnect.isReceiveData = true;
-                    SocketConnect.connectStatus = 2;
+                    SocketConnect.connectStatus = (int)PrinterConnectStatus.timeout;
                     SocketConnect.isSettingOK = true;
                     SocketConnect.disconnect();
                 }
@@ -305,14 +305,14 @@ namespace PirnterUtility.Tool
 
 
                     SocketConnect.isReceiveData = true;
-                    SocketConnect.connectStatus = 1;
+                    SocketConnect.connectStatus = (int)PrinterConnectStatus.connect;
                     SocketConnect.isSettingOK = true;
                 }
                 catch (Exception ex)
                 {
                     Console.WriteLine(ex.Message + "\r\n");
                     SocketConnect.isReceiveData = true;
-                    SocketConnect.connectStatus = 2;
+                    SocketConnect.connectStatus = (int)PrinterConnectStatus.timeout;
                     SocketConnect.isSettingOK = true;
                     SocketConnect.disconnect();
                 }
@@ -327,7 +327,7 @@ namespace PirnterUtility.Tool
         public static int connectToPrinter(String IP, int port)
         {
             TimeoutObject.Reset();
-            int result = 0;
+            int result = (int)PrinterConnectStatus.failed;
 
             try
             {
@@ -336,18 +336,18 @@ namespace PirnterUtility.Tool
 
                 if (SocketClient.BeginConnect(ip, new AsyncCallback(CallBackMethod), SocketClient).AsyncWaitHandle.WaitOne(3000, true) && SocketClient.Connected)
                 {
-                    result = 1;
+                    result = (int)PrinterConnectStatus.connect;
                 }
                 else
                 {
-                    result = 2;
+                    result = (int)PrinterConnectStatus.timeout;
                     disconnect();
                 }
             }
             catch (Exception ex)
             {
                 Console.WriteLine(ex.ToString());
-                result = 0;
+                result = (int)PrinterConnectStatus.failed;
             }
 
             return result;
@@ -356,7 +356,7 @@ namespace PirnterUtility.Tool
         public static int SocketConnectStatus(String IP, int port)
         {
 
-            if (connectStatus != 1)
+            if (connectStatus != (int)PrinterConnectStatus.connect)
             {
                 connectStatus = connectToPrinter(IP, port);
             }
@@ -391,7 +391,7 @@ namespace PirnterUtility.Tool
                     catch (Exception ex)
                     {
                         Console.WriteLine(ex.ToString());
-                        connectStatus = 2;
+                        connectStatus = (int)PrinterConnectStatus.timeout;
                         isReceiveData = true;
                     }
                 }
@@ -411,7 +411,7 @@ namespace PirnterUtility.Tool
                     }
                     catch (Exception)
                     {
-                        connectStatus = 2;
+                        connectStatus = (int)PrinterConnectStatus.timeout;
                         isReceiveData = true;
                     }
                 }
@@ -431,7 +431,7 @@ namespace PirnterUtility.Tool
                     }
                     catch (Exception)
                     {
-                        connectStatus = 2;
+                        connectStatus = (int)PrinterConnectStatus.timeout;
                         isReceiveData = true;
                     }
                 }
@@ -451,7 +451,7 @@ namespace PirnterUtility.Tool
                     }
                     catch (Exception)
                     {
-                        connectStatus = 2;
+                        connectStatus = (int)PrinterConnectStatus.timeout;
                         isReceiveData = true;
                     }
                 }
@@ -464,7 +464,7 @@ namespace PirnterUtility.Tool
                     catch (Exception ex)
                     {
                         Console.WriteLine(ex.ToString());
-                        connectStatus = 2;
+                        connectStatus = (int)PrinterConnectStatus.timeout;
                         isReceiveData = true;
                     }
                 }
@@ -477,7 +477,7 @@ namespace PirnterUtility.Tool
                     catch (Exception ex)
                     {
                         Console.WriteLine(ex.ToString());
-                        connectStatus = 2;
+                        connectStatus = (int)PrinterConnectStatus.timeout;
                         isReceiveData = true;
                     }
                 }
@@ -490,7 +490,7 @@ namespace PirnterUtility.Tool
                     catch (Exception ex)
                     {
                         Console.WriteLine(ex.ToString());
-                        connectStatus = 2;
+                        connectStatus = (int)PrinterConnectStatus.timeout;
                         isReceiveData = true;
                     }
                 }
@@ -504,7 +504,7 @@ namespace PirnterUtility.Tool
                     catch (Exception ex)
                     {
                         Console.WriteLine(ex.ToString());
-                        connectStatus = 2;
+                        connectStatus = (int)PrinterConnectStatus.timeout;
                         isReceiveData = true;
                     }
                 }
@@ -524,7 +524,7 @@ namespace PirnterUtility.Tool
                     }
                     catch (Exception)
                     {
-                        connectStatus = 2;
+                        connectStatus = (int)PrinterConnectStatus.timeout;
                         isReceiveData = true;
                     }
                 }
@@ -544,14 +544,14 @@ namespace PirnterUtility.Tool
                     }
                     catch (Exception)
                     {
-                        connectStatus = 2;
+                        connectStatus = (int)PrinterConnectStatus.timeout;
                         isReceiveData = true;
                     }
                 }
             }
             else
             {
-                connectStatus = 2;
+                connectStatus = (int)PrinterConnectStatus.timeout;
                 isReceiveData = true;
                 disconnect();
             }
@@ -578,12 +578,12 @@ namespace PirnterUtility.Tool
             try
             {
                 SocketClient.Close();
-                connectStatus = 0;
+                connectStatus = (int)PrinterConnectStatus.failed;
 
             }
             catch (SocketException ex)
             {
-                connectStatus = 0;
+                connectStatus = (int)PrinterConnectStatus.failed;
                 Console.WriteLine(ex.ToString());
                 Console.WriteLine(ex.ErrorCode.ToString());
             }
