@@ -76,7 +76,7 @@ namespace PirnterUtility.Tool
 
         public static byte[] removeRedundantBtye(byte[] recBuffer)
         {
-            List<byte> newrecBuffer = recBuffer.ToList<byte>();
+            List<byte> newrecBuffer = recBuffer.ToList();
             newrecBuffer.RemoveAt(recBuffer.Length - 1);
             newrecBuffer.RemoveAt(recBuffer.Length - 2);
             newrecBuffer.RemoveAt(0);
