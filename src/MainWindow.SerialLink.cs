@@ -1908,7 +1908,7 @@ namespace PirnterUtility
                                     if (dataType.Equals("UploadFileList"))
                                     {
                                         IntPtr ptr = MessageBoxManager.FindWindow(null, "   ");
-                                        if (ptr != (IntPtr)0)
+                                        if (ptr != IntPtr.Zero)
                                         {
                                             IntPtr res;
                                             MessageBoxManager.EndDialog(ptr, out res);
@@ -1928,7 +1928,7 @@ namespace PirnterUtility
                                     if (dataType.Equals("UploadFileList"))
                                     {
                                         IntPtr ptr = MessageBoxManager.FindWindow(null, "   ");
-                                        if (ptr != (IntPtr)0)
+                                        if (ptr != IntPtr.Zero)
                                         {
                                             IntPtr res;
                                             MessageBoxManager.EndDialog(ptr, out res);
@@ -1949,7 +1949,7 @@ namespace PirnterUtility
                                     if (dataType.Equals("UploadFileList"))
                                     {
                                         IntPtr ptr = MessageBoxManager.FindWindow(null, "   ");
-                                        if (ptr != (IntPtr)0)
+                                        if (ptr != IntPtr.Zero)
                                         {
                                             IntPtr res;
                                             MessageBoxManager.EndDialog(ptr, out res);
