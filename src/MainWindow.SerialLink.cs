@@ -1801,8 +1801,7 @@ namespace PirnterUtility
 
                                 if (dataType.Equals("ReceiveStrDInfo"))
                                 {
-                                    string resutl = Encoding.Default.GetString(RS232Connect.mRecevieData);
-                                    setDiskInfo(resutl);
+                                    setDiskInfo(Encoding.Default.GetString(RS232Connect.mRecevieData));
                                     break;
                                 }
 
