@@ -40,7 +40,7 @@ namespace PirnterUtility
             // Starting at 0 means that when the address for the chosen channel is not set, the
             // "not set" box is followed by the connect-failure box in the switch below, and
             // nothing is sent.
-            int connectStatus = 0;
+            int connectStatus = (int)PrinterConnectStatus.failed;
             if (channel == "E")
             {
                 if (EthernetIP != null && EthernetPort != null)
@@ -72,10 +72,10 @@ namespace PirnterUtility
             // EnableOrDisableBtn.
             switch (connectStatus)
             {
-                case 0:
+                case (int)PrinterConnectStatus.failed:
                     System.Windows.MessageBox.Show(this.FindResource("ConnectEhternetFail") as String);
                     break;
-                case 1:
+                case (int)PrinterConnectStatus.connect:
                     if (dataType == "SetGN")
                     {
                         byte[] data = ConvertGNColumntoArray(channel);
@@ -2555,10 +2555,10 @@ namespace PirnterUtility
                     // during the exchange, after the connect itself succeeded.
                     switch (SocketConnect.connectStatus)
                     {
-                        case 0:
+                        case (int)PrinterConnectStatus.failed:
                             System.Windows.MessageBox.Show(this.FindResource("ConnectEhternetFail") as String);
                             break;
-                        case 2:
+                        case (int)PrinterConnectStatus.timeout:
                             System.Windows.MessageBox.Show(this.FindResource("ConnectTimeout") as String);
                             break;
                     }
@@ -2567,7 +2567,7 @@ namespace PirnterUtility
                     SocketConnect.disconnect();//TCP disconnect
                     EnableOrDisableBtn(true);
                     break;
-                case 2:
+                case (int)PrinterConnectStatus.timeout:
                     System.Windows.MessageBox.Show(this.FindResource("ConnectTimeout") as String);
                     EnableOrDisableBtn(true);
                     break;
