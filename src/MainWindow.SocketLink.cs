@@ -2294,8 +2294,7 @@ namespace PirnterUtility
                                 else if (dataType.Equals("ReceiveStrDInfo"))
                                 {
 
-                                    String diskRData = System.Text.Encoding.Default.GetString(SocketConnect.mRecevieData);
-                                    setDiskInfo(diskRData);
+                                    setDiskInfo(System.Text.Encoding.Default.GetString(SocketConnect.mRecevieData));
                                 }
                                 else if (dataType.Equals("ReceiveStrBTName"))
                                 {
