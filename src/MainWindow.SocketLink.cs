@@ -554,11 +554,11 @@ namespace PirnterUtility
                                         string[] rowCombo = System.Text.RegularExpressions.Regex.Split(System.Text.Encoding.Default.GetString(SocketConnect.mRecevieData), "GPI");
                                         for (int x = 1; x < rowCombo.Length; x++)
                                         {
-                                            char gpoSelectNo = rowCombo[x][0];
+                                            char gpiSelectNo = rowCombo[x][0];
                                             rowCombo[x] = rowCombo[x].Substring(2);
                                             string[] info = rowCombo[x].Split(',');
 
-                                            if (gpoSelectNo == '1')
+                                            if (gpiSelectNo == '1')
                                             {
                                                 SignalStateGPI1Com.SelectedIndex = ReadGPIOParameter("Y", info[0]);
                                                 pulseGPI1Txt.Text = info[1];
@@ -574,7 +574,7 @@ namespace PirnterUtility
 
                                                 }
                                             }
-                                            else if (gpoSelectNo == '2')
+                                            else if (gpiSelectNo == '2')
                                             {
                                                 SignalStateGPI2Com.SelectedIndex = ReadGPIOParameter("Y", info[0]);
                                                 pulseGPI2Txt.Text = info[1];
@@ -584,7 +584,7 @@ namespace PirnterUtility
                                                     GPI2UnitTxt.Text = info[2].Split(new char[] { ' ', '\r' })[1];
                                                 }
                                             }
-                                            else if (gpoSelectNo == '3')
+                                            else if (gpiSelectNo == '3')
                                             {
                                                 SignalStateGPI3Com.SelectedIndex = ReadGPIOParameter("Y", info[0]);
                                                 pulseGPI3Txt.Text = info[1];
@@ -594,7 +594,7 @@ namespace PirnterUtility
                                                     GPI3UnitTxt.Text = info[2].Split(new char[] { ' ', '\r' })[1];
                                                 }
                                             }
-                                            else if (gpoSelectNo == '4')
+                                            else if (gpiSelectNo == '4')
                                             {
                                                 SignalStateGPI4Com.SelectedIndex = ReadGPIOParameter("Y", info[0]);
                                                 pulseGPI4Txt.Text = info[1];
@@ -2044,22 +2044,22 @@ namespace PirnterUtility
                     {
                         // The brand code is the combo index plus 1. The WiFi module below sends
                         // the index unchanged.
-                        int AntennaNumber = ModuleBrandCom.SelectedIndex + 1;
-                        byte[] data = System.Text.Encoding.Default.GetBytes("&TEST,RFID,MODULE,BRAND," + channel + "," + AntennaNumber.ToString() + "\r\n");
+                        int BrandNumber = ModuleBrandCom.SelectedIndex + 1;
+                        byte[] data = System.Text.Encoding.Default.GetBytes("&TEST,RFID,MODULE,BRAND," + channel + "," + BrandNumber.ToString() + "\r\n");
                         SocketConnect.SocketSendCmd("Set", data, null, this.FindResource("SettingComplete") as String, this.FindResource("SetFail") as String);
                     }
                     else if (dataType == "SetWifiModuleBrand")
                     {
-                        int AntennaNumber = WifiModuleBrandCom.SelectedIndex;
-                        byte[] data = System.Text.Encoding.Default.GetBytes("&WIFI_MODULE," + channel + "," + AntennaNumber.ToString() + "\r\n");
+                        int BrandNumber = WifiModuleBrandCom.SelectedIndex;
+                        byte[] data = System.Text.Encoding.Default.GetBytes("&WIFI_MODULE," + channel + "," + BrandNumber.ToString() + "\r\n");
                         SocketConnect.SocketSendCmd("Set", data, null, this.FindResource("SettingComplete") as String, this.FindResource("SetFail") as String);
                     }
                     else if (dataType == "SetWifiFreq")
                     {
-                        int AntennaNumber = WifiFreqCom.SelectedIndex;
+                        int BandNumber = WifiFreqCom.SelectedIndex;
                         // The band is sent as the combo index (0, 1 or 2). The read branch maps
                         // replies "FB:1", "FB:2" and "FB:3" back to indices 0, 1 and 2.
-                        byte[] data = System.Text.Encoding.Default.GetBytes("&SET,WIFI,BAND," + channel + "," + AntennaNumber.ToString() + "\r\n");
+                        byte[] data = System.Text.Encoding.Default.GetBytes("&SET,WIFI,BAND," + channel + "," + BandNumber.ToString() + "\r\n");
                         SocketConnect.SocketSendCmd("Set", data, null, this.FindResource("SettingComplete") as String, this.FindResource("SetFail") as String);
                         while (SocketConnect.isReceiveData != true)
                         {
