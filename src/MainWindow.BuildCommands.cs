@@ -109,15 +109,15 @@ namespace PirnterUtility
             this.RFID.usLabelsTryEncoding = (byte)(this.TryEncodingLabelsCom.SelectedIndex + 1);
             if (this.ErrorHandlingCom.SelectedIndex == 0)
             {
-                this.RFID.usErrorHandling = (byte)0x4E;
+                this.RFID.usErrorHandling = 0x4E;
             }
             else if (this.ErrorHandlingCom.SelectedIndex == 1)
             {
-                this.RFID.usErrorHandling = (byte)0x50;
+                this.RFID.usErrorHandling = 0x50;
             }
             else
             {
-                this.RFID.usErrorHandling = (byte)0x45;
+                this.RFID.usErrorHandling = 0x45;
             }
             this.RFID.usVoidPrintSpeed = (byte)(this.VoidPrintSpeedCom.SelectedIndex + 2);
             this.RFID.smTagType = (byte)(this.TagTypeCom.SelectedIndex + 1);
