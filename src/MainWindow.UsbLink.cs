@@ -701,13 +701,11 @@ namespace PirnterUtility
                                 // length of 0 is sent.
                                 if (totalNumber % 8 == 4)
                                 {
-                                    int temp = totalNumber / 8;
-                                    totalString = temp.ToString() + "C00";
+                                    totalString = (totalNumber / 8).ToString() + "C00";
                                 }
                                 else if (totalNumber % 8 == 0)
                                 {
-                                    int temp = totalNumber / 8;
-                                    totalString = temp.ToString() + "400";
+                                    totalString = (totalNumber / 8).ToString() + "400";
                                 }
                                 // Writes the PC word before the EPC data. totalString.Length / 2
                                 // is the byte count of the hex string, so "3400" sends 2.
@@ -1779,8 +1777,7 @@ namespace PirnterUtility
                             {
                                 startTimer();
                                 EnableOrDisableBtn(false);
-                                AlernDialog alernDialog = new AlernDialog();
-                                widowInitial(alernDialog);
+                                widowInitial(new AlernDialog());
                                 break;
                             }
                             else if (USBConnect.isSettingOK && !isSetWifi)
@@ -1843,8 +1840,7 @@ namespace PirnterUtility
                                 timeoutSetting = 30;
                                 startTimer();
                                 EnableOrDisableBtn(false);
-                                WifiDefaultTimer wifiDefaultTimer = new WifiDefaultTimer();
-                                widowInitial(wifiDefaultTimer);
+                                widowInitial(new WifiDefaultTimer());
                                 MessageBox.Show(FindResource("GNSettingComplete") as string);
                                 break;
                             }
@@ -1952,8 +1948,7 @@ namespace PirnterUtility
                                 }
                                 else if (dataType.Equals("ReceiveStrDInfo"))
                                 {
-                                    string msg = Encoding.Default.GetString(USBConnect.mRecevieData);
-                                    setDiskInfo(msg);
+                                    setDiskInfo(Encoding.Default.GetString(USBConnect.mRecevieData));
                                     return;
                                 }
                                 else if (dataType.Equals("ReceiveStrBTName"))
