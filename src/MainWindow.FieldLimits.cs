@@ -20,7 +20,7 @@ namespace PirnterUtility
         private void LimitChk_LostFocus(object sender, RoutedEventArgs e)
         {
             TextBox txt = (TextBox)sender;
-            checkIfExeedLimit(txt, unitType);
+            checkIfExceedLimit(txt, unitType);
         }
         /// <summary>
         /// Marks which combo-box setting the user touched. Only the matching Config flag is set;
@@ -87,7 +87,7 @@ namespace PirnterUtility
         /// replaces the text with a fallback. An empty box is skipped entirely, so clearing a field
         /// never triggers a warning or a reset.
         /// </summary>
-        public void checkIfExeedLimit(TextBox txt, string unitType)
+        public void checkIfExceedLimit(TextBox txt, string unitType)
         {
             if (txt.Text != "")
             {
@@ -599,19 +599,19 @@ namespace PirnterUtility
         /// Applies one colour to both the background and the border of all three address boxes,
         /// plus a shared width, so the boxes always look the same as each other.
         /// </summary>
-        private void IPAddrBoxIsEnabled(Boolean isEnabled, Color bakcgroundcolor, int uiWidth)
+        private void IPAddrBoxIsEnabled(Boolean isEnabled, Color backgroundcolor, int uiWidth)
         {
             IPTxt.IsEnabled = isEnabled;
             MaskTxt.IsEnabled = isEnabled;
             GatewayTxt.IsEnabled = isEnabled;
-            IPTxt.Background = new SolidColorBrush(bakcgroundcolor);
-            IPTxt.BorderBrush = new SolidColorBrush(bakcgroundcolor);
+            IPTxt.Background = new SolidColorBrush(backgroundcolor);
+            IPTxt.BorderBrush = new SolidColorBrush(backgroundcolor);
             IPTxt.Width = uiWidth;
-            MaskTxt.Background = new SolidColorBrush(bakcgroundcolor);
-            MaskTxt.BorderBrush = new SolidColorBrush(bakcgroundcolor);
+            MaskTxt.Background = new SolidColorBrush(backgroundcolor);
+            MaskTxt.BorderBrush = new SolidColorBrush(backgroundcolor);
             MaskTxt.Width = uiWidth;
-            GatewayTxt.Background = new SolidColorBrush(bakcgroundcolor);
-            GatewayTxt.BorderBrush = new SolidColorBrush(bakcgroundcolor);
+            GatewayTxt.Background = new SolidColorBrush(backgroundcolor);
+            GatewayTxt.BorderBrush = new SolidColorBrush(backgroundcolor);
             GatewayTxt.Width = uiWidth;
         }
         /// <summary>
@@ -619,9 +619,9 @@ namespace PirnterUtility
         /// A Hidden value for the module argument matches neither branch, so the AP fields keep
         /// their current state.
         /// </summary>
-        private void WifiColumnVisibility(Visibility isModuleVivsible, Visibility isIPVisibility)
+        private void WifiColumnVisibility(Visibility isModuleVisible, Visibility isIPVisibility)
         {
-            if(isModuleVivsible == Visibility.Visible)
+            if(isModuleVisible == Visibility.Visible)
             {
                 APNameLabel.Visibility = Visibility.Collapsed;
                 APNameTxt.Visibility = Visibility.Collapsed;
@@ -631,7 +631,7 @@ namespace PirnterUtility
                 APTxt.Visibility = Visibility.Collapsed;
                 APTxtBorder.Visibility = Visibility.Collapsed;
             }
-            else if(isModuleVivsible == Visibility.Collapsed)
+            else if(isModuleVisible == Visibility.Collapsed)
             {
                 APNameLabel.Visibility = Visibility.Visible;
                 APNameTxt.Visibility = Visibility.Visible;
@@ -655,23 +655,23 @@ namespace PirnterUtility
             }
             // From here on, fields follow the arguments directly. The IP fields take their own
             // argument, so they can be hidden separately from the rest of the module group.
-            SSIDNoteLabel.Visibility = isModuleVivsible;
-            APSSIDTxt.Visibility = isModuleVivsible;
-            AuthCom.Visibility = isModuleVivsible;
-            EncrypCom.Visibility = isModuleVivsible;
-            PwdTxt.Visibility = isModuleVivsible;
-            APSSIDLabel.Visibility = isModuleVivsible;
-            AuthLabel.Visibility = isModuleVivsible;
-            EncryLabel.Visibility = isModuleVivsible;
-            PwdLabel.Visibility = isModuleVivsible;
-            SearchAPBtn.Visibility = isModuleVivsible;
-            IPModeLabel.Visibility = isModuleVivsible;
-            PrinterNameLabel.Visibility = isModuleVivsible;
-            PortNumberLabel.Visibility = isModuleVivsible;
-            IPModeCome.Visibility = isModuleVivsible;
-            PrinterNameTxt.Visibility = isModuleVivsible;
-            PortNoTxt.Visibility = isModuleVivsible;
-            PortNoTxt.Visibility = isModuleVivsible;
+            SSIDNoteLabel.Visibility = isModuleVisible;
+            APSSIDTxt.Visibility = isModuleVisible;
+            AuthCom.Visibility = isModuleVisible;
+            EncrypCom.Visibility = isModuleVisible;
+            PwdTxt.Visibility = isModuleVisible;
+            APSSIDLabel.Visibility = isModuleVisible;
+            AuthLabel.Visibility = isModuleVisible;
+            EncryLabel.Visibility = isModuleVisible;
+            PwdLabel.Visibility = isModuleVisible;
+            SearchAPBtn.Visibility = isModuleVisible;
+            IPModeLabel.Visibility = isModuleVisible;
+            PrinterNameLabel.Visibility = isModuleVisible;
+            PortNumberLabel.Visibility = isModuleVisible;
+            IPModeCome.Visibility = isModuleVisible;
+            PrinterNameTxt.Visibility = isModuleVisible;
+            PortNoTxt.Visibility = isModuleVisible;
+            PortNoTxt.Visibility = isModuleVisible;
             IPTxt.Visibility = isIPVisibility;
             GatewayTxt.Visibility = isIPVisibility;
             MaskTxt.Visibility = isIPVisibility;

@@ -60,7 +60,7 @@ namespace PirnterUtility
             // Runs before InitializeComponent, so if the registry has no "v4" key under NDP the
             // window closes before any control exists. If the NDP key itself is missing,
             // OpenSubKey returns null and GetSubKeyNames throws.
-            DetectFrawework();
+            DetectFramework();
             startPingThread();
             InitializeComponent();
             setDefaultLanguage();
@@ -227,7 +227,7 @@ namespace PirnterUtility
         }
 
         //detect framework
-        public void DetectFrawework()
+        public void DetectFramework()
         {
             RegistryKey installedVersions = rkLocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\NET Framework Setup\\NDP");
             bool findFramework4 = false;
