@@ -698,9 +698,8 @@ namespace PirnterUtility
         private int getCodePage()
         {
             Dictionary<Int32, String> listItems=new Dictionary<Int32, String>();
-            int setType = CharBitCom.SelectedIndex;
 
-            switch (setType)
+            switch (CharBitCom.SelectedIndex)
             {
                 case 0:
                     listItems = ListItems.get8BitsList();

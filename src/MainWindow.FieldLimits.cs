@@ -29,8 +29,7 @@ namespace PirnterUtility
         /// </summary>
         private void GNCombobox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            ComboBox name = (ComboBox)sender;
-            switch (name.Name)
+            switch (((ComboBox)sender).Name)
             {
                 case "SpeedCom":
                     Config.isSpeedChanged = true;
