@@ -391,42 +391,42 @@ namespace PirnterUtility
             }
 
             GNS = (GenericSettings.GN_SETTING)ConvertTool.BytesToStruct(dataWithOutFB, typeof(GenericSettings.GN_SETTING));//回傳值轉成 struct
-            FeedOffsetBox.Text = ChkDPIandChangePixelToUnit((int)GNS.slFeedOffset_dot);
+            FeedOffsetBox.Text = ChkDPIandChangePixelToUnit(GNS.slFeedOffset_dot);
             // The speed combo starts at 1 ips, so speed N selects index N-1.
-            SpeedCom.SelectedIndex = (int)GNS.slSpeed_ips - 1;
-            DensityCom.SelectedIndex = (int)GNS.slDensity;
-            ThermalModeCom.SelectedIndex = (int)GNS.slThermalMode;
-            DirectionCom.SelectedIndex = (int)GNS.slDirection;
-            MirrorCom.SelectedIndex = (int)GNS.slMirror;
-            ReferenceXTxt.Text = ChkDPIandChangePixelToUnit((int)GNS.slReferenceX_dot);
-            ReferenceYTxt.Text = ChkDPIandChangePixelToUnit((int)GNS.slReferenceY_dot);
-            DrawReverseCom.SelectedIndex = (int)GNS.slDrawReverse;
-            TypeCom.SelectedIndex = (int)GNS.slGapSensor;
-            LabelTypeCom.SelectedIndex = (int)GNS.slLabelType;
-            LabelWidthTxt.Text = ChkDPIandChangePixelToUnit((int)GNS.slLabelWidth_dot);
+            SpeedCom.SelectedIndex = GNS.slSpeed_ips - 1;
+            DensityCom.SelectedIndex = GNS.slDensity;
+            ThermalModeCom.SelectedIndex = GNS.slThermalMode;
+            DirectionCom.SelectedIndex = GNS.slDirection;
+            MirrorCom.SelectedIndex = GNS.slMirror;
+            ReferenceXTxt.Text = ChkDPIandChangePixelToUnit(GNS.slReferenceX_dot);
+            ReferenceYTxt.Text = ChkDPIandChangePixelToUnit(GNS.slReferenceY_dot);
+            DrawReverseCom.SelectedIndex = GNS.slDrawReverse;
+            TypeCom.SelectedIndex = GNS.slGapSensor;
+            LabelTypeCom.SelectedIndex = GNS.slLabelType;
+            LabelWidthTxt.Text = ChkDPIandChangePixelToUnit(GNS.slLabelWidth_dot);
             // When the USB reply length is 340, the label height comes from the calibrated label
             // length instead of slLabelHeight_dot. The layout height below always uses
             // slLabelHeight_dot.
             if (USBConnect.mLength == 340)
             {
-                LabelHeightTxt.Text = ChkDPIandChangePixelToUnit((int)GNS.umCalibrateLabelLen);
+                LabelHeightTxt.Text = ChkDPIandChangePixelToUnit(GNS.umCalibrateLabelLen);
             }
             else
             {
-                LabelHeightTxt.Text = ChkDPIandChangePixelToUnit((int)GNS.slLabelHeight_dot);
+                LabelHeightTxt.Text = ChkDPIandChangePixelToUnit(GNS.slLabelHeight_dot);
             }
-            LayoutHeightTxt.Text = ChkDPIandChangePixelToUnit((int)GNS.slLabelHeight_dot);
-            GapDistanceTxt.Text = ChkDPIandChangePixelToUnit((int)GNS.slGapDistance_dot);
-            GapOffsetTxt.Text = ChkDPIandChangePixelToUnit((int)GNS.slGapOffset_dot);
-            BLineThicknessTxt.Text = ChkDPIandChangePixelToUnit((int)GNS.slBLineThickness_dot);
-            BLineFeedLenTxt.Text = ChkDPIandChangePixelToUnit((int)GNS.slBLineFeedLen_dot);
-            ContinueOffsetTxt.Text = ChkDPIandChangePixelToUnit((int)GNS.slContinueOffset_dot);
+            LayoutHeightTxt.Text = ChkDPIandChangePixelToUnit(GNS.slLabelHeight_dot);
+            GapDistanceTxt.Text = ChkDPIandChangePixelToUnit(GNS.slGapDistance_dot);
+            GapOffsetTxt.Text = ChkDPIandChangePixelToUnit(GNS.slGapOffset_dot);
+            BLineThicknessTxt.Text = ChkDPIandChangePixelToUnit(GNS.slBLineThickness_dot);
+            BLineFeedLenTxt.Text = ChkDPIandChangePixelToUnit(GNS.slBLineFeedLen_dot);
+            ContinueOffsetTxt.Text = ChkDPIandChangePixelToUnit(GNS.slContinueOffset_dot);
 
             CutNumberTxt.Text = GNS.slCutNumber.ToString();
-            CutActionCom.SelectedIndex = (int)GNS.slCutAction;
+            CutActionCom.SelectedIndex = GNS.slCutAction;
 
-            CutModeCom.SelectedIndex = (int)GNS.slCutMode;
-            BackAfterCut.SelectedIndex = (int)GNS.slBackAfterCut;
+            CutModeCom.SelectedIndex = GNS.slCutMode;
+            BackAfterCut.SelectedIndex = GNS.slBackAfterCut;
             // This combo is filled from the same slBackAfterCut value. SetRFIDColumnData later
             // overwrites it with usBackAfterReadWrite when RFID settings are loaded.
             ReadWriteAfterCutCom.SelectedIndex = GNS.slBackAfterCut;
@@ -444,19 +444,19 @@ namespace PirnterUtility
 
             OnDemandCom.SelectedIndex = GNS.slOnDemand;
 
-            CoverCloseAutoFeedCom.SelectedIndex = (int)GNS.slCoverCloseAutoFeed;
+            CoverCloseAutoFeedCom.SelectedIndex = GNS.slCoverCloseAutoFeed;
             // Any exception while setting the reverse sensor selection is swallowed, so a bad
             // value leaves the previous selection in place.
             try
             {
-                ReverseSensorCom.SelectedIndex = (int)GNS.ulGapReverse;
+                ReverseSensorCom.SelectedIndex = GNS.ulGapReverse;
 
             }
             catch
             {
 
             }
-            RemoveBlankCom.SelectedIndex = (int)GNS.usIsContinueLabelRemoveBlank;
+            RemoveBlankCom.SelectedIndex = GNS.usIsContinueLabelRemoveBlank;
             // RemoveBlankCom was set just above. When it has no selection (-1), the reserve length
             // box is cleared instead of showing a converted value.
             if (RemoveBlankCom.SelectedIndex == -1)
@@ -505,14 +505,14 @@ namespace PirnterUtility
             }
 
             SYS = (SystemSettings.SY_SETTING)ConvertTool.BytesToStruct(dataWithOutFB, typeof(SystemSettings.SY_SETTING));//回傳值轉成 struct
-            CharBitCom.SelectedIndex = (int)SYS.slCharBits;
+            CharBitCom.SelectedIndex = SYS.slCharBits;
             setCodePage(SYS.slCodePage);
             AutoRunFileTxt.Text = SYS.assAutoRunFile;
-            StorageDeveCom.SelectedIndex = (int)SYS.slStorageDeviceSel;
-            AutoEmulateCom.SelectedIndex = (int)SYS.slEnParserAuto;
+            StorageDeveCom.SelectedIndex = SYS.slStorageDeviceSel;
+            AutoEmulateCom.SelectedIndex = SYS.slEnParserAuto;
             setEmulationType(SYS.slEmulationType);
             setKBDCountry(SYS.slKBD_Country);
-            LcdLanCom.SelectedIndex = (int)SYS.slLCD_Language;
+            LcdLanCom.SelectedIndex = SYS.slLCD_Language;
             SetSysBtn.IsEnabled = true;
             MessageBoxUIUpdate(FindResource("LoadOK") as string);
 
@@ -537,7 +537,7 @@ namespace PirnterUtility
                 // Each field is a 4-byte little-endian integer: byte k of the field is shifted
                 // left by 8*k. For example, bytes 0x10 0x27 0x00 0x00 give 0x2710 = 10000. The
                 // first field starts at addFBLen, so any leading bytes of the reply are skipped.
-                templen = templen | (int)(buffer[tempi] << count * 8);
+                templen = templen | (buffer[tempi] << count * 8);
                 tempi = tempi + 1;
                 count = count + 1;
             }
@@ -551,7 +551,7 @@ namespace PirnterUtility
             count = 0;
             while (tempi < 8 + addFBLen)
             {
-                templen = templen | (int)(buffer[tempi] << count * 8);
+                templen = templen | (buffer[tempi] << count * 8);
                 tempi = tempi + 1;
                 count = count + 1;
             }
@@ -564,7 +564,7 @@ namespace PirnterUtility
             count = 0;
             while (tempi < 12 + addFBLen)
             {
-                templen = templen | (int)(buffer[tempi] << count * 8);
+                templen = templen | (buffer[tempi] << count * 8);
                 tempi = tempi + 1;
                 count = count + 1;
             }
@@ -577,7 +577,7 @@ namespace PirnterUtility
             count = 0;
             while (tempi < 16 + addFBLen)
             {
-                templen = templen | (int)(buffer[tempi] << count * 8);
+                templen = templen | (buffer[tempi] << count * 8);
                 tempi = tempi + 1;
                 count = count + 1;
             }
@@ -590,7 +590,7 @@ namespace PirnterUtility
             count = 0;
             while (tempi < 20 + addFBLen)
             {
-                templen = templen | (int)(buffer[tempi] << count * 8);
+                templen = templen | (buffer[tempi] << count * 8);
                 tempi = tempi + 1;
                 count = count + 1;
             }
@@ -603,7 +603,7 @@ namespace PirnterUtility
             count = 0;
             while (tempi < 24 + addFBLen)
             {
-                templen = templen | (int)(buffer[tempi] << count * 8);
+                templen = templen | (buffer[tempi] << count * 8);
                 tempi = tempi + 1;
                 count = count + 1;
             }
@@ -620,7 +620,7 @@ namespace PirnterUtility
             count = 0;
             while (tempi < 41 + addFBLen)
             {
-                templen = templen | (int)(buffer[tempi] << count * 8);
+                templen = templen | (buffer[tempi] << count * 8);
                 tempi = tempi + 1;
                 count = count + 1;
             }
@@ -783,9 +783,9 @@ namespace PirnterUtility
             // Each RFID field has its own fallback when it can't be applied. Any exception while
             // setting a field sets that control to a fixed default index or text, and the
             // remaining fields are still loaded.
-            try { AdaptiveAntennaCom.SelectedIndex = (int)RFID.usAdaptiveAntenna; }
+            try { AdaptiveAntennaCom.SelectedIndex = RFID.usAdaptiveAntenna; }
             catch { AdaptiveAntennaCom.SelectedIndex = 0; }
-            try { WriteRetriesCom.SelectedIndex = (int)RFID.usWriteRetries; }
+            try { WriteRetriesCom.SelectedIndex = RFID.usWriteRetries; }
             catch { WriteRetriesCom.SelectedIndex = 6; }
             try { TryEncodingLabelsCom.SelectedIndex = RFID.usLabelsTryEncoding - 1; }
             catch { TryEncodingLabelsCom.SelectedIndex = 2; }
@@ -808,15 +808,15 @@ namespace PirnterUtility
             catch { PositionTagTxt.Text = "0"; }
             try { LengthOfVoidPrintoutTxt.Text = ChkDPIandChangePixelToUnit(RFID.smLengthVoidPrintout); }
             catch { LengthOfVoidPrintoutTxt.Text = "0"; }
-            try { ReadWriteAfterCutCom.SelectedIndex = (int)RFID.usBackAfterReadWrite; }
+            try { ReadWriteAfterCutCom.SelectedIndex = RFID.usBackAfterReadWrite; }
             catch { ReadWriteAfterCutCom.SelectedIndex = 0; }
             try { NumOfValidLabelTxt.Text = RFID.ulNumberOfValidLabels.ToString(); }
             catch { NumOfValidLabelTxt.Text = ""; }
             try { NumOfVoidLabelTxt.Text = RFID.ulNumberOfInValidLabels.ToString(); }
             catch { NumOfVoidLabelTxt.Text = ""; }
-            try { RfidCalibrateModeCom.SelectedIndex = (int)RFID.usRfidCalibrateMode; }
+            try { RfidCalibrateModeCom.SelectedIndex = RFID.usRfidCalibrateMode; }
             catch { RfidCalibrateModeCom.SelectedIndex = 0; }
-            try { ShiftRWPositionCom.SelectedIndex = (int)RFID.usShiftRW_Position; }
+            try { ShiftRWPositionCom.SelectedIndex = RFID.usShiftRW_Position; }
             catch { ShiftRWPositionCom.SelectedIndex = 0; }
             isReadRFIDSetting = true;
             this.Dispatcher.Invoke(DispatcherPriority.Background,
