@@ -140,7 +140,7 @@ namespace PirnterUtility
             }
             // The device value is used directly as the item index, so the item order in ParityCom
             // and FlowControlCom must follow the device's numbering.
-            ParityCom.SelectedIndex = (int)CIFS.umRS232_Parity;
+            ParityCom.SelectedIndex = CIFS.umRS232_Parity;
             if (CIFS.umRS232_StopBits == 1)
             {
                 StopBitsCom.SelectedIndex = 0;
@@ -149,7 +149,7 @@ namespace PirnterUtility
             {
                 StopBitsCom.SelectedIndex = 1;
             }
-            FlowControlCom.SelectedIndex = (int)CIFS.umRS232_FlowCtrl;
+            FlowControlCom.SelectedIndex = CIFS.umRS232_FlowCtrl;
             SetRS232Btn.IsEnabled = true;
             MessageBoxUIUpdate((this.FindResource("LoadOK") as string));
         }
@@ -191,7 +191,7 @@ namespace PirnterUtility
             PrinterNameTxt.Text = (CIFS.assNETName);
             // These device values are used directly as item indexes, so the item order must follow
             // the device's numbering.
-            IPModeCome.SelectedIndex = (int)CIFS.umWifi_EnDHCP;
+            IPModeCome.SelectedIndex = CIFS.umWifi_EnDHCP;
             WifiModeCome.SelectedIndex = System.Convert.ToInt32(CIFS.usWifi_Mode);
 
             int encrypModeNum = System.Convert.ToInt32(CIFS.usWifi_EncryptAlgorithm);
