@@ -31,18 +31,18 @@ namespace PirnterUtility
         /// <param name="data"></param>
         private void SetEhternetColumnData(byte[] data)
         {
-            byte[] tempArrary = null;
+            byte[] tempArray = null;
             // Replies carrying "FB:" go through removeRedundantBtye before struct parsing. Other
             // replies are parsed exactly as received.
             if (System.Text.Encoding.Default.GetString(data).Contains("FB:"))
             {
-                tempArrary = ConvertTool.removeRedundantBtye(data);
+                tempArray = ConvertTool.removeRedundantBtye(data);
             }
             else
             {
-                tempArrary = data;
+                tempArray = data;
             }
-            CIFS = (CommInterfaceSetting.DEVICE_SETTING)ConvertTool.BytesToStruct(tempArrary, typeof(CommInterfaceSetting.DEVICE_SETTING));
+            CIFS = (CommInterfaceSetting.DEVICE_SETTING)ConvertTool.BytesToStruct(tempArray, typeof(CommInterfaceSetting.DEVICE_SETTING));
             NetIPTxt.Text = ConvertTool.getCombineValue(CIFS.ausEthernet_IP, "IP");
             NetMaskTxt.Text = ConvertTool.getCombineValue(CIFS.ausEthernet_NetMask, "MASK");
             NetGatewayTxt.Text = ConvertTool.getCombineValue(CIFS.ausEthernet_Gateway, "GATEWAY");
@@ -69,16 +69,16 @@ namespace PirnterUtility
         private void setEquiryIPWindow(byte[] data)
         {
             EnqueryIP enqueryIPDia = new EnqueryIP();
-            byte[] tempArrary = null;
+            byte[] tempArray = null;
             if (System.Text.Encoding.Default.GetString(data).Contains("FB:"))
             {
-                tempArrary = ConvertTool.removeRedundantBtye(data);
+                tempArray = ConvertTool.removeRedundantBtye(data);
             }
             else
             {
-                tempArrary = data;
+                tempArray = data;
             }
-            IPINFO.IP_INFO ipInfo = (IPINFO.IP_INFO)ConvertTool.BytesToStruct(tempArrary, typeof(IPINFO.IP_INFO));
+            IPINFO.IP_INFO ipInfo = (IPINFO.IP_INFO)ConvertTool.BytesToStruct(tempArray, typeof(IPINFO.IP_INFO));
 
             enqueryIPDia.IPTxT.Text = ConvertTool.getCombineValue(ipInfo.ausAddr_IP, "IP");
             enqueryIPDia.MaskTxt.Text = ConvertTool.getCombineValue(ipInfo.ausAddr_NetMask, "MASK");
@@ -92,16 +92,16 @@ namespace PirnterUtility
         /// <param name="data"></param>
         private void SetRS232ColumnData(byte[] data)
         {
-            byte[] tempArrary = null;
+            byte[] tempArray = null;
             if (System.Text.Encoding.Default.GetString(data).Contains("FB:"))
             {
-                tempArrary = ConvertTool.removeRedundantBtye(data);
+                tempArray = ConvertTool.removeRedundantBtye(data);
             }
             else
             {
-                tempArrary = data;
+                tempArray = data;
             }
-            CIFS = (CommInterfaceSetting.DEVICE_SETTING)ConvertTool.BytesToStruct(tempArrary, typeof(CommInterfaceSetting.DEVICE_SETTING));
+            CIFS = (CommInterfaceSetting.DEVICE_SETTING)ConvertTool.BytesToStruct(tempArray, typeof(CommInterfaceSetting.DEVICE_SETTING));
             // A baud rate outside these eight values leaves the previous selection in place.
             switch (CIFS.ulRS232_BaudRate)
             {
@@ -159,16 +159,16 @@ namespace PirnterUtility
         /// <param name="data"></param>
         private void SetWifiColumnData(byte[] data)
         {
-            byte[] tempArrary = null;
+            byte[] tempArray = null;
             if (System.Text.Encoding.Default.GetString(data).Contains("FB:"))
             {
-                tempArrary = ConvertTool.removeRedundantBtye(data);
+                tempArray = ConvertTool.removeRedundantBtye(data);
             }
             else
             {
-                tempArrary = data;
+                tempArray = data;
             }
-            CIFS = (CommInterfaceSetting.DEVICE_SETTING)ConvertTool.BytesToStruct(tempArrary, typeof(CommInterfaceSetting.DEVICE_SETTING));
+            CIFS = (CommInterfaceSetting.DEVICE_SETTING)ConvertTool.BytesToStruct(tempArray, typeof(CommInterfaceSetting.DEVICE_SETTING));
 
             // Any non-zero link value is shown as connected.
             if (System.Convert.ToInt32(CIFS.usWifi_Link) == 0)
@@ -241,16 +241,16 @@ namespace PirnterUtility
         /// <param name="data"></param>
         private void SetTIDColumnData(byte[] data)
         {
-            byte[] tempArrary = null;
+            byte[] tempArray = null;
             if (System.Text.Encoding.Default.GetString(data).Contains("FB:"))
             {
-                tempArrary = ConvertTool.removeRedundantBtye(data);
+                tempArray = ConvertTool.removeRedundantBtye(data);
             }
             else
             {
-                tempArrary = data;
+                tempArray = data;
             }
-            CIFS = (CommInterfaceSetting.DEVICE_SETTING)ConvertTool.BytesToStruct(tempArrary, typeof(CommInterfaceSetting.DEVICE_SETTING));
+            CIFS = (CommInterfaceSetting.DEVICE_SETTING)ConvertTool.BytesToStruct(tempArray, typeof(CommInterfaceSetting.DEVICE_SETTING));
             GapDetTypeCom.SelectedIndex = System.Convert.ToInt32(CIFS.usGapDetType);
             // Writing is enabled only when the gap detection type is item 0 or item 1.
             if (GapDetTypeCom.SelectedIndex == 0 || GapDetTypeCom.SelectedIndex == 1)
@@ -265,16 +265,16 @@ namespace PirnterUtility
         /// <param name="data"></param>
         private void SetBluetoothColumnData(byte[] data)
         {
-            byte[] tempArrary = null;
+            byte[] tempArray = null;
             if (System.Text.Encoding.Default.GetString(data).Contains("FB:"))
             {
-                tempArrary = ConvertTool.removeRedundantBtye(data);
+                tempArray = ConvertTool.removeRedundantBtye(data);
             }
             else
             {
-                tempArrary = data;
+                tempArray = data;
             }
-            CIFS = (CommInterfaceSetting.DEVICE_SETTING)ConvertTool.BytesToStruct(tempArrary, typeof(CommInterfaceSetting.DEVICE_SETTING));
+            CIFS = (CommInterfaceSetting.DEVICE_SETTING)ConvertTool.BytesToStruct(tempArray, typeof(CommInterfaceSetting.DEVICE_SETTING));
             BlueNameTxt.Text = CIFS.ausBTDeviceName;
             // The PIN comes from a fixed byte array, so NUL padding and whitespace are stripped
             // before it is shown.
@@ -291,18 +291,18 @@ namespace PirnterUtility
         private void setEquiryBTMacWindow(byte[] data)
         {
             EnqueryBTMAC equiryBtMacDia = new EnqueryBTMAC();
-            byte[] tempArrary = null;
+            byte[] tempArray = null;
             if (System.Text.Encoding.Default.GetString(data).Contains("FB:"))
             {
-                tempArrary = ConvertTool.removeRedundantBtye(data);
+                tempArray = ConvertTool.removeRedundantBtye(data);
             }
             else
             {
-                tempArrary = data;
+                tempArray = data;
             }
             // The first three characters of the reply are skipped. A reply shorter than three
             // characters throws an ArgumentOutOfRangeException.
-            string strTemp = System.Text.Encoding.Default.GetString(tempArrary).Substring(3);
+            string strTemp = System.Text.Encoding.Default.GetString(tempArray).Substring(3);
             string pattern = @"(.{2})(.{2})(.{2})(.{2})(.{2})(.{2})"; // 以2個字元切開
             string replacement = "$1:$2:$3:$4:$5:$6"; // 每兩個字元用:連接
             // Twelve characters are grouped into six colon-separated pairs, so "0011223344AB"
@@ -318,19 +318,19 @@ namespace PirnterUtility
         /// <param name="data"></param>
         private void setEquiryETHMacWindow(byte[] data)
         {
-            byte[] tempArrary = null;
+            byte[] tempArray = null;
             if (System.Text.Encoding.Default.GetString(data).Contains("FB:"))
             {
-                tempArrary = ConvertTool.removeRedundantBtye(data);
+                tempArray = ConvertTool.removeRedundantBtye(data);
             }
             else
             {
-                tempArrary = data;
+                tempArray = data;
             }
             // Byte 0 is skipped, and bytes 1 to 6 are shown as two-digit uppercase hex. The reply
             // must therefore be at least 7 bytes long.
-            NetMacAddLabel.Content = tempArrary[1].ToString("X02") + ":" + tempArrary[2].ToString("X02") + ":" + tempArrary[3].ToString("X02") + ":"
-                        + tempArrary[4].ToString("X02") + ":" + tempArrary[5].ToString("X02") + ":" + tempArrary[6].ToString("X02");
+            NetMacAddLabel.Content = tempArray[1].ToString("X02") + ":" + tempArray[2].ToString("X02") + ":" + tempArray[3].ToString("X02") + ":"
+                        + tempArray[4].ToString("X02") + ":" + tempArray[5].ToString("X02") + ":" + tempArray[6].ToString("X02");
         }
         /// <summary>
         /// 讀取EPC CLASS UHF 版權碼
@@ -338,17 +338,17 @@ namespace PirnterUtility
         /// <param name="data"></param>
         private void ReadUHFGen2(byte[] data)
         {
-            byte[] tempArrary = null;
+            byte[] tempArray = null;
             if (System.Text.Encoding.Default.GetString(data).Contains("FB:"))
             {
-                tempArrary = ConvertTool.removeRedundantBtye(data);
+                tempArray = ConvertTool.removeRedundantBtye(data);
             }
             else
             {
-                tempArrary = data;
+                tempArray = data;
             }
 
-            string targetData = System.Text.Encoding.Default.GetString(tempArrary).Replace("\0", "").Replace("\r\n", "");
+            string targetData = System.Text.Encoding.Default.GetString(tempArray).Replace("\0", "").Replace("\r\n", "");
             // After NUL and CR LF are removed, a reply under 4 characters is treated as a status
             // text. It is shown in the result box, the data box is cleared and disabled, and the
             // button enabling and LoadOK message are skipped.
@@ -383,17 +383,17 @@ namespace PirnterUtility
         /// <param name="data"></param>
         private void ReadUHFGJB(byte[] data)
         {
-            byte[] tempArrary = null;
+            byte[] tempArray = null;
             if (System.Text.Encoding.Default.GetString(data).Contains("FB:"))
             {
-                tempArrary = ConvertTool.removeRedundantBtye(data);
+                tempArray = ConvertTool.removeRedundantBtye(data);
             }
             else
             {
-                tempArrary = data;
+                tempArray = data;
             }
 
-            string targetData = System.Text.Encoding.Default.GetString(tempArrary).Replace("\0", "").Replace("\r\n", "");
+            string targetData = System.Text.Encoding.Default.GetString(tempArray).Replace("\0", "").Replace("\r\n", "");
             // This uses the same rule as the Gen2 read: a reply under 4 characters is shown as
             // status only, and the data box is disabled.
             if (targetData.Length < 4)
@@ -427,18 +427,18 @@ namespace PirnterUtility
         /// <param name="data"></param>
         private void ReadAccessPwdUHF(byte[] data)
         {
-            byte[] tempArrary = null;
+            byte[] tempArray = null;
             if (System.Text.Encoding.Default.GetString(data).Contains("FB:"))
             {
-                tempArrary = ConvertTool.removeRedundantBtye(data);
+                tempArray = ConvertTool.removeRedundantBtye(data);
             }
             else
             {
-                tempArrary = data;
+                tempArray = data;
             }
 
-            string targetData = System.Text.Encoding.Default.GetString(tempArrary).Replace("\0", "").Replace("\r\n", "");
-            if (tempArrary != null)
+            string targetData = System.Text.Encoding.Default.GetString(tempArray).Replace("\0", "").Replace("\r\n", "");
+            if (tempArray != null)
             {
                 // A reply under 4 characters is shown as status, and the password box is cleared
                 // and disabled.
@@ -474,18 +474,18 @@ namespace PirnterUtility
         /// <param name="data"></param>
         private void ReadKillPwdUHF(byte[] data)
         {
-            byte[] tempArrary = null;
+            byte[] tempArray = null;
             if (System.Text.Encoding.Default.GetString(data).Contains("FB:"))
             {
-                tempArrary = ConvertTool.removeRedundantBtye(data);
+                tempArray = ConvertTool.removeRedundantBtye(data);
             }
             else
             {
-                tempArrary = data;
+                tempArray = data;
             }
 
-            string targetData = System.Text.Encoding.Default.GetString(tempArrary).Replace("\0", "").Replace("\r\n", "");
-            if (tempArrary != null)
+            string targetData = System.Text.Encoding.Default.GetString(tempArray).Replace("\0", "").Replace("\r\n", "");
+            if (tempArray != null)
             {
                 // A reply under 4 characters is shown as status, and the kill password box is
                 // cleared and disabled.
@@ -834,11 +834,11 @@ namespace PirnterUtility
         /// </summary>
         public void chageToGNData(int index, int intVALUE)
         {
-            byte[] tempArrary = new byte[4];
-            tempArrary = BitConverter.GetBytes(intVALUE);
+            byte[] tempArray = new byte[4];
+            tempArray = BitConverter.GetBytes(intVALUE);
             for (int i = index * 4; i < (index + 1) * 4; i++)
             {
-                GNData[i] = tempArrary[i - (index * 4)];
+                GNData[i] = tempArray[i - (index * 4)];
             }
         }
 
@@ -956,9 +956,9 @@ namespace PirnterUtility
                 // writes 1.
                 if (PirnterUtility.Tool.Config.isRibbonSilverTailChanged)
                 {
-                    byte[] tempArrary = new byte[1];
-                    tempArrary = BitConverter.GetBytes(RibbonSilverTailCom.SelectedIndex);
-                    SensorData[40] = tempArrary[0];
+                    byte[] tempArray = new byte[1];
+                    tempArray = BitConverter.GetBytes(RibbonSilverTailCom.SelectedIndex);
+                    SensorData[40] = tempArray[0];
                 }
 
             }
@@ -999,11 +999,11 @@ namespace PirnterUtility
         /// </summary>
         public void chageToSensorData(int index, int intVALUE)
         {
-            byte[] tempArrary = new byte[4];
-            tempArrary = BitConverter.GetBytes(intVALUE);
+            byte[] tempArray = new byte[4];
+            tempArray = BitConverter.GetBytes(intVALUE);
             for (int i = index * 4; i < (index + 1) * 4; i++)
             {
-                SensorData[i] = tempArrary[i - (index * 4)];
+                SensorData[i] = tempArray[i - (index * 4)];
             }
         }
     }
