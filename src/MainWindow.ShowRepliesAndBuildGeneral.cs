@@ -308,8 +308,7 @@ namespace PirnterUtility
             // Twelve characters are grouped into six colon-separated pairs, so "0011223344AB"
             // becomes "00:11:22:33:44:AB". Any characters after the first twelve are left as they
             // are.
-            string result = Regex.Replace(strTemp, pattern, replacement);
-            equiryBtMacDia.BtMaceTxt.Text = result;
+            equiryBtMacDia.BtMaceTxt.Text = Regex.Replace(strTemp, pattern, replacement);
             widowInitial(equiryBtMacDia);
         }
         /// <summary>
