@@ -425,8 +425,7 @@ namespace PirnterUtility
             {
                 FileStream fileStream = new FileStream(ofd.FileName, FileMode.Open, FileAccess.Read);
                 BinaryReader binaryReader = new BinaryReader(fileStream);
-                int strLength = Convert.ToInt32(fileStream.Length);
-                binData = binaryReader.ReadBytes(strLength);
+                binData = binaryReader.ReadBytes(Convert.ToInt32(fileStream.Length));
                 fileStream.Close();
                 binaryReader.Close();
                 switch (DeviceType)
@@ -468,8 +467,7 @@ namespace PirnterUtility
                 }
                 FileStream fileStream = new FileStream(name, FileMode.Open, FileAccess.Read);
                 BinaryReader binaryReader = new BinaryReader(fileStream);
-                int strLength = Convert.ToInt32(fileStream.Length);
-                binData = binaryReader.ReadBytes(strLength);
+                binData = binaryReader.ReadBytes(Convert.ToInt32(fileStream.Length));
                 fileStream.Close();
                 binaryReader.Close();
                 FileNameTxt.Text = System.IO.Path.GetFileName(ofd.FileName);
@@ -855,26 +853,22 @@ namespace PirnterUtility
                 {
                     case "USB":
                         {
-                            string cmdUSB = "&FILEDELETE,U," + memoryType + "," + selectedFileName + "\r\n";
-                            USBConnectAndSendCmd("DeleteFileList", cmdUSB, null, false);
+                            USBConnectAndSendCmd("DeleteFileList", "&FILEDELETE,U," + memoryType + "," + selectedFileName + "\r\n", null, false);
                         }
                         break;
                     case "WIFI":
                         {
-                            string cmdWifi = "&FILEDELETE,W," + memoryType + "," + selectedFileName + "\r\n";
-                            SocketConnectAndSendCmd("W", "DeleteFileList", cmdWifi, null, false);
+                            SocketConnectAndSendCmd("W", "DeleteFileList", "&FILEDELETE,W," + memoryType + "," + selectedFileName + "\r\n", null, false);
                         }
                         break;
                     case "RS232":
                         {
-                            string cmdSerial = "&FILEDELETE,R," + memoryType + "," + selectedFileName + "\r\n";
-                            SerialPortConnect("DeleteFileList", cmdSerial, null, false);
+                            SerialPortConnect("DeleteFileList", "&FILEDELETE,R," + memoryType + "," + selectedFileName + "\r\n", null, false);
                         }
                         break;
                     case "Ethernet":
                         {
-                            string cmdSocket = "&FILEDELETE,E," + memoryType + "," + selectedFileName + "\r\n";
-                            SocketConnectAndSendCmd("E", "DeleteFileList", cmdSocket, null, false);
+                            SocketConnectAndSendCmd("E", "DeleteFileList", "&FILEDELETE,E," + memoryType + "," + selectedFileName + "\r\n", null, false);
                         }
                         break;
                 }

@@ -303,9 +303,7 @@ namespace PirnterUtility
                     // length that is already a multiple of 4 is left unchanged.
                     if (txt.Text.Length % 4 != 0)
                     {
-                        int teme = 0;
-                        teme = (txt.Text.Length / 4 + 1) * 4;
-                        txt.Text = txt.Text.PadLeft(teme, '0');
+                        txt.Text = txt.Text.PadLeft((txt.Text.Length / 4 + 1) * 4, '0');
                     }
                 }
                 else
