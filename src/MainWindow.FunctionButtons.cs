@@ -92,13 +92,13 @@ namespace PirnterUtility
 
         private void DefaultWIFIBtn_Click(object sender, RoutedEventArgs e)
         {
-            WifiDefaultTimer wifiDefualtTimer = new WifiDefaultTimer();
+            WifiDefaultTimer wifiDefaultTimer = new WifiDefaultTimer();
             switch (DeviceType)
             {
                 case "USB":
                     {
                         USBConnectAndSendCmd("Default", "&DEFAULT,w\r\n", null, false);
-                        widowInitial(wifiDefualtTimer);
+                        widowInitial(wifiDefaultTimer);
                     }
                     break;
                 case "WIFI":
@@ -109,13 +109,13 @@ namespace PirnterUtility
                 case "RS232":
                     {
                         SerialPortConnect("Default", "&DEFAULT,w\r\n", null, false);
-                        widowInitial(wifiDefualtTimer);
+                        widowInitial(wifiDefaultTimer);
                     }
                     break;
                 case "Ethernet":
                     {
                         SocketConnectAndSendCmd("E", "Default", "&DEFAULT,w\r\n", null, false);
-                        widowInitial(wifiDefualtTimer);
+                        widowInitial(wifiDefaultTimer);
                     }
                     break;
             }
@@ -366,9 +366,9 @@ namespace PirnterUtility
 
         private void SaveFileBtn_Click(object sender, RoutedEventArgs e)
         {
-            bool isLeftEmpty = CheckTextBoxEmpty(GNPanelLeft, GNPanelRight);
-            bool isRightEmpty = CheckComboBoxEmpty(GNPanelLeft, GNPanelRight);
-            if (!isLeftEmpty && !isRightEmpty)
+            bool isTextBoxEmpty = CheckTextBoxEmpty(GNPanelLeft, GNPanelRight);
+            bool isComboBoxEmpty = CheckComboBoxEmpty(GNPanelLeft, GNPanelRight);
+            if (!isTextBoxEmpty && !isComboBoxEmpty)
             {
                 IFormatter ifor = new BinaryFormatter();
                 Stream streamFileInfo = new FileStream("SettingFile.gns", FileMode.Create, FileAccess.Write, FileShare.None);
@@ -377,7 +377,7 @@ namespace PirnterUtility
             }
             else
             {
-                if (isLeftEmpty || isRightEmpty)
+                if (isTextBoxEmpty || isComboBoxEmpty)
                 {
                     System.Windows.MessageBox.Show((string)this.FindResource("ColumnEmpty"));
                 }

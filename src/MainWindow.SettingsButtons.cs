@@ -145,13 +145,12 @@ namespace PirnterUtility
 		/// <param name="e"></param>
 		private void CompleteSettingButton_Click(object sender, RoutedEventArgs e)
 		{
-			// The name says left, but both GN panels are checked, and true means some text box is
-			// empty.
-			bool isEmptyLeft = CheckTextBoxEmpty(GNPanelLeft, GNPanelRight); //檢查是否有輸入錯誤
+			// Both GN panels are checked, and true means some text box is empty.
+			bool isEmpty = CheckTextBoxEmpty(GNPanelLeft, GNPanelRight); //檢查是否有輸入錯誤
 
 			// CutNumberTxt is required for every label type, so it is checked outside the
 			// per-selection branches.
-			if (!isEmptyLeft && CutNumberTxt.Text != "")
+			if (!isEmpty && CutNumberTxt.Text != "")
 			{
 				// Selection 1 of RemoveBlankCom needs a reserve blank length. Without one, the
 				// request falls through to the branch that shows the empty-column message.
@@ -229,7 +228,7 @@ namespace PirnterUtility
 					MessageBox.Show(FindResource("ColumnEmpty") as string);
 				}
 			}
-			else if (isEmptyLeft || CutNumberTxt.Text == "")
+			else if (isEmpty || CutNumberTxt.Text == "")
 			{
 				// Reached when a GN text box or the cut number is empty. Nothing is sent to the
 				// printer.
@@ -442,8 +441,8 @@ namespace PirnterUtility
 		{
 			// Text boxes and combo boxes over the same panel range are checked separately. Either
 			// one being empty blocks the write.
-			bool isEmptyLeft = CheckTextBoxEmpty(TagSettingsLeft, HandlingErrorsRight); //檢查是否有輸入錯誤
-			bool isEmptyRight = CheckComboBoxEmpty(TagSettingsLeft, HandlingErrorsRight);
+			bool isTextBoxEmpty = CheckTextBoxEmpty(TagSettingsLeft, HandlingErrorsRight); //檢查是否有輸入錯誤
+			bool isComboBoxEmpty = CheckComboBoxEmpty(TagSettingsLeft, HandlingErrorsRight);
 
 			//必須一定要選擇值，所以不能跟以上兩者混在一起判斷
 			if (ShiftRWPositionCom.SelectedIndex == -1)
@@ -453,7 +452,7 @@ namespace PirnterUtility
 			}
 
 			//確認沒有輸入錯誤
-			if (!isEmptyLeft && !isEmptyRight)
+			if (!isTextBoxEmpty && !isComboBoxEmpty)
 			{
 				switch (DeviceType)
 				{
@@ -509,7 +508,7 @@ namespace PirnterUtility
 				}
 			}
 			//資料有錯
-			else if (isEmptyLeft || isEmptyRight)
+			else if (isTextBoxEmpty || isComboBoxEmpty)
 			{
 				MessageBox.Show(FindResource("ColumnEmpty") as string);
 			}
