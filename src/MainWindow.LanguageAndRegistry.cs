@@ -646,9 +646,7 @@ namespace PirnterUtility
             BluetoothClient bluetoothClient = new BluetoothClient();
             BluetoothRadio.PrimaryRadio.Mode = RadioMode.Connectable;
             System.Windows.MessageBox.Show(FindResource("BTSearch") as string);
-            BluetoothDeviceInfo[] devices = bluetoothClient.DiscoverDevices();
-
-            return devices;
+            return bluetoothClient.DiscoverDevices();
 
         }
     }

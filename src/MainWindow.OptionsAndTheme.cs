@@ -281,7 +281,7 @@ namespace PirnterUtility
 			var sDict = mergedDicts.MergedDictionaries.FirstOrDefault(d => d.Source != null && d.Source.OriginalString.Contains("Theme"));
 			if (sDict != null)
 			{
-				{ var withBlock = mergedDicts; withBlock.MergedDictionaries.Remove(sDict); }
+				mergedDicts.MergedDictionaries.Remove(sDict);
 			}
 
 			// Removal happens before this check, so a null or empty name clears the current theme
@@ -291,7 +291,7 @@ namespace PirnterUtility
 			// Set new theme.
 			ResourceDictionary resourceDict = new ResourceDictionary();
 			resourceDict.Source = new System.Uri("Themes\\" + themeName + ".xaml", UriKind.Relative);
-			{ var withBlock1 = mergedDicts; withBlock1.MergedDictionaries.Add(resourceDict); }
+			mergedDicts.MergedDictionaries.Add(resourceDict);
 		}
 
 

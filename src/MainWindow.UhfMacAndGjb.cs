@@ -381,8 +381,7 @@ namespace PirnterUtility
         public byte[] collectMacAddress()
         {
             string mac_1, mac_2, mac_3, mac_4, mac_5, mac_6;
-            var a = DateTime.Now;
-            var ts = (a - new DateTime(1970, 1, 1, 0, 0, 0, 0));
+            var ts = (DateTime.Now - new DateTime(1970, 1, 1, 0, 0, 0, 0));
             // Gives hex digits without leading zeros. For present-day times this is eight digits,
             // e.g. 1426063360 s gives "55000000". The four Substring calls below need at least
             // eight.
