@@ -37,7 +37,7 @@ namespace PirnterUtility
             }
         }
 
-        private delegate void getPrinterSatusDelegate(int err);
+        private delegate void getPrinterStatusDelegate(int err);
         private delegate void getOptionDeviceDelegate(int deviceCode);
         private delegate void MessageBoxUIUpdateDelegate(String msg);
         private delegate void ReceiveComboboxUIUpdateDelegate(ComboBox comboboxName, int index);
