@@ -971,7 +971,7 @@ namespace PirnterUtility
         /// there is one. A panel the empty-field checks walk keeps its fields as direct children,
         /// with their captions in a column beside it. A label that the language code pulls up
         /// beside the control above it (a negative top margin) stands under that control in a
-        /// stack of their own, as in the lost markup, so it does not cover another field.
+        /// stack of their own, so it does not cover another field.
         /// </summary>
         private void PlaceLayout(Button customizedUIButton, Button aboutButton, Button exitButton)
         {
