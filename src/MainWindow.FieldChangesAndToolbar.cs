@@ -355,7 +355,7 @@ namespace PirnterUtility
 
         #region getLanguage
 
-        private void widowInitial(Window window) {
+        private void windowInitial(Window window) {
 
             window.WindowStartupLocation = System.Windows.WindowStartupLocation.CenterScreen;
             window.Owner = this;
@@ -859,7 +859,7 @@ namespace PirnterUtility
                 about.CopyrightTopName.Text = this.FindResource("CopyrightTopNoBrand") as string;
                 about.ToolVerisonName.Text = this.FindResource("ToolVerisonNoBrand") as string;
             }
-            widowInitial(about);
+            windowInitial(about);
 
         }
 
@@ -871,26 +871,26 @@ namespace PirnterUtility
         private void ScanDeviceBtn_Click(object sender, RoutedEventArgs e)
         {
             WifiSearch win = new WifiSearch();
-            widowInitial(win);
+            windowInitial(win);
             ConnectType_SelectionChanged(sender, e);
         }
 
         private void ConnectSettingBtn_Click(object sender, RoutedEventArgs e)
         {
             ConnectSettings win = new ConnectSettings();
-            widowInitial(win);
+            windowInitial(win);
         }
 
         private void UnitChageToolBtn_Click(object sender, RoutedEventArgs e)
         {
             UnitConverter win = new UnitConverter();
-            widowInitial(win);
+            windowInitial(win);
         }
 
         private void ScanEthernetBtn_Click(object sender, RoutedEventArgs e)
         {
             UDPSearch win = new UDPSearch();
-            widowInitial(win);
+            windowInitial(win);
             ConnectType_SelectionChanged(sender, e);
         }
 

@@ -98,7 +98,7 @@ namespace PirnterUtility
                 case "USB":
                     {
                         USBConnectAndSendCmd("Default", "&DEFAULT,w\r\n", null, false);
-                        widowInitial(wifiDefaultTimer);
+                        windowInitial(wifiDefaultTimer);
                     }
                     break;
                 case "WIFI":
@@ -109,13 +109,13 @@ namespace PirnterUtility
                 case "RS232":
                     {
                         SerialPortConnect("Default", "&DEFAULT,w\r\n", null, false);
-                        widowInitial(wifiDefaultTimer);
+                        windowInitial(wifiDefaultTimer);
                     }
                     break;
                 case "Ethernet":
                     {
                         SocketConnectAndSendCmd("E", "Default", "&DEFAULT,w\r\n", null, false);
-                        widowInitial(wifiDefaultTimer);
+                        windowInitial(wifiDefaultTimer);
                     }
                     break;
             }
@@ -535,7 +535,7 @@ namespace PirnterUtility
                         rtc.EthernetPort = EthernetPort;
                     }; break;
             }
-            widowInitial(rtc);
+            windowInitial(rtc);
         }
 
         private void FactoryDefaultBtn_Click(object sender, RoutedEventArgs e)
@@ -703,7 +703,7 @@ namespace PirnterUtility
         private void FormatDiskBtn_Click(object sender, RoutedEventArgs e)
         {
             ChkFormat initWindow = new ChkFormat();
-            widowInitial(initWindow);
+            windowInitial(initWindow);
             if (isFormat)
             {
                 switch (DeviceType)

@@ -298,7 +298,7 @@ namespace PirnterUtility
 		private void CustomizedUIButton_Click(object sender, RoutedEventArgs e)
 		{
 			PrinterUtility.CustomizedUI customizedUI = new PrinterUtility.CustomizedUI();
-			widowInitial(customizedUI);
+			windowInitial(customizedUI);
 			setRegistryUIVisibility();
 			setRegistryPrinterConfigExpand();
 			AllUISetVisibility();

@@ -1632,7 +1632,7 @@ namespace PirnterUtility
                                 startTimer();
                                 EnableOrDisableBtn(false);
                                 AlernDialog dialog = new AlernDialog();
-                                widowInitial(dialog);
+                                windowInitial(dialog);
                                 break;
                             }
                             else if (RS232Connect.isSettingOK && !isSetWifi)
@@ -1691,7 +1691,7 @@ namespace PirnterUtility
                                 startTimer() ;
                                 EnableOrDisableBtn(false);
                                 WifiDefaultTimer dialog = new WifiDefaultTimer();
-                                widowInitial(dialog);
+                                windowInitial(dialog);
                                 MessageBox.Show(FindResource("GNSettingComplete") as string);
                                 break;
                             }

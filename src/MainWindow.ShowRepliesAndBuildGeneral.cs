@@ -84,7 +84,7 @@ namespace PirnterUtility
             enqueryIPDia.MaskTxt.Text = ConvertTool.getCombineValue(ipInfo.ausAddr_NetMask, "MASK");
             enqueryIPDia.GatewayTxt.Text = ConvertTool.getCombineValue(ipInfo.ausAddr_Gateway, "GATEWAY");
 
-            widowInitial(enqueryIPDia);
+            windowInitial(enqueryIPDia);
         }
         /// <summary>
         /// 設定序列傳輸埠頁面數值
@@ -309,7 +309,7 @@ namespace PirnterUtility
             // becomes "00:11:22:33:44:AB". Any characters after the first twelve are left as they
             // are.
             equiryBtMacDia.BtMaceTxt.Text = Regex.Replace(strTemp, pattern, replacement);
-            widowInitial(equiryBtMacDia);
+            windowInitial(equiryBtMacDia);
         }
         /// <summary>
         /// 詢問乙太網路MAC位址
@@ -607,7 +607,7 @@ namespace PirnterUtility
             }
 
 
-            widowInitial(basResultDialg);
+            windowInitial(basResultDialg);
         }
         /// <summary>
         /// 啟用檔案模式M Storage
@@ -624,7 +624,7 @@ namespace PirnterUtility
             {
                 CommonDia.DiaglogLabel.Content = (this.FindResource("EnabelMStorageFail") as string);
             }
-            widowInitial(CommonDia);
+            windowInitial(CommonDia);
         }
         /// <summary>
         /// 儲存設備格式化結果
@@ -641,7 +641,7 @@ namespace PirnterUtility
             {
                 CommonDia.DiaglogLabel.Content = (this.FindResource("FormatFail") as string);
             }
-            widowInitial(CommonDia);
+            windowInitial(CommonDia);
         }
         /// <summary>
         /// 詢問檔案系統資訊
@@ -683,7 +683,7 @@ namespace PirnterUtility
             // here, and nothing in this method catches it.
             DiskInfoDia.PhysicalLabel.Content = this.FindResource("Physical")?.ToString() + " : " + (Convert.ToInt32(Physical) / 1000.0).ToString() + " " + this.FindResource("MegaBytes")?.ToString();
             DiskInfoDia.AvailableLabel.Content = this.FindResource("Available")?.ToString() + " : " + (Convert.ToInt32(Available) / 1000.0).ToString() + " " + this.FindResource("MegaBytes")?.ToString();
-            widowInitial(DiskInfoDia);
+            windowInitial(DiskInfoDia);
 
         }
 
@@ -703,7 +703,7 @@ namespace PirnterUtility
             {
                 CommonDia.DiaglogLabel.Content = ONorOff;
             }
-            widowInitial(CommonDia);
+            windowInitial(CommonDia);
         }
 
         /// <summary>

@@ -2134,7 +2134,7 @@ namespace PirnterUtility
                                 startTimer();
                                 EnableOrDisableBtn(false);
                                 AlernDialog dialog = new AlernDialog();
-                                widowInitial(dialog);
+                                windowInitial(dialog);
                             }
                             else if (SocketConnect.isSettingOK == true & isSetWIFI == false) //設定OK
                             {
@@ -2180,7 +2180,7 @@ namespace PirnterUtility
                         {
                             SocketConnect.SocketSendCmd("Default", data, null, null, null);
                             WifiDefaultTimer dialog = new WifiDefaultTimer();
-                            widowInitial(dialog);
+                            windowInitial(dialog);
                         }
                         else
                         {
@@ -2207,7 +2207,7 @@ namespace PirnterUtility
                                 startTimer();
                                 EnableOrDisableBtn(false);
                                 WifiDefaultTimer dialog = new WifiDefaultTimer();
-                                widowInitial(dialog);
+                                windowInitial(dialog);
                                 System.Windows.MessageBox.Show(this.FindResource("GNSettingComplete") as string);
                                 break;
                             }

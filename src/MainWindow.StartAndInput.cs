@@ -189,7 +189,7 @@ namespace PirnterUtility
                         mw.EthernetPort = EthernetPort;
                         break;
                 }
-                widowInitial(mw);
+                windowInitial(mw);
             }
 
             //convert GAPADCFILEALL to CSV

@@ -211,7 +211,7 @@ namespace PirnterUtility
         private void Hyperlink_Click(object sender, MouseButtonEventArgs e)
         {
             UHF_Gen2ErrorCode subwindow = new UHF_Gen2ErrorCode();
-            widowInitial(subwindow);
+            windowInitial(subwindow);
         }
         /// <summary>
         /// Checking the box first shows a confirmation window. Confirming resets the counter to 0;
@@ -220,8 +220,8 @@ namespace PirnterUtility
         private void NumOfValidLabelCheckbox_Checked(object sender, RoutedEventArgs e)//add for uhf rev:0321
         {
             NumOfValidLabelHint subwindow = new NumOfValidLabelHint();
-            widowInitial(subwindow);
-            // Result is a static flag on the hint window, read after widowInitial returns.
+            windowInitial(subwindow);
+            // Result is a static flag on the hint window, read after windowInitial returns.
             if (NumOfValidLabelHint.Result == true)
             {
                 NumOfValidLabelTxt.Text = "0";
@@ -237,7 +237,7 @@ namespace PirnterUtility
         private void NumOfVoidLabelCheckbox_Checked(object sender, RoutedEventArgs e)//add for uhf rev:0321
         {
             NumOfVoidLabelHint subwindow = new NumOfVoidLabelHint();
-            widowInitial(subwindow);
+            windowInitial(subwindow);
             if (NumOfVoidLabelHint.Result == true)
             {
                 NumOfVoidLabelTxt.Text = "0";

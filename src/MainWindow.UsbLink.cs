@@ -1777,7 +1777,7 @@ namespace PirnterUtility
                             {
                                 startTimer();
                                 EnableOrDisableBtn(false);
-                                widowInitial(new AlernDialog());
+                                windowInitial(new AlernDialog());
                                 break;
                             }
                             else if (USBConnect.isSettingOK && !isSetWifi)
@@ -1840,7 +1840,7 @@ namespace PirnterUtility
                                 timeoutSetting = 30;
                                 startTimer();
                                 EnableOrDisableBtn(false);
-                                widowInitial(new WifiDefaultTimer());
+                                windowInitial(new WifiDefaultTimer());
                                 MessageBox.Show(FindResource("GNSettingComplete") as string);
                                 break;
                             }

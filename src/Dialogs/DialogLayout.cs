@@ -7,7 +7,7 @@ namespace PirnterUtility
 {
     /// <summary>
     /// Builds the dialogs' controls in code, as InitializeLayout does for the main window. Captions
-    /// are resource references, because widowInitial merges the language dictionary only after
+    /// are resource references, because windowInitial merges the language dictionary only after
     /// the dialog is constructed.
     /// </summary>
     static class DialogLayout
