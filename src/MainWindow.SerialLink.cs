@@ -1769,7 +1769,7 @@ namespace PirnterUtility
 
                                 if (dataType.Equals("ReceiveStrAuto"))
                                 {
-                                    queryBASResutl(Encoding.Default.GetString(RS232Connect.mRecevieData));
+                                    queryBASResult(Encoding.Default.GetString(RS232Connect.mRecevieData));
                                     break;
                                 }
 

@@ -565,7 +565,7 @@ namespace PirnterUtility
         /// 詢問儲存設備設備有無狀態
         /// </summary>
         /// <param name="result"></param>
-        private void queryBASResutl(string result)
+        private void queryBASResult(string result)
         {
             PrinterUtility.BasDialg basResultDialg = new PrinterUtility.BasDialg();
 

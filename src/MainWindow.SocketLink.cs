@@ -2266,7 +2266,7 @@ namespace PirnterUtility
                                 }
                                 else if (dataType.Equals("ReceiveStrAuto"))
                                 {
-                                    queryBASResutl(System.Text.Encoding.Default.GetString(SocketConnect.mRecevieData));
+                                    queryBASResult(System.Text.Encoding.Default.GetString(SocketConnect.mRecevieData));
                                 }
                                 else if (dataType.Equals("ReceiveStrMS"))
                                 {

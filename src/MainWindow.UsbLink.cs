@@ -1928,7 +1928,7 @@ namespace PirnterUtility
                                 }
                                 else if (dataType.Equals("ReceiveStrAuto"))
                                 {
-                                    queryBASResutl(Encoding.Default.GetString(USBConnect.mRecevieData));
+                                    queryBASResult(Encoding.Default.GetString(USBConnect.mRecevieData));
                                     return;
                                 }
                                 else if (dataType.Equals("ReceiveStrMS"))
