@@ -2034,7 +2034,7 @@ namespace PirnterUtility
                                         }
                                         else if (deviceSetAndRead == "ethernet")
                                         {
-                                            SetEhternetColumnData(RS232Connect.mRecevieData);
+                                            SetEthernetColumnData(RS232Connect.mRecevieData);
                                         }
                                         else if (deviceSetAndRead == "wifi")
                                         {

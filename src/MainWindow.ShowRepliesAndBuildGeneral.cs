@@ -29,7 +29,7 @@ namespace PirnterUtility
         /// 設定乙太網路頁面數值
         /// </summary>
         /// <param name="data"></param>
-        private void SetEhternetColumnData(byte[] data)
+        private void SetEthernetColumnData(byte[] data)
         {
             byte[] tempArray = null;
             // Replies carrying "FB:" go through removeRedundantBtye before struct parsing. Other

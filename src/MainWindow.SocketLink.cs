@@ -2515,7 +2515,7 @@ namespace PirnterUtility
                                         }
                                         else if (deviceSetAndRead == "ethernet")
                                         {
-                                            SetEhternetColumnData(SocketConnect.mRecevieData);
+                                            SetEthernetColumnData(SocketConnect.mRecevieData);
                                         }
                                         else if (deviceSetAndRead == "wifi")
                                         {

@@ -2188,7 +2188,7 @@ namespace PirnterUtility
                                             }
                                             else if (deviceSetAndRead == "ethernet")
                                             {
-                                                SetEhternetColumnData(USBConnect.mRecevieData);
+                                                SetEthernetColumnData(USBConnect.mRecevieData);
                                             }
                                             else if (deviceSetAndRead == "wifi")
                                             {
