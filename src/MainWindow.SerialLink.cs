@@ -2053,7 +2053,7 @@ namespace PirnterUtility
                                         setSysColumn(RS232Connect.mRecevieData);
                                         break;
                                      case "IP":
-                                        setEquiryIPWindow(RS232Connect.mRecevieData);
+                                        setEnquiryIPWindow(RS232Connect.mRecevieData);
                                         break;
                                     case "LoadMemoryFile":
                                         // The 0 is passed straight through to SETFileListData.

@@ -66,7 +66,7 @@ namespace PirnterUtility
         /// 詢問印表機IP
         /// </summary>
         /// <param name="data"></param>
-        private void setEquiryIPWindow(byte[] data)
+        private void setEnquiryIPWindow(byte[] data)
         {
             EnqueryIP enqueryIPDia = new EnqueryIP();
             byte[] tempArray = null;

@@ -2537,7 +2537,7 @@ namespace PirnterUtility
                                     }
                                     else if (dataType == "IP")
                                     {
-                                        setEquiryIPWindow(SocketConnect.mRecevieData);
+                                        setEnquiryIPWindow(SocketConnect.mRecevieData);
                                     }
                                     else if (dataType == "LoadMemoryFile")
                                     {

@@ -2207,7 +2207,7 @@ namespace PirnterUtility
                                             setSysColumn(USBConnect.mRecevieData);
                                             break;
                                         case "IP":
-                                            setEquiryIPWindow(USBConnect.mRecevieData);
+                                            setEnquiryIPWindow(USBConnect.mRecevieData);
                                             break;
                                         case "LoadMemoryFile":
                                             SETFileListData(USBConnect.mRecevieData, 0);
