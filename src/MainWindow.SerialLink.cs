@@ -1757,7 +1757,7 @@ namespace PirnterUtility
                                     // treated as a Bluetooth MAC query.
                                     if (sizeCmd.Contains("ETH_MAC"))
                                     {
-                                        setEquiryETHMacWindow(RS232Connect.mRecevieData);
+                                        setEnquiryETHMacWindow(RS232Connect.mRecevieData);
                                     }
                                     else
                                     {

@@ -315,7 +315,7 @@ namespace PirnterUtility
         /// 詢問乙太網路MAC位址
         /// </summary>
         /// <param name="data"></param>
-        private void setEquiryETHMacWindow(byte[] data)
+        private void setEnquiryETHMacWindow(byte[] data)
         {
             byte[] tempArray = null;
             if (System.Text.Encoding.Default.GetString(data).Contains("FB:"))

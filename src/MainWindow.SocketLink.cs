@@ -2257,7 +2257,7 @@ namespace PirnterUtility
                                 {
                                     if (sizeCmd.Contains("ETH_MAC"))
                                     {
-                                        setEquiryETHMacWindow(SocketConnect.mRecevieData);
+                                        setEnquiryETHMacWindow(SocketConnect.mRecevieData);
                                     }
                                     else
                                     {

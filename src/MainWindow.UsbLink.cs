@@ -1921,7 +1921,7 @@ namespace PirnterUtility
                                 if (dataType.Equals("ReceiveString"))
                                 {
                                     if (sizeCmd.Contains("ETH_MAC"))
-                                        setEquiryETHMacWindow(USBConnect.mRecevieData);//重新塞mac data
+                                        setEnquiryETHMacWindow(USBConnect.mRecevieData);//重新塞mac data
                                     else
                                         setEquiryBTMacWindow(USBConnect.mRecevieData);
                                     return;
