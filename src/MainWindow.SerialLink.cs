@@ -1761,7 +1761,7 @@ namespace PirnterUtility
                                     }
                                     else
                                     {
-                                        setEquiryBTMacWindow(RS232Connect.mRecevieData);
+                                        setEnquiryBTMacWindow(RS232Connect.mRecevieData);
                                     }
 
                                     break;

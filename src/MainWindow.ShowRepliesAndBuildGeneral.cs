@@ -288,7 +288,7 @@ namespace PirnterUtility
         /// 詢問印表機藍芽MAC位址
         /// </summary>
         /// <param name="data"></param>
-        private void setEquiryBTMacWindow(byte[] data)
+        private void setEnquiryBTMacWindow(byte[] data)
         {
             EnqueryBTMAC equiryBtMacDia = new EnqueryBTMAC();
             byte[] tempArray = null;

@@ -2261,7 +2261,7 @@ namespace PirnterUtility
                                     }
                                     else
                                     {
-                                        setEquiryBTMacWindow(SocketConnect.mRecevieData);
+                                        setEnquiryBTMacWindow(SocketConnect.mRecevieData);
                                     }
                                 }
                                 else if (dataType.Equals("ReceiveStrAuto"))

@@ -1923,7 +1923,7 @@ namespace PirnterUtility
                                     if (sizeCmd.Contains("ETH_MAC"))
                                         setEnquiryETHMacWindow(USBConnect.mRecevieData);//重新塞mac data
                                     else
-                                        setEquiryBTMacWindow(USBConnect.mRecevieData);
+                                        setEnquiryBTMacWindow(USBConnect.mRecevieData);
                                     return;
                                 }
                                 else if (dataType.Equals("ReceiveStrAuto"))
