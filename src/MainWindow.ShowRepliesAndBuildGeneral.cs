@@ -831,7 +831,7 @@ namespace PirnterUtility
         /// 11 to 05 00 00 00. GNData must be non-null and at least (index+1)*4 long, or the loop
         /// throws.
         /// </summary>
-        public void chageToGNData(int index, int intVALUE)
+        public void changeToGNData(int index, int intVALUE)
         {
             byte[] tempArray = new byte[4];
             tempArray = BitConverter.GetBytes(intVALUE);
@@ -993,7 +993,7 @@ namespace PirnterUtility
         }
 
         /// <summary>
-        /// This follows the same layout rule as chageToGNData, applied to SensorData. Index 5
+        /// This follows the same layout rule as changeToGNData, applied to SensorData. Index 5
         /// covers bytes 20 to 23, which requires SensorData to be at least 24 bytes long.
         /// </summary>
         public void chageToSensorData(int index, int intVALUE)

@@ -13,7 +13,7 @@ namespace PrinterUtility.Tests
         [Fact]
         public void FramedGNReplyIsStrippedAndMapped()
         {
-            // payload as chageToGNData lays it out: int N at bytes N*4
+            // payload as changeToGNData lays it out: int N at bytes N*4
             byte[] gn = new byte[338];
             BitConverter.GetBytes(3).CopyTo(gn, 1 * 4);     // slSpeed_ips
             BitConverter.GetBytes(2).CopyTo(gn, 24 * 4);    // slCoverCloseAutoFeed
