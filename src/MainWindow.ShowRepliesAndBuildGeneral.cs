@@ -922,31 +922,31 @@ namespace PirnterUtility
                 if (PirnterUtility.Tool.Config.isAutoRefLevelChanged)
                 {
                     // Slots 0 to 5 each take 4 bytes, at offsets 0 to 23.
-                    chageToSensorData(0, AutoRefLevelCom.SelectedIndex);
+                    changeToSensorData(0, AutoRefLevelCom.SelectedIndex);
                 }
                 if (PirnterUtility.Tool.Config.isAutoSeeLevelChanged)
                 {
-                    chageToSensorData(1, AutoSeeLevelCom.SelectedIndex);
+                    changeToSensorData(1, AutoSeeLevelCom.SelectedIndex);
                 }
                 if (PirnterUtility.Tool.Config.isManRefEmitLevelChanged)
                 {
                     // Manual emit levels are one-based on the wire. Index 0 is sent as 1.
-                    chageToSensorData(2, ManRefEmitLevelCom.SelectedIndex + 1);
+                    changeToSensorData(2, ManRefEmitLevelCom.SelectedIndex + 1);
                 }
                 if (PirnterUtility.Tool.Config.isManSeeEmitLevelChanged)
                 {
-                    chageToSensorData(3, ManSeeEmitLevelCom.SelectedIndex + 1);
+                    changeToSensorData(3, ManSeeEmitLevelCom.SelectedIndex + 1);
                 }
 
                 if (PirnterUtility.Tool.Config.isManRefReadLevelChanged)
                 {
-                    chageToSensorData(4, ManRefReadLevelCom.SelectedIndex);
+                    changeToSensorData(4, ManRefReadLevelCom.SelectedIndex);
                     Console.WriteLine("m_r_read:" + ManRefReadLevelCom.SelectedIndex.ToString());
                 }
 
                 if (PirnterUtility.Tool.Config.isManSeeReadLevelChanged)
                 {
-                    chageToSensorData(5, ManSeeReadLevelCom.SelectedIndex);
+                    changeToSensorData(5, ManSeeReadLevelCom.SelectedIndex);
                     Console.WriteLine("m_s_read:" + ManSeeReadLevelCom.SelectedIndex.ToString());
                 }
 
@@ -996,7 +996,7 @@ namespace PirnterUtility
         /// This follows the same layout rule as changeToGNData, applied to SensorData. Index 5
         /// covers bytes 20 to 23, which requires SensorData to be at least 24 bytes long.
         /// </summary>
-        public void chageToSensorData(int index, int intVALUE)
+        public void changeToSensorData(int index, int intVALUE)
         {
             byte[] tempArray = new byte[4];
             tempArray = BitConverter.GetBytes(intVALUE);
