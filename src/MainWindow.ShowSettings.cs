@@ -350,7 +350,7 @@ namespace PirnterUtility
             PrintedLabelsTxt.Text = PIS.ulPrintedLabels.ToString();
             CuttedCountTxt.Text = PIS.ulCuttedCount.ToString();
 
-            getPrinterSatus((int)PIS.ulPrinterStatus);
+            getPrinterStatus((int)PIS.ulPrinterStatus);
 
             // PrinterDPI must be set before any pixel-to-unit conversion. While it is 0,
             // ChkDPIandChangePixelToUnit shows raw dots whatever unit is chosen.

@@ -176,7 +176,7 @@ namespace PirnterUtility
         }
 
         //印表機狀態
-        public void getPrinterSatus(int error)
+        public void getPrinterStatus(int error)
         {
             if ((error & Config.EVENT_HEADOPEN) != 0)
             {
