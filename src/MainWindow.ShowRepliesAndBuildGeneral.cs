@@ -32,11 +32,11 @@ namespace PirnterUtility
         private void SetEthernetColumnData(byte[] data)
         {
             byte[] tempArray = null;
-            // Replies carrying "FB:" go through removeRedundantBtye before struct parsing. Other
+            // Replies carrying "FB:" go through removeRedundantByte before struct parsing. Other
             // replies are parsed exactly as received.
             if (System.Text.Encoding.Default.GetString(data).Contains("FB:"))
             {
-                tempArray = ConvertTool.removeRedundantBtye(data);
+                tempArray = ConvertTool.removeRedundantByte(data);
             }
             else
             {
@@ -72,7 +72,7 @@ namespace PirnterUtility
             byte[] tempArray = null;
             if (System.Text.Encoding.Default.GetString(data).Contains("FB:"))
             {
-                tempArray = ConvertTool.removeRedundantBtye(data);
+                tempArray = ConvertTool.removeRedundantByte(data);
             }
             else
             {
@@ -95,7 +95,7 @@ namespace PirnterUtility
             byte[] tempArray = null;
             if (System.Text.Encoding.Default.GetString(data).Contains("FB:"))
             {
-                tempArray = ConvertTool.removeRedundantBtye(data);
+                tempArray = ConvertTool.removeRedundantByte(data);
             }
             else
             {
@@ -162,7 +162,7 @@ namespace PirnterUtility
             byte[] tempArray = null;
             if (System.Text.Encoding.Default.GetString(data).Contains("FB:"))
             {
-                tempArray = ConvertTool.removeRedundantBtye(data);
+                tempArray = ConvertTool.removeRedundantByte(data);
             }
             else
             {
@@ -244,7 +244,7 @@ namespace PirnterUtility
             byte[] tempArray = null;
             if (System.Text.Encoding.Default.GetString(data).Contains("FB:"))
             {
-                tempArray = ConvertTool.removeRedundantBtye(data);
+                tempArray = ConvertTool.removeRedundantByte(data);
             }
             else
             {
@@ -268,7 +268,7 @@ namespace PirnterUtility
             byte[] tempArray = null;
             if (System.Text.Encoding.Default.GetString(data).Contains("FB:"))
             {
-                tempArray = ConvertTool.removeRedundantBtye(data);
+                tempArray = ConvertTool.removeRedundantByte(data);
             }
             else
             {
@@ -294,7 +294,7 @@ namespace PirnterUtility
             byte[] tempArray = null;
             if (System.Text.Encoding.Default.GetString(data).Contains("FB:"))
             {
-                tempArray = ConvertTool.removeRedundantBtye(data);
+                tempArray = ConvertTool.removeRedundantByte(data);
             }
             else
             {
@@ -320,7 +320,7 @@ namespace PirnterUtility
             byte[] tempArray = null;
             if (System.Text.Encoding.Default.GetString(data).Contains("FB:"))
             {
-                tempArray = ConvertTool.removeRedundantBtye(data);
+                tempArray = ConvertTool.removeRedundantByte(data);
             }
             else
             {
@@ -340,7 +340,7 @@ namespace PirnterUtility
             byte[] tempArray = null;
             if (System.Text.Encoding.Default.GetString(data).Contains("FB:"))
             {
-                tempArray = ConvertTool.removeRedundantBtye(data);
+                tempArray = ConvertTool.removeRedundantByte(data);
             }
             else
             {
@@ -385,7 +385,7 @@ namespace PirnterUtility
             byte[] tempArray = null;
             if (System.Text.Encoding.Default.GetString(data).Contains("FB:"))
             {
-                tempArray = ConvertTool.removeRedundantBtye(data);
+                tempArray = ConvertTool.removeRedundantByte(data);
             }
             else
             {
@@ -429,7 +429,7 @@ namespace PirnterUtility
             byte[] tempArray = null;
             if (System.Text.Encoding.Default.GetString(data).Contains("FB:"))
             {
-                tempArray = ConvertTool.removeRedundantBtye(data);
+                tempArray = ConvertTool.removeRedundantByte(data);
             }
             else
             {
@@ -476,7 +476,7 @@ namespace PirnterUtility
             byte[] tempArray = null;
             if (System.Text.Encoding.Default.GetString(data).Contains("FB:"))
             {
-                tempArray = ConvertTool.removeRedundantBtye(data);
+                tempArray = ConvertTool.removeRedundantByte(data);
             }
             else
             {

@@ -298,13 +298,13 @@ namespace PirnterUtility
         {
             byte[] dataWithOutFB = null;
 
-            // Replies that contain "FB:" carry extra bytes that removeRedundantBtye strips before
+            // Replies that contain "FB:" carry extra bytes that removeRedundantByte strips before
             // the bytes are mapped onto the struct. Without this step every struct field would be
             // shifted.
             if (System.Text.Encoding.Default.GetString(data).Contains("FB:"))
             {
                 //去除 FB 的 Byte 回傳值
-                dataWithOutFB = PirnterUtility.Tool.ConvertTool.removeRedundantBtye(data);
+                dataWithOutFB = PirnterUtility.Tool.ConvertTool.removeRedundantByte(data);
             }
             else
             {
@@ -383,7 +383,7 @@ namespace PirnterUtility
             if (System.Text.Encoding.Default.GetString(data).Contains("FB:"))
             {
                 //去除 FB 的 Byte 回傳值
-                dataWithOutFB = PirnterUtility.Tool.ConvertTool.removeRedundantBtye(data);
+                dataWithOutFB = PirnterUtility.Tool.ConvertTool.removeRedundantByte(data);
             }
             else
             {
@@ -497,7 +497,7 @@ namespace PirnterUtility
             if (System.Text.Encoding.Default.GetString(data).Contains("FB:"))
             {
                 //去除 FB 的 Byte 回傳值
-                dataWithOutFB = PirnterUtility.Tool.ConvertTool.removeRedundantBtye(data);
+                dataWithOutFB = PirnterUtility.Tool.ConvertTool.removeRedundantByte(data);
             }
             else
             {
@@ -679,7 +679,7 @@ namespace PirnterUtility
             if (System.Text.Encoding.Default.GetString(data).Contains("FB:"))
             {
                 //去除 FB 的 Byte 回傳值
-                dataWithOutFB = PirnterUtility.Tool.ConvertTool.removeRedundantBtye(data);
+                dataWithOutFB = PirnterUtility.Tool.ConvertTool.removeRedundantByte(data);
             }
             else
             {
@@ -772,7 +772,7 @@ namespace PirnterUtility
             if (System.Text.Encoding.Default.GetString(data).Contains("FB:"))
             {
                 //去除 FB 的 Byte 回傳值
-                dataWithOutFB = PirnterUtility.Tool.ConvertTool.removeRedundantBtye(data);
+                dataWithOutFB = PirnterUtility.Tool.ConvertTool.removeRedundantByte(data);
             }
             else
             {
@@ -835,7 +835,7 @@ namespace PirnterUtility
             if (System.Text.Encoding.Default.GetString(data).Contains("FB:"))
             {
                 //去除 FB 的 Byte 回傳值
-                dataWithOutFB = PirnterUtility.Tool.ConvertTool.removeRedundantBtye(data);
+                dataWithOutFB = PirnterUtility.Tool.ConvertTool.removeRedundantByte(data);
             }
             else
             {

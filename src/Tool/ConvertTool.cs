@@ -74,7 +74,7 @@ namespace PirnterUtility.Tool
             return value;
         }
 
-        public static byte[] removeRedundantBtye(byte[] recBuffer)
+        public static byte[] removeRedundantByte(byte[] recBuffer)
         {
             List<byte> newrecBuffer = recBuffer.ToList();
             newrecBuffer.RemoveAt(recBuffer.Length - 1);

@@ -26,7 +26,7 @@ namespace PrinterUtility.Tests
             reply.AddRange(gn);
             reply.AddRange(Encoding.ASCII.GetBytes("\r\n"));
 
-            byte[] data = ConvertTool.removeRedundantBtye(reply.ToArray());
+            byte[] data = ConvertTool.removeRedundantByte(reply.ToArray());
             var gns = (GenericSettings.GN_SETTING)ConvertTool.BytesToStruct(data, typeof(GenericSettings.GN_SETTING));
 
             Assert.Equal(gn, data);
