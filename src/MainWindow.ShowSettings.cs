@@ -754,7 +754,7 @@ namespace PirnterUtility
             ModuleNumberTxt.Text = RFM.assSN;
             // Regulation codes start at 1, so code 1 selects index 0.
             RFRegulationsCom.SelectedIndex = Convert.ToInt32(RFM.usRegulation) - 1;
-            isReadRFIDeModule = true;
+            isReadRFIDModule = true;
 
             this.Dispatcher.Invoke(DispatcherPriority.Background,
                new EnableOrDisableBtnDelegate(EnableOrDisableBtn), true);

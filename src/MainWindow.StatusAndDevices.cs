@@ -130,7 +130,7 @@ namespace PirnterUtility
                 SetRFIDBtn.IsEnabled = false;
             }
 
-            if (isReadRFIDeModule)
+            if (isReadRFIDModule)
             {
                 WriteRFIDModuleBtn.IsEnabled = isEnable;
             }

@@ -69,7 +69,7 @@ namespace PirnterUtility
         private bool isReadPIData = false;   //打印机信息标签读取状态
         private bool isReadSensorSetting = false;//Sensor设置标签
         private bool isReadRFIDSetting = false; //RFID设置标签状态标志
-        private bool isReadRFIDeModule = false; //rfid设置模块读取
+        private bool isReadRFIDModule = false; //rfid设置模块读取
         /// <summary>
         /// Starts in millimetres.
         /// </summary>
