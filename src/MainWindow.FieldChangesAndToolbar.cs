@@ -264,7 +264,7 @@ namespace PirnterUtility
         /// The unit text is added in parentheses to each localized label, for example "(mm)" when
         /// type is "mm". A missing resource key makes FindResource throw.
         /// </summary>
-        private void setLableUnitType(String type)
+        private void setLabelUnitType(String type)
         {
             LabelWidthLab.Content = (this.FindResource("LabelWidth") as string) + "(" + type + ")";
             LabelHeightLab.Content = (this.FindResource("LabelHeight") as string) + "(" + type + ")";

@@ -32,7 +32,7 @@ namespace PirnterUtility
                     Resourecs = "zh-TW";
                     // Runs after LoadLanguage so that any unit text it sets comes from the newly
                     // merged dictionary.
-                    setLableUnitType(unitType);
+                    setLabelUnitType(unitType);
                     ModuleVersionLab.Margin = new Thickness(21, 13, 0, 5);
                     ModuleNumberLab.Margin = new Thickness(21, 13, 0, 5);
                     RFIDRegulationsLab.Margin = new Thickness(21, 13, 0, 5);
@@ -81,7 +81,7 @@ namespace PirnterUtility
                 case 1:
                     LoadLanguage("zh-CN");
                     Resourecs = "zh-CN";
-                    setLableUnitType(unitType);
+                    setLabelUnitType(unitType);
                     ModuleVersionLab.Margin = new Thickness(21, 13, 0, 5);
                     ModuleNumberLab.Margin = new Thickness(21, 13, 0, 5);
                     RFIDRegulationsLab.Margin = new Thickness(21, 13, 0, 5);
@@ -125,7 +125,7 @@ namespace PirnterUtility
                 case 2:
                     LoadLanguage("en-US");
                     Resourecs = "en-US";
-                    setLableUnitType(unitType);
+                    setLabelUnitType(unitType);
                     ModuleVersionLab.Margin = new Thickness(9, 13, 0, 5);
                     ModuleNumberLab.Margin = new Thickness(9, 13, 0, 5);
                     RFIDRegulationsLab.Margin = new Thickness(9, 13, 0, 5);

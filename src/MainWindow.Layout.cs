@@ -1237,7 +1237,7 @@ namespace PirnterUtility
 
         /// <summary>
         /// A caption's key is its control's name, unless an existing key holds the caption (Dram,
-        /// Flash, Nand) or later fills the label (setLableUnitType, the status and GPI unit code).
+        /// Flash, Nand) or later fills the label (setLabelUnitType, the status and GPI unit code).
         /// </summary>
         private static string CaptionKey(string name)
         {

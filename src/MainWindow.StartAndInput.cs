@@ -495,7 +495,7 @@ namespace PirnterUtility
                         ReserveBlankLenTxt.Margin = new Thickness(11, 5, 0, 7);
                     }
 
-                    setLableUnitType(unitType);
+                    setLabelUnitType(unitType);
                 }
                 else if (UnitCom.SelectedIndex == 1)
                 {
@@ -540,7 +540,7 @@ namespace PirnterUtility
                         ReserveBlankLenTxt.Margin = new Thickness(11, 5, 0, 7);
                     }
 
-                    setLableUnitType(unitType);
+                    setLabelUnitType(unitType);
                 }
                 else if (UnitCom.SelectedIndex == 2)
                 {
@@ -582,7 +582,7 @@ namespace PirnterUtility
                         ReserveBlankLenTxt.Margin = new Thickness(15, 5, 0, 7);
                     }
 
-                    setLableUnitType(unitType);
+                    setLabelUnitType(unitType);
                 }
                 else if (UnitCom.SelectedIndex == 3)
                 {
@@ -624,7 +624,7 @@ namespace PirnterUtility
                         ReserveBlankLenTxt.Margin = new Thickness(11, 5, 0, 7);
                     }
 
-                    setLableUnitType(unitType);
+                    setLabelUnitType(unitType);
                 }
             }
         }
