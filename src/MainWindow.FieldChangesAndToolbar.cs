@@ -897,7 +897,7 @@ namespace PirnterUtility
         /// <summary>
         /// All four update buttons run the same sendPICMD.
         /// </summary>
-        private void UpdatPIButton_Click(object sender, RoutedEventArgs e)
+        private void UpdatePIButton_Click(object sender, RoutedEventArgs e)
         {
             sendPICMD();
         }

@@ -284,7 +284,7 @@ namespace PirnterUtility
             PrintedLabelsTxt = new TextBox();
             CuttedCountTxt = new TextBox();
             DPITxt = new TextBox();
-            UpdatePIBtn = CreateButton(UpdatPIButton_Click);
+            UpdatePIBtn = CreateButton(UpdatePIButton_Click);
             #endregion
 
             #region Communication, unit, language and theme
