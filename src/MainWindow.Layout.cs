@@ -456,7 +456,7 @@ namespace PirnterUtility
             RFRegulationsCom.Items.Add(RFID0EComboboxItem);
             RFRegulationsCom.Items.Add(RFID0FComboboxItem);
             RFRegulationsCom.Items.Add(RFID10ComboboxItem);
-            RFIDModuleDeafultBtn = CreateButton(DeafultRFIDModuleBtn_Click);
+            RFIDModuleDeafultBtn = CreateButton(DefaultRFIDModuleBtn_Click);
             ReadRFIDModuleBtn = CreateButton(ReadRFIDModuleBtn_Click);
             WriteRFIDModuleBtn = CreateButton(SetRFIDModuleBtn_Click);
             #endregion

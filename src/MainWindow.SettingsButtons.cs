@@ -711,7 +711,7 @@ namespace PirnterUtility
 		/// </summary>
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
-		private void DeafultRFIDModuleBtn_Click(object sender, RoutedEventArgs e)
+		private void DefaultRFIDModuleBtn_Click(object sender, RoutedEventArgs e)
 		{
 			switch (DeviceType)
 			{
