@@ -759,7 +759,7 @@ namespace PirnterUtility
             }
         }
 
-        private void LoadFileListBotton_Click(object sender, RoutedEventArgs e)
+        private void LoadFileListButton_Click(object sender, RoutedEventArgs e)
         {
             switch (DeviceType)
             {

@@ -706,7 +706,7 @@ namespace PirnterUtility
             DramRadio = CreateRadioButton();
             FlashRadio = CreateRadioButton();
             NandRadio = CreateRadioButton();
-            LoadFileListBtn = CreateButton(LoadFileListBotton_Click);
+            LoadFileListBtn = CreateButton(LoadFileListButton_Click);
             DeleteFileListBtn = CreateButton(DeleteFileListBotton_Click);
             FileNameTxt1 = new TextBox();
             FileNameTxt2 = new TextBox();
