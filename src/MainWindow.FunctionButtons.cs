@@ -831,7 +831,7 @@ namespace PirnterUtility
             }
         }
 
-        private void DeleteFileListBotton_Click(object sender, RoutedEventArgs e)
+        private void DeleteFileListButton_Click(object sender, RoutedEventArgs e)
         {
             string memoryType = null;
             if (DramRadio.IsChecked == true)

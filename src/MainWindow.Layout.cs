@@ -707,7 +707,7 @@ namespace PirnterUtility
             FlashRadio = CreateRadioButton();
             NandRadio = CreateRadioButton();
             LoadFileListBtn = CreateButton(LoadFileListButton_Click);
-            DeleteFileListBtn = CreateButton(DeleteFileListBotton_Click);
+            DeleteFileListBtn = CreateButton(DeleteFileListButton_Click);
             FileNameTxt1 = new TextBox();
             FileNameTxt2 = new TextBox();
             LoadListExpander = new Expander();
