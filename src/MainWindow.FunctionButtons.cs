@@ -523,7 +523,7 @@ namespace PirnterUtility
                 case "WIFI":
                     {
                         rtc.WIFIIPAddress = WIFIIPAddress;
-                        rtc.WifiProtNo = WifiProtNo;
+                        rtc.WifiPortNo = WifiPortNo;
                     }; break;
                 case "RS232":
                     {

@@ -30,11 +30,11 @@ namespace PirnterUtility
         /// the other's settings.
         /// </summary>
         private string WIFIIPAddress;           //wifi IP
-        private int WifiProtNo;                 //端口
+        private int WifiPortNo;                 //端口
         private string RS232PortName;           //com port
         private string EthernetIP;              //net IP address
         /// <summary>
-        /// Held as a string, unlike WifiProtNo, so it must be parsed before use as a number.
+        /// Held as a string, unlike WifiPortNo, so it must be parsed before use as a number.
         /// </summary>
         private string EthernetPort;            
     }

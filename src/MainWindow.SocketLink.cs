@@ -31,7 +31,7 @@ namespace PirnterUtility
         /// <summary>
         /// Opens one TCP connection per call, sends a single command chosen by dataType, waits for
         /// the reply through the static SocketConnect flags, then disconnects. Channel "E" uses
-        /// EthernetIP and EthernetPort. Channel "W" uses WIFIIPAddress and WifiProtNo. Any other
+        /// EthernetIP and EthernetPort. Channel "W" uses WIFIIPAddress and WifiPortNo. Any other
         /// channel value leaves connectStatus at 0, which is reported as a failed connection.
         /// Everything here, including the waits, runs on the calling thread.
         /// </summary>
@@ -58,7 +58,7 @@ namespace PirnterUtility
             {
                 if (WIFIIPAddress != null)
                 {
-                    connectStatus = SocketConnect.SocketConnectStatus(WIFIIPAddress, WifiProtNo);
+                    connectStatus = SocketConnect.SocketConnectStatus(WIFIIPAddress, WifiPortNo);
                     Console.WriteLine("wifi connect:" + connectStatus);
                 }
                 else

@@ -179,7 +179,7 @@ namespace PirnterUtility
                         break;
                     case "WIFI":
                         mw.WIFIIPAddress = WIFIIPAddress;
-                        mw.WifiProtNo = WifiProtNo;
+                        mw.WifiPortNo = WifiPortNo;
                         break;
                     case "RS232":
                         mw.RS232PortName = RS232PortName;

@@ -790,7 +790,7 @@ namespace PirnterUtility
                 {
                     Device WiFi_d = DeviceSelect.SelectedItem as Device;
                     WIFIIPAddress = WiFi_d.WIFIIP;
-                    WifiProtNo = WiFi_d.WIFIPort;
+                    WifiPortNo = WiFi_d.WIFIPort;
                 }
             }
             //RS232

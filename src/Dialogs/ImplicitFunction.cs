@@ -13,7 +13,7 @@ namespace PrinterUtility
         public string DeviceType;
         public string USBpath;
         public string WIFIIPAddress;
-        public int WifiProtNo;
+        public int WifiPortNo;
         public string RS232PortName;
         public string EthernetIP;
         public string EthernetPort;
@@ -36,7 +36,7 @@ namespace PrinterUtility
                 case "USB":
                     return USBpath;
                 case "WIFI":
-                    return WIFIIPAddress + ":" + WifiProtNo;
+                    return WIFIIPAddress + ":" + WifiPortNo;
                 case "RS232":
                     return RS232PortName;
                 case "Ethernet":

@@ -18,7 +18,7 @@ namespace PirnterUtility
         public string DeviceType;
         public string USBpath;
         public string WIFIIPAddress;
-        public int WifiProtNo;
+        public int WifiPortNo;
         public string RS232PortName;
         public string EthernetIP;
         public string EthernetPort;
@@ -78,7 +78,7 @@ namespace PirnterUtility
                     RS232Connect.CloseSerialPort();
                     break;
                 case "WIFI":
-                    SocketSet(WIFIIPAddress, WifiProtNo, cmd, msg, errMsg);
+                    SocketSet(WIFIIPAddress, WifiPortNo, cmd, msg, errMsg);
                     break;
                 case "Ethernet":
                     SocketSet(EthernetIP, EthernetPort == null ? 0 : int.Parse(EthernetPort), cmd, msg, errMsg);
