@@ -70,21 +70,21 @@ namespace PirnterUtility
                         cmd = Encoding.Default.GetBytes(sizeCmd);
                         bool isTimeout = RS232Connect.SerialPortSendCMD("ReceiveString", cmd, null, null, null, isSetWifi);
                         // isTimeout is assigned once and never changes inside the loop, so the
-                        // loop ends only through the break below. That happens once mRecevieData
+                        // loop ends only through the break below. That happens once mReceiveData
                         // becomes non-null.
                         while (!isTimeout)
                         {
-                            if (RS232Connect.mRecevieData != null)
+                            if (RS232Connect.mReceiveData != null)
                             {
                                 // Any reply containing "FB:ON" maps to index 0 and "FB:OFF" to
                                 // index 1. Any other reply counts as a load failure and leaves the
                                 // Write button as it was.
-                                if (Encoding.Default.GetString(RS232Connect.mRecevieData).Contains("FB:ON"))
+                                if (Encoding.Default.GetString(RS232Connect.mReceiveData).Contains("FB:ON"))
                                 {
                                     RewinderOnOffCom.SelectedIndex = 0;
                                     RewinderOnOffWriteBtn.IsEnabled = true;
                                 }
-                                else if (Encoding.Default.GetString(RS232Connect.mRecevieData).Contains("FB:OFF"))
+                                else if (Encoding.Default.GetString(RS232Connect.mReceiveData).Contains("FB:OFF"))
                                 {
                                     RewinderOnOffCom.SelectedIndex = 1;
                                     RewinderOnOffWriteBtn.IsEnabled = true;
@@ -124,14 +124,14 @@ namespace PirnterUtility
                         bool isTimeout = RS232Connect.SerialPortSendCMD("ReceiveString", cmd, null, null, null, isSetWifi);
                         while (!isTimeout)
                         {
-                            if (RS232Connect.mRecevieData != null)
+                            if (RS232Connect.mReceiveData != null)
                             {
-                                if (Encoding.Default.GetString(RS232Connect.mRecevieData).Contains("FB:ON"))
+                                if (Encoding.Default.GetString(RS232Connect.mReceiveData).Contains("FB:ON"))
                                 {
                                     CutterOnOffCom.SelectedIndex = 0;
                                     CutterOnOffWriteBtn.IsEnabled = true;
                                 }
-                                else if (Encoding.Default.GetString(RS232Connect.mRecevieData).Contains("FB:OFF"))
+                                else if (Encoding.Default.GetString(RS232Connect.mReceiveData).Contains("FB:OFF"))
                                 {
                                     CutterOnOffCom.SelectedIndex = 1;
                                     CutterOnOffWriteBtn.IsEnabled = true;
@@ -170,10 +170,10 @@ namespace PirnterUtility
                         bool isTimeout = RS232Connect.SerialPortSendCMD("ReceiveString", cmd, null, null, null, isSetWifi);
                         while (!isTimeout)
                         {
-                            if (RS232Connect.mRecevieData != null)
+                            if (RS232Connect.mReceiveData != null)
                             {
                                 //obtain out signalstate as index.
-                                if (!Encoding.Default.GetString(RS232Connect.mRecevieData).Contains("NULL") && !Encoding.Default.GetString(RS232Connect.mRecevieData).Contains("FB:0") && RS232Connect.mRecevieData[0] != 0)
+                                if (!Encoding.Default.GetString(RS232Connect.mReceiveData).Contains("NULL") && !Encoding.Default.GetString(RS232Connect.mReceiveData).Contains("FB:0") && RS232Connect.mReceiveData[0] != 0)
                                 {
                                     try
                                     {
@@ -182,7 +182,7 @@ namespace PirnterUtility
                                         // piece starts with the output number, one separator
                                         // character, then six comma-separated fields. For example,
                                         // "1 a,b,c,d,e,f" gives index '1' and fields a to f.
-                                        string[] inputArr = Regex.Split(Encoding.Default.GetString(RS232Connect.mRecevieData), "GPO");
+                                        string[] inputArr = Regex.Split(Encoding.Default.GetString(RS232Connect.mReceiveData), "GPO");
                                         for (int i = 1; i < inputArr.Length; i++)
                                         {
                                             char index = inputArr[i][0];
@@ -268,11 +268,11 @@ namespace PirnterUtility
                                         MessageBox.Show(FindResource("LoadFail") as string);
                                     }
                                 }
-                                else if (Encoding.Default.GetString(RS232Connect.mRecevieData).Contains("NULL"))
+                                else if (Encoding.Default.GetString(RS232Connect.mReceiveData).Contains("NULL"))
                                 {
                                     MessageBox.Show(FindResource("GPONoExist") as string);
                                 }
-                                else if (Encoding.Default.GetString(RS232Connect.mRecevieData).Contains("FB:0") || RS232Connect.mRecevieData[0] == 0)
+                                else if (Encoding.Default.GetString(RS232Connect.mReceiveData).Contains("FB:0") || RS232Connect.mReceiveData[0] == 0)
                                 {
                                     MessageBox.Show(FindResource("LoadFail") as string);
                                 }
@@ -331,17 +331,17 @@ namespace PirnterUtility
                         bool isTimeout = RS232Connect.SerialPortSendCMD("ReceiveString", cmd, null, null, null, isSetWifi);
                         while (!isTimeout)
                         {
-                            if (RS232Connect.mRecevieData != null)
+                            if (RS232Connect.mReceiveData != null)
                             {
                                 //obtain out signalstate as index.
-                                if (!Encoding.Default.GetString(RS232Connect.mRecevieData).Contains("NULL") && !Encoding.Default.GetString(RS232Connect.mRecevieData).Contains("FB:0") && RS232Connect.mRecevieData[0] != 0)
+                                if (!Encoding.Default.GetString(RS232Connect.mReceiveData).Contains("NULL") && !Encoding.Default.GetString(RS232Connect.mReceiveData).Contains("FB:0") && RS232Connect.mReceiveData[0] != 0)
                                 {
                                     try
                                     {
                                         // Same split layout as GPO, but each input carries only
                                         // three fields: signal state, pulse and function. Only
                                         // inputs 1 to 4 are mapped.
-                                        string[] inputArr = Regex.Split(Encoding.Default.GetString(RS232Connect.mRecevieData), "GPI");
+                                        string[] inputArr = Regex.Split(Encoding.Default.GetString(RS232Connect.mReceiveData), "GPI");
                                         for (int i = 1; i < inputArr.Length; i++)
                                         {
                                             char index = inputArr[i][0];
@@ -391,11 +391,11 @@ namespace PirnterUtility
                                         MessageBox.Show(FindResource("LoadFail") as string);
                                     }
                                 }
-                                else if (Encoding.Default.GetString(RS232Connect.mRecevieData).Contains("NULL"))
+                                else if (Encoding.Default.GetString(RS232Connect.mReceiveData).Contains("NULL"))
                                 {
                                     MessageBox.Show(FindResource("GPINoExist") as string);
                                 }
-                                else if (Encoding.Default.GetString(RS232Connect.mRecevieData).Contains("FB:0") || RS232Connect.mRecevieData[0] == 0)
+                                else if (Encoding.Default.GetString(RS232Connect.mReceiveData).Contains("FB:0") || RS232Connect.mReceiveData[0] == 0)
                                 {
                                     MessageBox.Show(FindResource("LoadFail") as string);
                                 }
@@ -444,11 +444,11 @@ namespace PirnterUtility
                         bool isTimeout = RS232Connect.SerialPortSendCMD("ReceiveString", cmd, null, null, null, isSetWifi);
                         while (!isTimeout)
                         {
-                            if (RS232Connect.mRecevieData != null)
+                            if (RS232Connect.mReceiveData != null)
                             {
                                 // A reply without "FB:" leaves IsRFID_Q at its previous value.
                                 // That value later selects the block offset used by ReadUHFGen2.
-                                if (!Encoding.Default.GetString(RS232Connect.mRecevieData).Contains("FB:"))
+                                if (!Encoding.Default.GetString(RS232Connect.mReceiveData).Contains("FB:"))
                                 {
                                     break;
                                 }
@@ -456,7 +456,7 @@ namespace PirnterUtility
                                 {
                                     // Any '1' anywhere in the reply sets IsRFID_Q, not just a '1'
                                     // after "FB:".
-                                    if (Encoding.Default.GetString(RS232Connect.mRecevieData).Contains("1"))
+                                    if (Encoding.Default.GetString(RS232Connect.mReceiveData).Contains("1"))
                                     {
                                         IsRFID_Q = true;
                                     }
@@ -856,9 +856,9 @@ namespace PirnterUtility
                         bool isTimeout = RS232Connect.SerialPortSendCMD("ReceiveString", cmd, null, null, null, isSetWifi);
                         while (!isTimeout)
                         {
-                            if (RS232Connect.mRecevieData != null)
+                            if (RS232Connect.mReceiveData != null)
                             {
-                                ReadUHFGen2(RS232Connect.mRecevieData);
+                                ReadUHFGen2(RS232Connect.mReceiveData);
                                 break;
                             }
                         }
@@ -1014,9 +1014,9 @@ namespace PirnterUtility
                         bool isTimeout = RS232Connect.SerialPortSendCMD("ReceiveString", cmd, null, null, null, isSetWifi);
                         while (!isTimeout)
                         {
-                            if (RS232Connect.mRecevieData != null)
+                            if (RS232Connect.mReceiveData != null)
                             {
-                                ReadAccessPwdUHF(RS232Connect.mRecevieData);
+                                ReadAccessPwdUHF(RS232Connect.mReceiveData);
                                 break;
                             }
                         }
@@ -1167,9 +1167,9 @@ namespace PirnterUtility
                         bool isTimeout = RS232Connect.SerialPortSendCMD("ReceiveString", cmd, null, null, null, isSetWifi);
                         while (!isTimeout)
                         {
-                            if (RS232Connect.mRecevieData != null)
+                            if (RS232Connect.mReceiveData != null)
                             {
-                                ReadKillPwdUHF(RS232Connect.mRecevieData);
+                                ReadKillPwdUHF(RS232Connect.mReceiveData);
                                 break;
                             }
                         }
@@ -1508,9 +1508,9 @@ namespace PirnterUtility
                         bool isTimeout = RS232Connect.SerialPortSendCMD("ReceiveString", cmd, null, null, null, isSetWifi);
                         while (!isTimeout)
                         {
-                            if (RS232Connect.mRecevieData != null)
+                            if (RS232Connect.mReceiveData != null)
                             {
-                                ReadUHFGJB(RS232Connect.mRecevieData);
+                                ReadUHFGJB(RS232Connect.mReceiveData);
                                 break;
                             }
 
@@ -1584,21 +1584,21 @@ namespace PirnterUtility
                         bool isTimeout = RS232Connect.SerialPortSendCMD("ReceiveString", cmd, null, null, null, isSetWifi);
                         while (!isTimeout)
                         {
-                            if (RS232Connect.mRecevieData != null)
+                            if (RS232Connect.mReceiveData != null)
                             {
                                 // Replies "FB:1" to "FB:3" map to combo indices 0 to 2. Anything
                                 // else is reported as a load failure.
-                                if (Encoding.Default.GetString(RS232Connect.mRecevieData).Contains("FB:1"))
+                                if (Encoding.Default.GetString(RS232Connect.mReceiveData).Contains("FB:1"))
                                 {
                                     WifiFreqCom.SelectedIndex = 0;
                                     WifiFreqWriteBtn.IsEnabled = true;
                                 }
-                                else if (Encoding.Default.GetString(RS232Connect.mRecevieData).Contains("FB:2"))
+                                else if (Encoding.Default.GetString(RS232Connect.mReceiveData).Contains("FB:2"))
                                 {
                                     WifiFreqCom.SelectedIndex = 1;
                                     WifiFreqWriteBtn.IsEnabled = true;
                                 }
-                                else if (Encoding.Default.GetString(RS232Connect.mRecevieData).Contains("FB:3"))
+                                else if (Encoding.Default.GetString(RS232Connect.mReceiveData).Contains("FB:3"))
                                 {
                                     WifiFreqCom.SelectedIndex = 2;
                                     WifiFreqWriteBtn.IsEnabled = true;
@@ -1746,7 +1746,7 @@ namespace PirnterUtility
                             {
                                 break;
                             }
-                            if (RS232Connect.mRecevieData != null)
+                            if (RS232Connect.mReceiveData != null)
                             {
                                 // Matching is by exact dataType. A name containing "ReceiveStr"
                                 // that matches no case still exits through the final break.
@@ -1757,11 +1757,11 @@ namespace PirnterUtility
                                     // treated as a Bluetooth MAC query.
                                     if (sizeCmd.Contains("ETH_MAC"))
                                     {
-                                        setEnquiryETHMacWindow(RS232Connect.mRecevieData);
+                                        setEnquiryETHMacWindow(RS232Connect.mReceiveData);
                                     }
                                     else
                                     {
-                                        setEnquiryBTMacWindow(RS232Connect.mRecevieData);
+                                        setEnquiryBTMacWindow(RS232Connect.mReceiveData);
                                     }
 
                                     break;
@@ -1769,13 +1769,13 @@ namespace PirnterUtility
 
                                 if (dataType.Equals("ReceiveStrAuto"))
                                 {
-                                    queryBASResult(Encoding.Default.GetString(RS232Connect.mRecevieData));
+                                    queryBASResult(Encoding.Default.GetString(RS232Connect.mReceiveData));
                                     break;
                                 }
 
                                 if (dataType.Equals("ReceiveStrMS"))
                                 {
-                                    if (Encoding.Default.GetString(RS232Connect.mRecevieData).Contains("OK"))
+                                    if (Encoding.Default.GetString(RS232Connect.mReceiveData).Contains("OK"))
                                     {
                                         enableMStorageResult(true);
                                     }
@@ -1788,7 +1788,7 @@ namespace PirnterUtility
 
                                 if (dataType.Equals("ReceiveStrFormat"))
                                 {
-                                    if (Encoding.Default.GetString(RS232Connect.mRecevieData).Contains("OK"))
+                                    if (Encoding.Default.GetString(RS232Connect.mReceiveData).Contains("OK"))
                                     {
                                         formatResult(true);
                                     }
@@ -1801,19 +1801,19 @@ namespace PirnterUtility
 
                                 if (dataType.Equals("ReceiveStrDInfo"))
                                 {
-                                    setDiskInfo(Encoding.Default.GetString(RS232Connect.mRecevieData));
+                                    setDiskInfo(Encoding.Default.GetString(RS232Connect.mReceiveData));
                                     break;
                                 }
 
                                 if (dataType.Equals("ReceiveStrBTName"))
                                 {
-                                    BTNameCompare(RS232Connect.mRecevieData);
+                                    BTNameCompare(RS232Connect.mReceiveData);
                                     break;
                                 }
 
                                 if (dataType.Equals("ReceiveStrBuzz"))
                                 {
-                                    if (Encoding.Default.GetString(RS232Connect.mRecevieData).Contains("1"))
+                                    if (Encoding.Default.GetString(RS232Connect.mReceiveData).Contains("1"))
                                     {
                                         // Any '3' in the command text selects the buzzer-on
                                         // messages. Otherwise the buzzer-off messages are used.
@@ -1853,12 +1853,12 @@ namespace PirnterUtility
                         // This loop waits on isReceiveData rather than a send result.
                         while (!RS232Connect.isReceiveData)
                         {
-                            if (RS232Connect.mRecevieData != null)
+                            if (RS232Connect.mReceiveData != null)
                             {
 
                                 // The character at index 9 of the reply gives the search result. A
                                 // reply shorter than 10 characters makes Substring throw.
-                                if (Encoding.Default.GetString(RS232Connect.mRecevieData).Substring(9, 1) == "1")
+                                if (Encoding.Default.GetString(RS232Connect.mReceiveData).Substring(9, 1) == "1")
                                 {
                                     MessageBox.Show(FindResource("SearchOK") as string);
                                 }
@@ -1896,7 +1896,7 @@ namespace PirnterUtility
                             {
                                 break;
                             }
-                            if (RS232Connect.mRecevieData != null)
+                            if (RS232Connect.mReceiveData != null)
                             {
                                 // After upload or delete, the file list is reloaded for the
                                 // selected storage: r, f or e. That reload calls this method
@@ -1982,9 +1982,9 @@ namespace PirnterUtility
                                 break;
                             }
 
-                            if (RS232Connect.mRecevieData != null)
+                            if (RS232Connect.mReceiveData != null)
                             {
-                                Console.WriteLine("result:" + Encoding.Default.GetString(RS232Connect.mRecevieData));
+                                Console.WriteLine("result:" + Encoding.Default.GetString(RS232Connect.mReceiveData));
                                 // ErrorMsg "0" is a read error and "N" an unsupported model. Both
                                 // re-enable the buttons and skip the parsing.
                                 if (RS232Connect.ErrorMsg == "0")
@@ -2004,25 +2004,25 @@ namespace PirnterUtility
                                 switch (dataType)
                                 {
                                     case "PI":
-                                        SetPIColumnData(RS232Connect.mRecevieData);
+                                        SetPIColumnData(RS232Connect.mReceiveData);
                                         break;
                                     case "GN":
                                         if (isWriteLog)
-                                            PrinterUtility.Tool.Log_Tool.WriteLog(RS232Connect.mRecevieData, "RS232");
-                                        SetGNColumnData(RS232Connect.mRecevieData);
+                                            PrinterUtility.Tool.Log_Tool.WriteLog(RS232Connect.mReceiveData, "RS232");
+                                        SetGNColumnData(RS232Connect.mReceiveData);
                                         break;
                                     case "SENSOR":
                                         // The 3 is passed straight through to SetSensorColumnData.
-                                        SetSensorColumnData(RS232Connect.mRecevieData, 3);
+                                        SetSensorColumnData(RS232Connect.mReceiveData, 3);
                                         break;
                                     case "RFM":
-                                        SetRFMColumnData(RS232Connect.mRecevieData);
+                                        SetRFMColumnData(RS232Connect.mReceiveData);
                                         break;
                                     case "RFID":
-                                        SetRFIDColumnData(RS232Connect.mRecevieData);
+                                        SetRFIDColumnData(RS232Connect.mReceiveData);
                                         break;
                                     case "ReadRFID":
-                                        SetReadRFIDColumnData(RS232Connect.mRecevieData);
+                                        SetReadRFIDColumnData(RS232Connect.mReceiveData);
                                         break;
                                     case "DV":
 
@@ -2030,34 +2030,34 @@ namespace PirnterUtility
                                         // Any value not listed leaves the reply unparsed.
                                         if (deviceSetAndRead == "rs232")
                                         {
-                                            SetRS232ColumnData(RS232Connect.mRecevieData);
+                                            SetRS232ColumnData(RS232Connect.mReceiveData);
                                         }
                                         else if (deviceSetAndRead == "ethernet")
                                         {
-                                            SetEthernetColumnData(RS232Connect.mRecevieData);
+                                            SetEthernetColumnData(RS232Connect.mReceiveData);
                                         }
                                         else if (deviceSetAndRead == "wifi")
                                         {
-                                            SetWifiColumnData(RS232Connect.mRecevieData);
+                                            SetWifiColumnData(RS232Connect.mReceiveData);
                                         }
                                     else if (deviceSetAndRead == "bluetooth")
                                     {
-                                        SetBluetoothColumnData(RS232Connect.mRecevieData);
+                                        SetBluetoothColumnData(RS232Connect.mReceiveData);
                                     }
                     else if (deviceSetAndRead == "TID")
                                     {
-                                        SetTIDColumnData(RS232Connect.mRecevieData);
+                                        SetTIDColumnData(RS232Connect.mReceiveData);
                                     }
                                             break;
                                     case "SYS":
-                                        setSysColumn(RS232Connect.mRecevieData);
+                                        setSysColumn(RS232Connect.mReceiveData);
                                         break;
                                      case "IP":
-                                        setEnquiryIPWindow(RS232Connect.mRecevieData);
+                                        setEnquiryIPWindow(RS232Connect.mReceiveData);
                                         break;
                                     case "LoadMemoryFile":
                                         // The 0 is passed straight through to SETFileListData.
-                                        SETFileListData(RS232Connect.mRecevieData, 0);
+                                        SETFileListData(RS232Connect.mReceiveData, 0);
                                         break;
                                 
                                 }

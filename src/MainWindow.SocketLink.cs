@@ -93,21 +93,21 @@ namespace PirnterUtility
                         byte[] data = System.Text.Encoding.Default.GetBytes(sizeCmd);
                         SocketConnect.SocketSendCmd("ReceiveString", data, null, null, null);
                         // The read branches busy-wait until either SocketConnect.isReceiveData
-                        // turns true or mRecevieData becomes non-null. They handle exactly one
+                        // turns true or mReceiveData becomes non-null. They handle exactly one
                         // reply and then break. If the reply never arrives and isReceiveData stays
                         // false, this loop does not end.
                         while (SocketConnect.isReceiveData != true)
                         {
-                            if (SocketConnect.mRecevieData != null)
+                            if (SocketConnect.mReceiveData != null)
                             {
                                 // "FB:OFF" does not contain "FB:ON", so the two tests cannot both
                                 // match. The combo box must list ON at index 0 and OFF at index 1.
-                                if (System.Text.Encoding.Default.GetString(SocketConnect.mRecevieData).Contains("FB:ON") == true)
+                                if (System.Text.Encoding.Default.GetString(SocketConnect.mReceiveData).Contains("FB:ON") == true)
                                 {
                                     RewinderOnOffCom.SelectedIndex = 0;
                                     RewinderOnOffWriteBtn.IsEnabled = true;
                                 }
-                                else if (System.Text.Encoding.Default.GetString(SocketConnect.mRecevieData).Contains("FB:OFF") == true)
+                                else if (System.Text.Encoding.Default.GetString(SocketConnect.mReceiveData).Contains("FB:OFF") == true)
                                 {
                                     RewinderOnOffCom.SelectedIndex = 1;
                                     RewinderOnOffWriteBtn.IsEnabled = true;
@@ -150,7 +150,7 @@ namespace PirnterUtility
                             data = System.Text.Encoding.Default.GetBytes("&SET,Rewinder,E," + Enable + "\r\n");
                         }
                         SocketConnect.SocketSendCmd("Set", data, null, this.FindResource("SettingComplete") as String, this.FindResource("SetFail") as String);
-                        // Set commands wait on isSettingOK instead of mRecevieData. Buttons are
+                        // Set commands wait on isSettingOK instead of mReceiveData. Buttons are
                         // re-enabled only when the setting succeeds. Otherwise the final call at
                         // the end of the method does it.
                         while (SocketConnect.isReceiveData != true)
@@ -169,14 +169,14 @@ namespace PirnterUtility
                         SocketConnect.SocketSendCmd("ReceiveString", data, null, null, null);
                         while (SocketConnect.isReceiveData != true)
                         {
-                            if (SocketConnect.mRecevieData != null)
+                            if (SocketConnect.mReceiveData != null)
                             {
-                                if (System.Text.Encoding.Default.GetString(SocketConnect.mRecevieData).Contains("FB:ON") == true)
+                                if (System.Text.Encoding.Default.GetString(SocketConnect.mReceiveData).Contains("FB:ON") == true)
                                 {
                                     CutterOnOffCom.SelectedIndex = 0;
                                     CutterOnOffWriteBtn.IsEnabled = true;
                                 }
-                                else if (System.Text.Encoding.Default.GetString(SocketConnect.mRecevieData).Contains("FB:OFF") == true)
+                                else if (System.Text.Encoding.Default.GetString(SocketConnect.mReceiveData).Contains("FB:OFF") == true)
                                 {
                                     CutterOnOffCom.SelectedIndex = 1;
                                     CutterOnOffWriteBtn.IsEnabled = true;
@@ -238,13 +238,13 @@ namespace PirnterUtility
                         SocketConnect.SocketSendCmd("ReceiveString", data, null, null, null);
                         while (SocketConnect.isReceiveData != true)
                         {
-                            if (SocketConnect.mRecevieData != null)
+                            if (SocketConnect.mReceiveData != null)
                             {
                                 // A reply counts as usable only if it contains neither "NULL" nor
                                 // "FB:0" and its first byte is not zero. The three else-if
                                 // branches below cover those cases separately, so "NULL" gets its
                                 // own "no GPO" message.
-                                if (System.Text.Encoding.Default.GetString(SocketConnect.mRecevieData).Contains("NULL") != true && System.Text.Encoding.Default.GetString(SocketConnect.mRecevieData).Contains("FB:0") != true && SocketConnect.mRecevieData[0] != 0)
+                                if (System.Text.Encoding.Default.GetString(SocketConnect.mReceiveData).Contains("NULL") != true && System.Text.Encoding.Default.GetString(SocketConnect.mReceiveData).Contains("FB:0") != true && SocketConnect.mReceiveData[0] != 0)
                                 {
                                     try
                                     {
@@ -254,7 +254,7 @@ namespace PirnterUtility
                                         // separator character. Substring(2) drops both. For
                                         // example, the piece "3 a,b,c,d,e,f" gives gpoSelectNo '3'
                                         // and info {"a","b","c","d","e","f"}.
-                                        string[] rowCombo = System.Text.RegularExpressions.Regex.Split(System.Text.Encoding.Default.GetString(SocketConnect.mRecevieData), "GPO");
+                                        string[] rowCombo = System.Text.RegularExpressions.Regex.Split(System.Text.Encoding.Default.GetString(SocketConnect.mReceiveData), "GPO");
                                         for (int x = 1; x < rowCombo.Length; x++)
                                         {
                                             // A piece shorter than two characters, or with fewer
@@ -348,11 +348,11 @@ namespace PirnterUtility
                                     }
 
                                 }
-                                else if (System.Text.Encoding.Default.GetString(SocketConnect.mRecevieData).Contains("NULL") == true)
+                                else if (System.Text.Encoding.Default.GetString(SocketConnect.mReceiveData).Contains("NULL") == true)
                                 {
                                     System.Windows.MessageBox.Show(this.FindResource("GPONoExist") as String);
                                 }
-                                else if (System.Text.Encoding.Default.GetString(SocketConnect.mRecevieData).Contains("FB:0") == true || SocketConnect.mRecevieData[0] == 0)
+                                else if (System.Text.Encoding.Default.GetString(SocketConnect.mReceiveData).Contains("FB:0") == true || SocketConnect.mReceiveData[0] == 0)
                                 {
                                     System.Windows.MessageBox.Show(this.FindResource("LoadFail") as String);
 
@@ -543,15 +543,15 @@ namespace PirnterUtility
                         while (SocketConnect.isReceiveData != true)
                         {
 
-                            if (SocketConnect.mRecevieData != null)
+                            if (SocketConnect.mReceiveData != null)
                             {
-                                if (System.Text.Encoding.Default.GetString(SocketConnect.mRecevieData).Contains("NULL") != true && System.Text.Encoding.Default.GetString(SocketConnect.mRecevieData).Contains("FB:0") != true && SocketConnect.mRecevieData[0] != 0)
+                                if (System.Text.Encoding.Default.GetString(SocketConnect.mReceiveData).Contains("NULL") != true && System.Text.Encoding.Default.GetString(SocketConnect.mReceiveData).Contains("FB:0") != true && SocketConnect.mReceiveData[0] != 0)
                                 {
                                     try
                                     {
                                         // This is the same split as for GPO, keyed on "GPI". Only
                                         // inputs 1 to 4 are mapped to controls.
-                                        string[] rowCombo = System.Text.RegularExpressions.Regex.Split(System.Text.Encoding.Default.GetString(SocketConnect.mRecevieData), "GPI");
+                                        string[] rowCombo = System.Text.RegularExpressions.Regex.Split(System.Text.Encoding.Default.GetString(SocketConnect.mReceiveData), "GPI");
                                         for (int x = 1; x < rowCombo.Length; x++)
                                         {
                                             char gpiSelectNo = rowCombo[x][0];
@@ -614,11 +614,11 @@ namespace PirnterUtility
                                         System.Windows.MessageBox.Show(this.FindResource("LoadFail") as String);
                                     }
                                 }
-                                else if (System.Text.Encoding.Default.GetString(SocketConnect.mRecevieData).Contains("NULL") == true)
+                                else if (System.Text.Encoding.Default.GetString(SocketConnect.mReceiveData).Contains("NULL") == true)
                                 {
                                     System.Windows.MessageBox.Show(this.FindResource("GPINoExist") as String);
                                 }
-                                else if (System.Text.Encoding.Default.GetString(SocketConnect.mRecevieData).Contains("FB:0") == true || SocketConnect.mRecevieData[0] == 0)
+                                else if (System.Text.Encoding.Default.GetString(SocketConnect.mReceiveData).Contains("FB:0") == true || SocketConnect.mReceiveData[0] == 0)
                                 {
                                     System.Windows.MessageBox.Show(this.FindResource("LoadFail") as String);
 
@@ -776,14 +776,14 @@ namespace PirnterUtility
                         SocketConnect.SocketSendCmd("ReceiveString", data, null, null, null);
                         while (SocketConnect.isReceiveData != true)
                         {
-                            if (SocketConnect.mRecevieData != null)
+                            if (SocketConnect.mReceiveData != null)
                             {
                                 // A reply containing "FB:" sets IsRFID_Q to whether the text holds
                                 // a "1" anywhere. A reply without "FB:" leaves IsRFID_Q unchanged.
                                 // ReadUHFGen2 below uses IsRFID_Q to pick the block offset.
-                                if (System.Text.Encoding.Default.GetString(SocketConnect.mRecevieData).Contains("FB:") == true)
+                                if (System.Text.Encoding.Default.GetString(SocketConnect.mReceiveData).Contains("FB:") == true)
                                 {
-                                    if (System.Text.Encoding.Default.GetString(SocketConnect.mRecevieData).Contains("1") == true)
+                                    if (System.Text.Encoding.Default.GetString(SocketConnect.mReceiveData).Contains("1") == true)
                                     {
                                         IsRFID_Q=true;
                                     }
@@ -1205,9 +1205,9 @@ namespace PirnterUtility
                         SocketConnect.SocketSendCmd("ReceiveString", data, null, null, null);
                         while (SocketConnect.isReceiveData != true)
                         {
-                            if (SocketConnect.mRecevieData != null)
+                            if (SocketConnect.mReceiveData != null)
                             {
-                                ReadUHFGen2(SocketConnect.mRecevieData);
+                                ReadUHFGen2(SocketConnect.mReceiveData);
                                 break;
                             }
                         }
@@ -1374,9 +1374,9 @@ namespace PirnterUtility
                         SocketConnect.SocketSendCmd("ReceiveString", data, null, null, null);
                         while (SocketConnect.isReceiveData != true)
                         {
-                            if (SocketConnect.mRecevieData != null)
+                            if (SocketConnect.mReceiveData != null)
                             {
-                                ReadAccessPwdUHF(SocketConnect.mRecevieData);
+                                ReadAccessPwdUHF(SocketConnect.mReceiveData);
                                 break;
                             }
                         }
@@ -1538,9 +1538,9 @@ namespace PirnterUtility
                         SocketConnect.SocketSendCmd("ReceiveString", data, null, null, null);
                         while (SocketConnect.isReceiveData != true)
                         {
-                            if (SocketConnect.mRecevieData != null)
+                            if (SocketConnect.mReceiveData != null)
                             {
-                                ReadKillPwdUHF(SocketConnect.mRecevieData);
+                                ReadKillPwdUHF(SocketConnect.mReceiveData);
                                 break;
                             }
                         }
@@ -1984,9 +1984,9 @@ namespace PirnterUtility
                         SocketConnect.SocketSendCmd("ReceiveString", data, null, null, null);
                         while (SocketConnect.isReceiveData != true)
                         {
-                            if (SocketConnect.mRecevieData != null)
+                            if (SocketConnect.mReceiveData != null)
                             {
-                                ReadUHFGJB(SocketConnect.mRecevieData);
+                                ReadUHFGJB(SocketConnect.mReceiveData);
                                 break;
                             }
                         }
@@ -2077,19 +2077,19 @@ namespace PirnterUtility
                         SocketConnect.SocketSendCmd("ReceiveString", data, null, null, null);
                         while (SocketConnect.isReceiveData != true)
                         {
-                            if (SocketConnect.mRecevieData != null)
+                            if (SocketConnect.mReceiveData != null)
                             {
-                                if (System.Text.Encoding.Default.GetString(SocketConnect.mRecevieData).Contains("FB:1") == true)
+                                if (System.Text.Encoding.Default.GetString(SocketConnect.mReceiveData).Contains("FB:1") == true)
                                 {
                                     WifiFreqCom.SelectedIndex = 0;
                                     WifiFreqWriteBtn.IsEnabled = true;
                                 }
-                                else if (System.Text.Encoding.Default.GetString(SocketConnect.mRecevieData).Contains("FB:2") == true)
+                                else if (System.Text.Encoding.Default.GetString(SocketConnect.mReceiveData).Contains("FB:2") == true)
                                 {
                                     WifiFreqCom.SelectedIndex = 1;
                                     WifiFreqWriteBtn.IsEnabled = true;
                                 }
-                                else if (System.Text.Encoding.Default.GetString(SocketConnect.mRecevieData).Contains("FB:3") == true)
+                                else if (System.Text.Encoding.Default.GetString(SocketConnect.mReceiveData).Contains("FB:3") == true)
                                 {
                                     WifiFreqCom.SelectedIndex = 2;
                                     WifiFreqWriteBtn.IsEnabled = true;
@@ -2248,7 +2248,7 @@ namespace PirnterUtility
                         SocketConnect.SocketSendCmd("ReceiveString", data, null, null, null);
                         while (SocketConnect.isReceiveData != true)
                         {
-                            if (SocketConnect.mRecevieData != null)
+                            if (SocketConnect.mReceiveData != null)
                             {
                                 // Only the exact dataType "ReceiveString" picks between the
                                 // Ethernet MAC and Bluetooth MAC windows, based on whether sizeCmd
@@ -2257,20 +2257,20 @@ namespace PirnterUtility
                                 {
                                     if (sizeCmd.Contains("ETH_MAC"))
                                     {
-                                        setEnquiryETHMacWindow(SocketConnect.mRecevieData);
+                                        setEnquiryETHMacWindow(SocketConnect.mReceiveData);
                                     }
                                     else
                                     {
-                                        setEnquiryBTMacWindow(SocketConnect.mRecevieData);
+                                        setEnquiryBTMacWindow(SocketConnect.mReceiveData);
                                     }
                                 }
                                 else if (dataType.Equals("ReceiveStrAuto"))
                                 {
-                                    queryBASResult(System.Text.Encoding.Default.GetString(SocketConnect.mRecevieData));
+                                    queryBASResult(System.Text.Encoding.Default.GetString(SocketConnect.mReceiveData));
                                 }
                                 else if (dataType.Equals("ReceiveStrMS"))
                                 {
-                                    if (System.Text.Encoding.Default.GetString(SocketConnect.mRecevieData).Contains("OK") == true)
+                                    if (System.Text.Encoding.Default.GetString(SocketConnect.mReceiveData).Contains("OK") == true)
                                     {
                                         enableMStorageResult(true);
                                     }
@@ -2282,7 +2282,7 @@ namespace PirnterUtility
                                 }
                                 else if (dataType.Equals("ReceiveStrFormat"))
                                 {
-                                    if (System.Text.Encoding.Default.GetString(SocketConnect.mRecevieData).Contains("OK") == true)
+                                    if (System.Text.Encoding.Default.GetString(SocketConnect.mReceiveData).Contains("OK") == true)
                                     {
                                         formatResult(true);
                                     }
@@ -2294,17 +2294,17 @@ namespace PirnterUtility
                                 else if (dataType.Equals("ReceiveStrDInfo"))
                                 {
 
-                                    setDiskInfo(System.Text.Encoding.Default.GetString(SocketConnect.mRecevieData));
+                                    setDiskInfo(System.Text.Encoding.Default.GetString(SocketConnect.mReceiveData));
                                 }
                                 else if (dataType.Equals("ReceiveStrBTName"))
                                 {
-                                    BTNameCompare(SocketConnect.mRecevieData);
+                                    BTNameCompare(SocketConnect.mReceiveData);
                                 }
                                 else if (dataType.Equals("ReceiveStrBuzz"))
                                 {
                                     // The buzzer counts as OK when the reply contains "1". A
                                     // sizeCmd containing "3" is treated as the "on" request.
-                                    if (System.Text.Encoding.Default.GetString(SocketConnect.mRecevieData).Contains("1"))
+                                    if (System.Text.Encoding.Default.GetString(SocketConnect.mReceiveData).Contains("1"))
                                     {
                                         if (sizeCmd.Contains("3"))//on
                                         {
@@ -2338,11 +2338,11 @@ namespace PirnterUtility
 
                         while (SocketConnect.isReceiveData != true)
                         {
-                            if (SocketConnect.mRecevieData != null)
+                            if (SocketConnect.mReceiveData != null)
                             {
                                 // The result is taken from the tenth character of the reply. A
                                 // reply shorter than 10 characters makes Substring throw.
-                                if (System.Text.Encoding.Default.GetString(SocketConnect.mRecevieData).Substring(9, 1) == "1")
+                                if (System.Text.Encoding.Default.GetString(SocketConnect.mReceiveData).Substring(9, 1) == "1")
                                 {
                                     System.Windows.MessageBox.Show(this.FindResource("SearchOK") as String);
                                 }
@@ -2379,7 +2379,7 @@ namespace PirnterUtility
                         SocketConnect.SocketSendCmd("ReceiveString", data, null, null, null);
                         while (SocketConnect.isReceiveData != true)
                         {
-                            if (SocketConnect.mRecevieData != null)
+                            if (SocketConnect.mReceiveData != null)
                             {
                                 // After an upload or delete, the file list for the selected
                                 // storage (DRAM "r", Flash "f", NAND "e") is reloaded before the
@@ -2461,9 +2461,9 @@ namespace PirnterUtility
 
                         while (SocketConnect.isReceiveData != true)
                         {
-                            if (SocketConnect.mRecevieData != null)
+                            if (SocketConnect.mReceiveData != null)
                             {
-                                Console.WriteLine("result:" + System.Text.Encoding.Default.GetString(SocketConnect.mRecevieData));
+                                Console.WriteLine("result:" + System.Text.Encoding.Default.GetString(SocketConnect.mReceiveData));
                                 // ErrorMsg "0" means a read error and "N" means the model does not
                                 // support the command. Only other values route the reply to a
                                 // parser.
@@ -2481,29 +2481,29 @@ namespace PirnterUtility
                                 {
                                     if (dataType == "PI")
                                     {
-                                        SetPIColumnData(SocketConnect.mRecevieData);
+                                        SetPIColumnData(SocketConnect.mReceiveData);
                                     }
                                     else if (dataType == "GN")
                                     {
-                                        SetGNColumnData(SocketConnect.mRecevieData);
+                                        SetGNColumnData(SocketConnect.mReceiveData);
                                     }
                                     else if (dataType == "SENSOR")
                                     {
                                         // The 3 passed here is handed to SetSensorColumnData with
                                         // the reply.
-                                        SetSensorColumnData(SocketConnect.mRecevieData, 3);
+                                        SetSensorColumnData(SocketConnect.mReceiveData, 3);
                                     }
                                     else if (dataType == "RFM")
                                     {
-                                        SetRFMColumnData(SocketConnect.mRecevieData);
+                                        SetRFMColumnData(SocketConnect.mReceiveData);
                                     }
                                     else if (dataType == "RFID")
                                     {
-                                        SetRFIDColumnData(SocketConnect.mRecevieData);
+                                        SetRFIDColumnData(SocketConnect.mReceiveData);
                                     }
                                     else if (dataType == "ReadRFID")
                                     {
-                                        SetReadRFIDColumnData(SocketConnect.mRecevieData);
+                                        SetReadRFIDColumnData(SocketConnect.mReceiveData);
                                     }
                                     else if (dataType == "DV")
                                     {
@@ -2511,37 +2511,37 @@ namespace PirnterUtility
                                         // not listed here drops the reply without a message.
                                         if (deviceSetAndRead == "rs232")
                                         {
-                                            SetRS232ColumnData(SocketConnect.mRecevieData);
+                                            SetRS232ColumnData(SocketConnect.mReceiveData);
                                         }
                                         else if (deviceSetAndRead == "ethernet")
                                         {
-                                            SetEthernetColumnData(SocketConnect.mRecevieData);
+                                            SetEthernetColumnData(SocketConnect.mReceiveData);
                                         }
                                         else if (deviceSetAndRead == "wifi")
                                         {
-                                            SetWifiColumnData(SocketConnect.mRecevieData);
+                                            SetWifiColumnData(SocketConnect.mReceiveData);
                                         }
                                         else if (deviceSetAndRead == "bluetooth")
                                         {
-                                            SetBluetoothColumnData(SocketConnect.mRecevieData);
+                                            SetBluetoothColumnData(SocketConnect.mReceiveData);
                                         }
                                         else if (deviceSetAndRead == "TID")
                                         {
-                                            SetTIDColumnData(SocketConnect.mRecevieData);
+                                            SetTIDColumnData(SocketConnect.mReceiveData);
                                         }
 
                                     }
                                     else if (dataType == "SYS")
                                     {
-                                        setSysColumn(SocketConnect.mRecevieData);
+                                        setSysColumn(SocketConnect.mReceiveData);
                                     }
                                     else if (dataType == "IP")
                                     {
-                                        setEnquiryIPWindow(SocketConnect.mRecevieData);
+                                        setEnquiryIPWindow(SocketConnect.mReceiveData);
                                     }
                                     else if (dataType == "LoadMemoryFile")
                                     {
-                                        SETFileListData(SocketConnect.mRecevieData, 0);
+                                        SETFileListData(SocketConnect.mReceiveData, 0);
                                     }
 
                                 }

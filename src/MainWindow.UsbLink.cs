@@ -78,17 +78,17 @@ namespace PirnterUtility
                         cmdArr = Encoding.Default.GetBytes(sizeCmd);
                         isUSBFinishReceiveData = USBConnect.USBSendCMD("ReceiveString", cmdArr, null, null, null, isSetWifi);
                         while (!isUSBFinishReceiveData)
-                            if (USBConnect.mRecevieData != null)
+                            if (USBConnect.mReceiveData != null)
                             {
                                 // The reply is decoded with the system default code page. "FB:ON"
                                 // maps to list index 0 and "FB:OFF" to index 1. The write button
                                 // is enabled only after a value has been read.
-                                if (Encoding.Default.GetString(USBConnect.mRecevieData).Contains("FB:ON"))
+                                if (Encoding.Default.GetString(USBConnect.mReceiveData).Contains("FB:ON"))
                                 {
                                     RewinderOnOffCom.SelectedIndex = 0;
                                     RewinderOnOffWriteBtn.IsEnabled = true;
                                 }
-                                else if (Encoding.Default.GetString(USBConnect.mRecevieData).Contains("FB:OFF"))
+                                else if (Encoding.Default.GetString(USBConnect.mReceiveData).Contains("FB:OFF"))
                                 {
                                     RewinderOnOffCom.SelectedIndex = 1;
                                     RewinderOnOffWriteBtn.IsEnabled = true;
@@ -127,14 +127,14 @@ namespace PirnterUtility
                         cmdArr = Encoding.Default.GetBytes(sizeCmd);
                         isUSBFinishReceiveData = USBConnect.USBSendCMD("ReceiveString", cmdArr, null, null, null, isSetWifi);
                         while (!isUSBFinishReceiveData)
-                            if (USBConnect.mRecevieData != null)
+                            if (USBConnect.mReceiveData != null)
                             {
-                                if (Encoding.Default.GetString(USBConnect.mRecevieData).Contains("FB:ON"))
+                                if (Encoding.Default.GetString(USBConnect.mReceiveData).Contains("FB:ON"))
                                 {
                                     CutterOnOffCom.SelectedIndex = 0;
                                     CutterOnOffWriteBtn.IsEnabled = true;
                                 }
-                                else if (Encoding.Default.GetString(USBConnect.mRecevieData).Contains("FB:OFF"))
+                                else if (Encoding.Default.GetString(USBConnect.mReceiveData).Contains("FB:OFF"))
                                 {
                                     CutterOnOffCom.SelectedIndex = 1;
                                     CutterOnOffWriteBtn.IsEnabled = true;
@@ -170,17 +170,17 @@ namespace PirnterUtility
                         cmdArr = Encoding.Default.GetBytes("&GET,GPO,VALUE,U\r\n");
                         isUSBFinishReceiveData = USBConnect.USBSendCMD("ReceiveString", cmdArr, null, null, null, isSetWifi);
                         while (!isUSBFinishReceiveData)
-                            if (USBConnect.mRecevieData != null)
+                            if (USBConnect.mReceiveData != null)
                             {
                                 // A reply is parsed only when it contains neither "NULL" nor
                                 // "FB:0" and its first byte is not zero. "NULL" means the port
                                 // does not exist, and the other two cases count as a load failure.
-                                if (!Encoding.Default.GetString(USBConnect.mRecevieData).Contains("NULL") && !Encoding.Default.GetString(USBConnect.mRecevieData).Contains("FB:0")
-                                    && USBConnect.mRecevieData[0] != 0)
+                                if (!Encoding.Default.GetString(USBConnect.mReceiveData).Contains("NULL") && !Encoding.Default.GetString(USBConnect.mReceiveData).Contains("FB:0")
+                                    && USBConnect.mReceiveData[0] != 0)
                                 {
                                     try
                                     {
-                                        string[] buffers = Regex.Split(Encoding.Default.GetString(USBConnect.mRecevieData), "GPO");
+                                        string[] buffers = Regex.Split(Encoding.Default.GetString(USBConnect.mReceiveData), "GPO");
                                         // Index 0 holds whatever came before the first "GPO", so
                                         // parsing starts at 1. A piece with fewer than six fields
                                         // throws, and the catch then shows LoadFail.
@@ -264,11 +264,11 @@ namespace PirnterUtility
                                         MessageBox.Show(FindResource("LoadFail") as string);
                                     }
                                 }
-                                else if (Encoding.Default.GetString(USBConnect.mRecevieData).Contains("NULL"))
+                                else if (Encoding.Default.GetString(USBConnect.mReceiveData).Contains("NULL"))
                                 {
                                     MessageBox.Show(FindResource("GPONoExist") as string);
                                 }
-                                else if (Encoding.Default.GetString(USBConnect.mRecevieData).Contains("FB:0") || USBConnect.mRecevieData[0] == 0)
+                                else if (Encoding.Default.GetString(USBConnect.mReceiveData).Contains("FB:0") || USBConnect.mReceiveData[0] == 0)
                                 {
                                     MessageBox.Show(FindResource("LoadFail") as string);
                                 }
@@ -379,14 +379,14 @@ namespace PirnterUtility
                         cmdArr = Encoding.Default.GetBytes("&GET,GPI,VALUE,U\r\n");
                         isUSBFinishReceiveData = USBConnect.USBSendCMD("ReceiveString", cmdArr, null, null, null, isSetWifi);
                         while (!isUSBFinishReceiveData)
-                            if (USBConnect.mRecevieData != null)
+                            if (USBConnect.mReceiveData != null)
                             {
-                                if (!Encoding.Default.GetString(USBConnect.mRecevieData).Contains("NULL") && !Encoding.Default.GetString(USBConnect.mRecevieData).Contains("FB:0")
-                                    && USBConnect.mRecevieData[0] != 0)
+                                if (!Encoding.Default.GetString(USBConnect.mReceiveData).Contains("NULL") && !Encoding.Default.GetString(USBConnect.mReceiveData).Contains("FB:0")
+                                    && USBConnect.mReceiveData[0] != 0)
                                 {
                                     try
                                     {
-                                        string[] buffers = Regex.Split(Encoding.Default.GetString(USBConnect.mRecevieData), "GPI");
+                                        string[] buffers = Regex.Split(Encoding.Default.GetString(USBConnect.mReceiveData), "GPI");
                                         for (int index = 1; index < buffers.Length; index++)
                                         {
                                             // Same layout as the GPO reply, but with three fields:
@@ -446,11 +446,11 @@ namespace PirnterUtility
                                         MessageBox.Show(FindResource("LoadFail") as string);
                                     }
                                 }
-                                else if (Encoding.Default.GetString(USBConnect.mRecevieData).Contains("NULL"))
+                                else if (Encoding.Default.GetString(USBConnect.mReceiveData).Contains("NULL"))
                                 {
                                     MessageBox.Show(FindResource("GPINoExist") as string);
                                 }
-                                else if (Encoding.Default.GetString(USBConnect.mRecevieData).Contains("FB:0") || USBConnect.mRecevieData[0] == 0)
+                                else if (Encoding.Default.GetString(USBConnect.mReceiveData).Contains("FB:0") || USBConnect.mReceiveData[0] == 0)
                                 {
                                     MessageBox.Show(FindResource("LoadFail") as string);
                                 }
@@ -541,14 +541,14 @@ namespace PirnterUtility
                         cmdArr = Encoding.Default.GetBytes("&GET RFID U TagType\r\n");
                         isUSBFinishReceiveData = USBConnect.USBSendCMD("ReceiveString", cmdArr, null, null, null, isSetWifi);
                         while (!isUSBFinishReceiveData)
-                            if (USBConnect.mRecevieData != null)
+                            if (USBConnect.mReceiveData != null)
                             {
                                 // The reply only changes IsRFID_Q when it contains "FB:". A "1"
                                 // anywhere in the reply then counts as true. With no "FB:" the
                                 // previous value is kept.
-                                if (Encoding.Default.GetString(USBConnect.mRecevieData).Contains("FB:"))
+                                if (Encoding.Default.GetString(USBConnect.mReceiveData).Contains("FB:"))
                                 {
-                                    if (Encoding.Default.GetString(USBConnect.mRecevieData).Contains("1"))
+                                    if (Encoding.Default.GetString(USBConnect.mReceiveData).Contains("1"))
                                         IsRFID_Q = true;
                                     else
                                         IsRFID_Q = false;
@@ -961,9 +961,9 @@ namespace PirnterUtility
                         }
                         isUSBFinishReceiveData = USBConnect.USBSendCMD("ReceiveString", cmdArr, null, null, null, isSetWifi);
                         while (!isUSBFinishReceiveData)
-                            if (USBConnect.mRecevieData != null)
+                            if (USBConnect.mReceiveData != null)
                             {
-                                ReadUHFGen2(USBConnect.mRecevieData);
+                                ReadUHFGen2(USBConnect.mReceiveData);
                                 EnableOrDisableBtn(true); 
                                 return;
                             }
@@ -1118,9 +1118,9 @@ namespace PirnterUtility
                         }
                         isUSBFinishReceiveData = USBConnect.USBSendCMD("ReceiveString", cmdArr, null, null, null, isSetWifi);
                         while (!isUSBFinishReceiveData)
-                            if (USBConnect.mRecevieData != null)
+                            if (USBConnect.mReceiveData != null)
                             {
-                                ReadAccessPwdUHF(USBConnect.mRecevieData);
+                                ReadAccessPwdUHF(USBConnect.mReceiveData);
                                 EnableOrDisableBtn(true); 
                                 return;
                             }
@@ -1274,9 +1274,9 @@ namespace PirnterUtility
                         }
                         isUSBFinishReceiveData = USBConnect.USBSendCMD("ReceiveString", cmdArr, null, null, null, isSetWifi);
                         while (!isUSBFinishReceiveData)
-                            if (USBConnect.mRecevieData != null)
+                            if (USBConnect.mReceiveData != null)
                             {
-                                ReadKillPwdUHF(USBConnect.mRecevieData);
+                                ReadKillPwdUHF(USBConnect.mReceiveData);
                                 EnableOrDisableBtn(true); 
                                 return;
                             }
@@ -1630,9 +1630,9 @@ namespace PirnterUtility
                         cmdArr = Encoding.Default.GetBytes("&RFID_UHF_GJB_READ U," + ReadStartingBlockGJBTxt.Text + "," + NumberOfCharactersReadGJBTxt.Text + "," + memoryBank + ",\"" + ReadPwdGJBTxt.Text + "\"\r\n");
                         isUSBFinishReceiveData = USBConnect.USBSendCMD("ReceiveString", cmdArr, null, null, null, isSetWifi);
                         while (!isUSBFinishReceiveData)
-                            if (USBConnect.mRecevieData != null)
+                            if (USBConnect.mReceiveData != null)
                             {
-                                ReadUHFGJB(USBConnect.mRecevieData);
+                                ReadUHFGJB(USBConnect.mReceiveData);
                                 EnableOrDisableBtn(true); return;
                             }
                     }
@@ -1714,21 +1714,21 @@ namespace PirnterUtility
                         cmdArr = Encoding.Default.GetBytes(sizeCmd);
                         isUSBFinishReceiveData = USBConnect.USBSendCMD("ReceiveString", cmdArr, null, null, null, isSetWifi);
                         while (!isUSBFinishReceiveData)
-                            if (USBConnect.mRecevieData != null)
+                            if (USBConnect.mReceiveData != null)
                             {
                                 // Any other reply leaves the list unchanged and keeps the write
                                 // button as it was.
-                                if (Encoding.Default.GetString(USBConnect.mRecevieData).Contains("FB:1"))
+                                if (Encoding.Default.GetString(USBConnect.mReceiveData).Contains("FB:1"))
                                 {
                                     WifiFreqCom.SelectedIndex = 0;
                                     WifiFreqWriteBtn.IsEnabled = true;
                                 }
-                                else if (Encoding.Default.GetString(USBConnect.mRecevieData).Contains("FB:2"))
+                                else if (Encoding.Default.GetString(USBConnect.mReceiveData).Contains("FB:2"))
                                 {
                                     WifiFreqCom.SelectedIndex = 1;
                                     WifiFreqWriteBtn.IsEnabled = true;
                                 }
-                                else if (Encoding.Default.GetString(USBConnect.mRecevieData).Contains("FB:3"))
+                                else if (Encoding.Default.GetString(USBConnect.mReceiveData).Contains("FB:3"))
                                 {
                                     WifiFreqCom.SelectedIndex = 2;
                                     WifiFreqWriteBtn.IsEnabled = true;
@@ -1914,33 +1914,33 @@ namespace PirnterUtility
                                 this.Dispatcher.Invoke(DispatcherPriority.Background, new MessageBoxUIUpdateDelegate(MessageBoxUIUpdate), FindResource("TransferTimeout") as string);
                                 this.Dispatcher.Invoke(DispatcherPriority.Background, new EnableOrDisableBtnDelegate(EnableOrDisableBtn), true); return;
                             }
-                            if (USBConnect.mRecevieData != null)
+                            if (USBConnect.mReceiveData != null)
                             {
                                 // "ReceiveString" is matched exactly. The command text then
                                 // decides between the Ethernet MAC and the Bluetooth MAC window.
                                 if (dataType.Equals("ReceiveString"))
                                 {
                                     if (sizeCmd.Contains("ETH_MAC"))
-                                        setEnquiryETHMacWindow(USBConnect.mRecevieData);//重新塞mac data
+                                        setEnquiryETHMacWindow(USBConnect.mReceiveData);//重新塞mac data
                                     else
-                                        setEnquiryBTMacWindow(USBConnect.mRecevieData);
+                                        setEnquiryBTMacWindow(USBConnect.mReceiveData);
                                     return;
                                 }
                                 else if (dataType.Equals("ReceiveStrAuto"))
                                 {
-                                    queryBASResult(Encoding.Default.GetString(USBConnect.mRecevieData));
+                                    queryBASResult(Encoding.Default.GetString(USBConnect.mReceiveData));
                                     return;
                                 }
                                 else if (dataType.Equals("ReceiveStrMS"))
                                 {
-                                    enableMStorageResult(Encoding.Default.GetString(USBConnect.mRecevieData).Contains("OK"));
+                                    enableMStorageResult(Encoding.Default.GetString(USBConnect.mReceiveData).Contains("OK"));
                                     break;
                                 }
                                 else if (dataType.Equals("ReceiveStrFormat"))
                                 {
                                     // Formatting counts as successful when the reply contains
                                     // "OK".
-                                    if (Encoding.Default.GetString(USBConnect.mRecevieData).Contains("OK"))
+                                    if (Encoding.Default.GetString(USBConnect.mReceiveData).Contains("OK"))
                                         formatResult(true);
                                     else
                                         formatResult(false);
@@ -1948,12 +1948,12 @@ namespace PirnterUtility
                                 }
                                 else if (dataType.Equals("ReceiveStrDInfo"))
                                 {
-                                    setDiskInfo(Encoding.Default.GetString(USBConnect.mRecevieData));
+                                    setDiskInfo(Encoding.Default.GetString(USBConnect.mReceiveData));
                                     return;
                                 }
                                 else if (dataType.Equals("ReceiveStrBTName"))
                                 {
-                                    BTNameCompare(USBConnect.mRecevieData);
+                                    BTNameCompare(USBConnect.mReceiveData);
                                     return;
                                 }
                                 else if (dataType.Equals("ReceiveStrBuzz"))
@@ -1961,7 +1961,7 @@ namespace PirnterUtility
                                     // A "1" anywhere in the reply counts as success. A "3" in the
                                     // command selects the "buzzer on" messages and anything else
                                     // the "buzzer off" messages.
-                                    if (Encoding.Default.GetString(USBConnect.mRecevieData).Contains("1"))
+                                    if (Encoding.Default.GetString(USBConnect.mReceiveData).Contains("1"))
                                     {
                                         if (sizeCmd.Contains("3"))
                                         {
@@ -2004,12 +2004,12 @@ namespace PirnterUtility
                                 this.Dispatcher.Invoke(DispatcherPriority.Background, new MessageBoxUIUpdateDelegate(MessageBoxUIUpdate), FindResource("TransferTimeout") as string);
                                 this.Dispatcher.Invoke(DispatcherPriority.Background, new EnableOrDisableBtnDelegate(EnableOrDisableBtn), true); return;
                             }
-                            if (USBConnect.mRecevieData != null)
+                            if (USBConnect.mReceiveData != null)
                             {
                                 // The tenth character of the reply, at index 9, is the search
                                 // result. A reply shorter than ten characters makes Substring
                                 // throw.
-                                if (Encoding.Default.GetString(USBConnect.mRecevieData).Substring(9, 1) == "1")
+                                if (Encoding.Default.GetString(USBConnect.mReceiveData).Substring(9, 1) == "1")
                                 {
                                     MessageBox.Show(FindResource("SearchOK") as string);
                                 }
@@ -2057,7 +2057,7 @@ namespace PirnterUtility
                                 this.Dispatcher.Invoke(DispatcherPriority.Background, new MessageBoxUIUpdateDelegate(MessageBoxUIUpdate), FindResource("TransferTimeout") as string);
                                 this.Dispatcher.Invoke(DispatcherPriority.Background, new EnableOrDisableBtnDelegate(EnableOrDisableBtn), true); return;
                             }
-                            if (USBConnect.mRecevieData != null)
+                            if (USBConnect.mReceiveData != null)
                             {
                                 if ((bool)DramRadio.IsChecked)
                                 {
@@ -2131,9 +2131,9 @@ namespace PirnterUtility
                                 this.Dispatcher.Invoke(DispatcherPriority.Background, new MessageBoxUIUpdateDelegate(MessageBoxUIUpdate), FindResource("TransferTimeout") as string);
                                 this.Dispatcher.Invoke(DispatcherPriority.Background, new EnableOrDisableBtnDelegate(EnableOrDisableBtn), true); return;
                             }
-                            if (USBConnect.mRecevieData != null)
+                            if (USBConnect.mReceiveData != null)
                             {
-                                Console.WriteLine("result:" + Encoding.Default.GetString(USBConnect.mRecevieData));
+                                Console.WriteLine("result:" + Encoding.Default.GetString(USBConnect.mReceiveData));
                                 // An ErrorMsg of "0" means the read failed and "N" means the model
                                 // does not support it. Any other value lets the reply be parsed by
                                 // dataType.
@@ -2156,61 +2156,61 @@ namespace PirnterUtility
                                             // logging is on.
                                             if (isWriteLog)
                                             {
-                                                Log_Tool.WriteLog(USBConnect.mRecevieData, "USB");
+                                                Log_Tool.WriteLog(USBConnect.mReceiveData, "USB");
                                             }
-                                            SetPIColumnData(USBConnect.mRecevieData);
+                                            SetPIColumnData(USBConnect.mReceiveData);
                                             break;
                                         case "GN":
                                             if (isWriteLog)
                                             {
-                                                Log_Tool.WriteLog(USBConnect.mRecevieData, "USB");
+                                                Log_Tool.WriteLog(USBConnect.mReceiveData, "USB");
                                             }
-                                            SetGNColumnData(USBConnect.mRecevieData);
+                                            SetGNColumnData(USBConnect.mReceiveData);
                                             break;
                                         case "SENSOR":
-                                            SetSensorColumnData(USBConnect.mRecevieData, 0);
+                                            SetSensorColumnData(USBConnect.mReceiveData, 0);
                                             break;
                                         case "RFM":
-                                            SetRFMColumnData(USBConnect.mRecevieData);
+                                            SetRFMColumnData(USBConnect.mReceiveData);
                                             break;
                                         case "RFID":
-                                            SetRFIDColumnData(USBConnect.mRecevieData);
+                                            SetRFIDColumnData(USBConnect.mReceiveData);
                                             break;
                                         case "ReadRFID":
-                                            SetReadRFIDColumnData(USBConnect.mRecevieData);
+                                            SetReadRFIDColumnData(USBConnect.mReceiveData);
                                             break;
                                         case "DV":
                                             // For "DV", deviceSetAndRead decides which page parses
                                             // the reply. An unknown value parses nothing.
                                             if (deviceSetAndRead == "rs232")
                                             {
-                                                SetRS232ColumnData(USBConnect.mRecevieData);
+                                                SetRS232ColumnData(USBConnect.mReceiveData);
                                             }
                                             else if (deviceSetAndRead == "ethernet")
                                             {
-                                                SetEthernetColumnData(USBConnect.mRecevieData);
+                                                SetEthernetColumnData(USBConnect.mReceiveData);
                                             }
                                             else if (deviceSetAndRead == "wifi")
                                             {
-                                                SetWifiColumnData(USBConnect.mRecevieData);
+                                                SetWifiColumnData(USBConnect.mReceiveData);
                                             }
                                             else if (deviceSetAndRead == "bluetooth")
                                             {
-                                                SetBluetoothColumnData(USBConnect.mRecevieData);
+                                                SetBluetoothColumnData(USBConnect.mReceiveData);
                                             }
                                             else if (deviceSetAndRead == "TID")
                                             {
-                                                SetTIDColumnData(USBConnect.mRecevieData);
+                                                SetTIDColumnData(USBConnect.mReceiveData);
                                             }
                                             break;
                                         case "SYS":
-                                            setSysColumn(USBConnect.mRecevieData);
+                                            setSysColumn(USBConnect.mReceiveData);
                                             break;
                                         case "IP":
-                                            setEnquiryIPWindow(USBConnect.mRecevieData);
+                                            setEnquiryIPWindow(USBConnect.mReceiveData);
                                             break;
                                         case "LoadMemoryFile":
-                                            SETFileListData(USBConnect.mRecevieData, 0);
+                                            SETFileListData(USBConnect.mReceiveData, 0);
                                             break;
                                     }
                                 }

@@ -16,7 +16,7 @@ namespace PirnterUtility.Tool
         public static ReceiveClass receiveFunc = new ReceiveClass();
         // The window polls these from its own thread while the receive thread sets them
         public static volatile bool isReceiveData;
-        public static volatile byte[] mRecevieData;
+        public static volatile byte[] mReceiveData;
         public static volatile bool isSettingOK;
         public static volatile bool isTimeout;
         public static volatile bool isOldModule;
@@ -59,7 +59,7 @@ namespace PirnterUtility.Tool
                     if (ErrorMsg != "")
                     {
                         isReceiveData = true;
-                        mRecevieData = buffer;
+                        mReceiveData = buffer;
                     }
                     else SerialPortSendCMD("Data", Encoding.Default.GetBytes(dataCmd), null, null, null, false);
                 }
@@ -78,7 +78,7 @@ namespace PirnterUtility.Tool
                     byte[] buffer = new byte[dataLength + 5];
                     Receive(buffer, true);
                     Console.WriteLine(Encoding.Default.GetString(buffer));
-                    mRecevieData = buffer;
+                    mReceiveData = buffer;
                 }
                 catch (Exception ex)
                 {
@@ -96,7 +96,7 @@ namespace PirnterUtility.Tool
                     Receive(buffer, false);
                     Console.WriteLine("回覆：" + Encoding.Default.GetString(buffer));
                     // Also an empty reply, so the window's wait ends
-                    mRecevieData = buffer;
+                    mReceiveData = buffer;
                 }
                 catch (Exception ex)
                 {
@@ -114,7 +114,7 @@ namespace PirnterUtility.Tool
                     Thread.Sleep(11500);
                     Receive(buffer, false);
                     Console.WriteLine("ap" + Encoding.Default.GetString(buffer));
-                    mRecevieData = buffer;
+                    mReceiveData = buffer;
                 }
                 catch (Exception ex)
                 {
@@ -226,7 +226,7 @@ namespace PirnterUtility.Tool
         {
             isReceiveData = false;
             isTimeout = false;
-            mRecevieData = null;
+            mReceiveData = null;
             isSettingOK = false;
             receiveFunc.dataCmd = dataCmd;
             receiveFunc.msg = msg;

@@ -16,7 +16,7 @@ namespace PirnterUtility.Tool
         public static Thread ThreadClient = null;
         public static ReceiveClass receiveFunc = new ReceiveClass();
         public static bool isReceiveData;
-        public static byte[] mRecevieData;
+        public static byte[] mReceiveData;
         public static int connectStatus;
         public static bool isSettingOK;
         public static bool isOldModule ;
@@ -52,7 +52,7 @@ namespace PirnterUtility.Tool
 
                                 SocketConnect.isReceiveData = true;
                                 SocketConnect.ErrorMsg = "N";
-                                SocketConnect.mRecevieData = buffer;
+                                SocketConnect.mReceiveData = buffer;
                                 break;
                             }
 
@@ -61,7 +61,7 @@ namespace PirnterUtility.Tool
 
                                 SocketConnect.isReceiveData = true;
                                 SocketConnect.ErrorMsg = "0";
-                                SocketConnect.mRecevieData = buffer;
+                                SocketConnect.mReceiveData = buffer;
                                 break;
                             }
                             else
@@ -72,7 +72,7 @@ namespace PirnterUtility.Tool
                                 {
                                     SocketConnect.isReceiveData = true;
                                     SocketConnect.ErrorMsg = "0";
-                                    SocketConnect.mRecevieData = buffer;
+                                    SocketConnect.mReceiveData = buffer;
                                     break;
                                 }
                                 else
@@ -112,7 +112,7 @@ namespace PirnterUtility.Tool
                     while (got < buffer.Length && (read = SocketClient.Receive(buffer, got, buffer.Length - got, SocketFlags.None)) > 0)
                         got += read;
                     Console.WriteLine(Encoding.Default.GetString(buffer));
-                    SocketConnect.mRecevieData = buffer;
+                    SocketConnect.mReceiveData = buffer;
                 }
                 catch (Exception ex)
                 {
@@ -136,19 +136,19 @@ namespace PirnterUtility.Tool
                     {
                         SocketClient.Receive(readRFIDBuffer);
                         Console.WriteLine("回覆：" + Encoding.Default.GetString(readRFIDBuffer));
-                        SocketConnect.mRecevieData = readRFIDBuffer;
+                        SocketConnect.mReceiveData = readRFIDBuffer;
                     }
                     else if (SocketConnect.IsGPIO)
                     {
                         SocketClient.Receive(gpioBuffer);
                         Console.WriteLine("回覆：" + Encoding.Default.GetString(gpioBuffer));
-                        SocketConnect.mRecevieData = gpioBuffer;
+                        SocketConnect.mReceiveData = gpioBuffer;
                     }
                     else
                     {
                         SocketClient.Receive(buffer);
                         Console.WriteLine("回覆：" + Encoding.Default.GetString(buffer));
-                        SocketConnect.mRecevieData = buffer;
+                        SocketConnect.mReceiveData = buffer;
                     }
 
                 }
@@ -170,7 +170,7 @@ namespace PirnterUtility.Tool
                     Thread.Sleep(11500);
                     SocketClient.Receive(buffer);
                     Console.WriteLine("ap" + Encoding.Default.GetString(buffer));
-                    SocketConnect.mRecevieData = buffer;
+                    SocketConnect.mReceiveData = buffer;
 
                 }
                 catch (Exception ex)
@@ -368,7 +368,7 @@ namespace PirnterUtility.Tool
         public static bool SocketSendCmd(String cmdType, byte[] data, string dataCmd,string msg,string errMsg)
         {
             isReceiveData = false;
-            mRecevieData = null;
+            mReceiveData = null;
             isSettingOK = false;
             if (TimeoutObject.WaitOne(3000, false) && connectStatus == (int)PrinterConnectStatus.connect)
             {

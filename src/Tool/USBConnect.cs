@@ -37,7 +37,7 @@ namespace PirnterUtility.Tool
         public static ReceiveClass receiveFunc = new ReceiveClass();
         // The window polls these from its own thread while the receive thread sets them
         public static volatile bool isReceiveData;
-        public static volatile byte[] mRecevieData;
+        public static volatile byte[] mReceiveData;
         public static volatile bool isSettingOK;
         public static volatile bool isTimeout;
         public static volatile bool isOldModule;
@@ -88,7 +88,7 @@ namespace PirnterUtility.Tool
                     if (ErrorMsg != "")
                     {
                         isReceiveData = true;
-                        mRecevieData = buffer;
+                        mReceiveData = buffer;
                     }
                     else USBSendCMD("Data", Encoding.Default.GetBytes(dataCmd), null, null, null, false);
                 }
@@ -107,7 +107,7 @@ namespace PirnterUtility.Tool
                     byte[] buffer = new byte[dataLength + 5];
                     Receive(buffer, true);
                     Console.WriteLine(Encoding.Default.GetString(buffer));
-                    mRecevieData = DataBlock(buffer, dataLength);
+                    mReceiveData = DataBlock(buffer, dataLength);
                 }
                 catch (Exception ex)
                 {
@@ -125,7 +125,7 @@ namespace PirnterUtility.Tool
                     Receive(buffer, false);
                     Console.WriteLine("回覆：" + Encoding.Default.GetString(buffer));
                     // Also an empty reply, so the window's wait ends
-                    mRecevieData = buffer;
+                    mReceiveData = buffer;
                 }
                 catch (Exception ex)
                 {
@@ -143,7 +143,7 @@ namespace PirnterUtility.Tool
                     Thread.Sleep(11500);
                     Receive(buffer, false);
                     Console.WriteLine("ap" + Encoding.Default.GetString(buffer));
-                    mRecevieData = buffer;
+                    mReceiveData = buffer;
                 }
                 catch (Exception ex)
                 {
@@ -337,7 +337,7 @@ namespace PirnterUtility.Tool
         {
             isReceiveData = false;
             isTimeout = false;
-            mRecevieData = null;
+            mReceiveData = null;
             isSettingOK = false;
             receiveFunc.dataCmd = dataCmd;
             receiveFunc.msg = msg;

@@ -55,7 +55,7 @@ namespace PrinterUtility.Tests
                 SocketConnect.receiveFunc.dataLength = 10;
                 SocketConnect.receiveFunc.ReceiveInfo();
 
-                Assert.Equal(block, SocketConnect.mRecevieData);
+                Assert.Equal(block, SocketConnect.mReceiveData);
             }
             finally
             {
