@@ -9,7 +9,7 @@ namespace PirnterUtility
         /// Path of the resource folder for the UI language, one of CN, EN, KR or JA; Chinese by
         /// default.
         /// </summary>
-        public static string Resourecs = "Resources/CN"; //资源文件CN EN KR JA
+        public static string CurrentLanguage = "Resources/CN"; //资源文件CN EN KR JA
         public static string CurrentTheme = "White";
 
         /// <summary>

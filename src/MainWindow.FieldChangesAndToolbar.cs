@@ -362,9 +362,9 @@ namespace PirnterUtility
             // The theme's window look: its implicit style reaches the Window type alone
             window.SetResourceReference(StyleProperty, typeof(Window));
 
-            // The dictionary file is named from the current Resourecs value, and the URI text ends
+            // The dictionary file is named from the current CurrentLanguage value, and the URI text ends
             // with a trailing space before the closing quote.
-            ResourceDictionary langRd = Application.LoadComponent(new Uri(@"Language\" + Resourecs + ".xaml ", UriKind.Relative)) as ResourceDictionary;
+            ResourceDictionary langRd = Application.LoadComponent(new Uri(@"Language\" + CurrentLanguage + ".xaml ", UriKind.Relative)) as ResourceDictionary;
             int countRD = window.Resources.MergedDictionaries.Count;
 
             // This keeps merged dictionary 0 and drops the rest, from the end, before the language

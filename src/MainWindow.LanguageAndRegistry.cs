@@ -20,7 +20,7 @@ namespace PirnterUtility
 
         /// <summary>
         /// The SelectedIndex cases must match setDefaultLanguage: 0 is zh-TW, 1 is zh-CN and 2 is
-        /// en-US. Any other index skips the switch but still writes the current Resourecs to the
+        /// en-US. Any other index skips the switch but still writes the current CurrentLanguage to the
         /// registry below.
         /// </summary>
         private void Language_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -29,7 +29,7 @@ namespace PirnterUtility
             {
                 case 0:
                     LoadLanguage("zh-TW");
-                    Resourecs = "zh-TW";
+                    CurrentLanguage = "zh-TW";
                     // Runs after LoadLanguage so that any unit text it sets comes from the newly
                     // merged dictionary.
                     setLabelUnitType(unitType);
@@ -80,7 +80,7 @@ namespace PirnterUtility
                     break;
                 case 1:
                     LoadLanguage("zh-CN");
-                    Resourecs = "zh-CN";
+                    CurrentLanguage = "zh-CN";
                     setLabelUnitType(unitType);
                     ModuleVersionLab.Margin = new Thickness(21, 13, 0, 5);
                     ModuleNumberLab.Margin = new Thickness(21, 13, 0, 5);
@@ -124,7 +124,7 @@ namespace PirnterUtility
                     break;
                 case 2:
                     LoadLanguage("en-US");
-                    Resourecs = "en-US";
+                    CurrentLanguage = "en-US";
                     setLabelUnitType(unitType);
                     ModuleVersionLab.Margin = new Thickness(9, 13, 0, 5);
                     ModuleNumberLab.Margin = new Thickness(9, 13, 0, 5);
@@ -218,7 +218,7 @@ namespace PirnterUtility
             }
             // The choice is saved on every change, including the first selection set by
             // setDefaultLanguage, which causes the same value to be written back.
-            setRegistry(Resourecs);
+            setRegistry(CurrentLanguage);
 
             // FindResource throws if the key is missing from every dictionary, so each language
             // file must define "OK". The same applies to GPISheet and dot above.
@@ -297,19 +297,19 @@ namespace PirnterUtility
                     // Setting SelectedIndex can raise Language_SelectionChanged. That handler
                     // loads the dictionary and writes the choice back to the registry.
                     language.SelectedIndex = 0;
-                    Resourecs = sLAN;
+                    CurrentLanguage = sLAN;
                     break;
                 case "zh-CN":
                     language.SelectedIndex = 1;
-                    Resourecs = sLAN;
+                    CurrentLanguage = sLAN;
                     break;
                 case "en-US":
                     language.SelectedIndex = 2;
-                    Resourecs = sLAN;
+                    CurrentLanguage = sLAN;
                     break;
                 default:
                     language.SelectedIndex = 2;
-                    Resourecs = "en-US";
+                    CurrentLanguage = "en-US";
                     break;
             }
         }

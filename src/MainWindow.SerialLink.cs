@@ -546,11 +546,11 @@ namespace PirnterUtility
                                     {
                                         // zh-TW and zh-CN both show the same text. Any other
                                         // culture shows English.
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             WriteDataUnlockResultTxt.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             WriteDataUnlockResultTxt.Text = "成功";
                                         }
@@ -619,11 +619,11 @@ namespace PirnterUtility
                                             if (RS232Connect.UHFMsg.Contains("FB:0"))
                                             {
                                                 WriteDataFlag = true;
-                                                if (Resourecs == "zh-TW")
+                                                if (CurrentLanguage == "zh-TW")
                                                 {
                                                     WriteDataResultTxt.Text = "成功";
                                                 }
-                                                else if (Resourecs == "zh-CN")
+                                                else if (CurrentLanguage == "zh-CN")
                                                 {
                                                     WriteDataResultTxt.Text = "成功";
                                                 }
@@ -661,11 +661,11 @@ namespace PirnterUtility
                                     {
                                         if (RS232Connect.UHFMsg.Contains("FB:0"))
                                         {
-                                            if (Resourecs == "zh-TW")
+                                            if (CurrentLanguage == "zh-TW")
                                             {
                                                 WriteDataResultTxt.Text = "成功";
                                             }
-                                            else if (Resourecs == "zh-CN")
+                                            else if (CurrentLanguage == "zh-CN")
                                             {
                                                 WriteDataResultTxt.Text = "成功";
                                             }
@@ -707,11 +707,11 @@ namespace PirnterUtility
                                 {
                                     if (RS232Connect.UHFMsg.Contains("FB:0"))
                                     {
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             WriteDataLockResultTxt.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             WriteDataLockResultTxt.Text = "成功";
                                         }
@@ -745,11 +745,11 @@ namespace PirnterUtility
                                 {
                                     if (RS232Connect.UHFMsg.Contains("FB:0"))
                                     {
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             WriteAccessPwdResultTxt.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             WriteAccessPwdResultTxt.Text = "成功";
                                         }
@@ -793,11 +793,11 @@ namespace PirnterUtility
                                 {
                                     if (RS232Connect.UHFMsg.Contains("FB:0"))
                                     {
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             WriteDataLockResultTxt.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             WriteDataLockResultTxt.Text = "成功";
                                         }
@@ -897,11 +897,11 @@ namespace PirnterUtility
                                 {
                                     if (RS232Connect.UHFMsg.Contains("FB:0"))
                                     {
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             UnlockResultTxt1.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             UnlockResultTxt1.Text = "成功";
                                         }
@@ -930,11 +930,11 @@ namespace PirnterUtility
                                 {
                                     if (RS232Connect.UHFMsg.Contains("FB:0"))
                                     {
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             WriteAccessPwdResultTxt.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             WriteAccessPwdResultTxt.Text = "成功";
                                         }
@@ -976,11 +976,11 @@ namespace PirnterUtility
                                 {
                                     if (RS232Connect.UHFMsg.Contains("FB:0"))
                                     {
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             LockResultTxt1.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             LockResultTxt1.Text = "成功";
                                         }
@@ -1049,11 +1049,11 @@ namespace PirnterUtility
                                 {
                                     if (RS232Connect.UHFMsg.Contains("FB:0"))
                                     {
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             KillUnlockResultTxt.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             KillUnlockResultTxt.Text = "成功";
                                         }
@@ -1082,11 +1082,11 @@ namespace PirnterUtility
                                 {
                                     if (RS232Connect.UHFMsg.Contains("FB:0"))
                                     {
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             WriteKillPwdResultTxt.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             WriteKillPwdResultTxt.Text = "成功";
                                         }
@@ -1128,11 +1128,11 @@ namespace PirnterUtility
                                 {
                                     if (RS232Connect.UHFMsg.Contains("FB:0"))
                                     {
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             KillLockResultTxt.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             KillLockResultTxt.Text = "成功";
                                         }
@@ -1186,11 +1186,11 @@ namespace PirnterUtility
                             {
                                 if (RS232Connect.UHFMsg.Contains("FB:0"))
                                 {
-                                    if (Resourecs == "zh-TW")
+                                    if (CurrentLanguage == "zh-TW")
                                     {
                                         KillResultTxt1.Text = "成功";
                                     }
-                                    else if (Resourecs == "zh-CN")
+                                    else if (CurrentLanguage == "zh-CN")
                                     {
                                         KillResultTxt1.Text = "成功";
                                     }
@@ -1223,11 +1223,11 @@ namespace PirnterUtility
                                 {
                                     if (RS232Connect.UHFMsg.Contains("FB:0"))
                                     {
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             SetWritePwdResultTxt.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             SetWritePwdResultTxt.Text = "成功";
                                         }
@@ -1256,11 +1256,11 @@ namespace PirnterUtility
                                 {
                                     if (RS232Connect.UHFMsg.Contains("FB:0"))
                                     {
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             SetReadPwdResultTxt.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             SetReadPwdResultTxt.Text = "成功";
                                         }
@@ -1289,11 +1289,11 @@ namespace PirnterUtility
                                 {
                                     if (RS232Connect.UHFMsg.Contains("FB:0"))
                                     {
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             SetStatusPwdResultTxt.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             SetStatusPwdResultTxt.Text = "成功";
                                         }
@@ -1322,11 +1322,11 @@ namespace PirnterUtility
                                 {
                                     if (RS232Connect.UHFMsg.Contains("FB:0"))
                                     {
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             SetRemovePwdResultTxt.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             SetRemovePwdResultTxt.Text = "成功";
                                         }
@@ -1401,11 +1401,11 @@ namespace PirnterUtility
                             {
                                 if (RS232Connect.UHFMsg.Contains("FB:0"))
                                 {
-                                    if (Resourecs == "zh-TW")
+                                    if (CurrentLanguage == "zh-TW")
                                     {
                                         StatusGJBResultTxt.Text = "成功";
                                     }
-                                    else if (Resourecs == "zh-CN")
+                                    else if (CurrentLanguage == "zh-CN")
                                     {
                                         StatusGJBResultTxt.Text = "成功";
                                     }
@@ -1455,11 +1455,11 @@ namespace PirnterUtility
                             {
                                 if (RS232Connect.UHFMsg.Contains("FB:0"))
                                 {
-                                    if (Resourecs == "zh-TW")
+                                    if (CurrentLanguage == "zh-TW")
                                     {
                                         WriteDataGJBResultTxt.Text = "成功";
                                     }
-                                    else if (Resourecs == "zh-CN")
+                                    else if (CurrentLanguage == "zh-CN")
                                     {
                                         WriteDataGJBResultTxt.Text = "成功";
                                     }
@@ -1526,11 +1526,11 @@ namespace PirnterUtility
                             {
                                 if (RS232Connect.UHFMsg.Contains("FB:0"))
                                 {
-                                    if (Resourecs == "zh-TW")
+                                    if (CurrentLanguage == "zh-TW")
                                     {
                                         KillResultGJBTxt.Text = "成功";
                                     }
-                                    else if (Resourecs == "zh-CN")
+                                    else if (CurrentLanguage == "zh-CN")
                                     {
                                         KillResultGJBTxt.Text = "成功";
                                     }

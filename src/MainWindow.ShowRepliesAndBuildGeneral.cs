@@ -360,11 +360,11 @@ namespace PirnterUtility
             }
             ReadDataGen2Txt.IsEnabled = true;
             ReadDataGen2Txt.Text = targetData;
-            if (Resourecs == "zh-TW")
+            if (CurrentLanguage == "zh-TW")
             {
                 ReadDataResultGen2Txt.Text = "成功";
             }
-            else if (Resourecs == "zh-CN")
+            else if (CurrentLanguage == "zh-CN")
             {
                 ReadDataResultGen2Txt.Text = "成功";
             }
@@ -404,11 +404,11 @@ namespace PirnterUtility
             }
             ReadDataGJBTxt.IsEnabled = true;
             ReadDataGJBTxt.Text = targetData;
-            if (Resourecs == "zh-TW")
+            if (CurrentLanguage == "zh-TW")
             {
                 ReadDataResultGJBTxt.Text = "成功";
             }
-            else if (Resourecs == "zh-CN")
+            else if (CurrentLanguage == "zh-CN")
             {
                 ReadDataResultGJBTxt.Text = "成功";
             }
@@ -450,11 +450,11 @@ namespace PirnterUtility
                 }
                 ReturnAccessPwdTxt.IsEnabled = true;
                 ReturnAccessPwdTxt.Text = targetData;
-                if (Resourecs == "zh-TW")
+                if (CurrentLanguage == "zh-TW")
                 {
                     ReadAccessPwdResultTxt.Text = "成功";
                 }
-                else if (Resourecs == "zh-CN")
+                else if (CurrentLanguage == "zh-CN")
                 {
                     ReadAccessPwdResultTxt.Text = "成功";
                 }
@@ -497,11 +497,11 @@ namespace PirnterUtility
                 }
                 ReturnKillPwdTxt.IsEnabled = true;
                 ReturnKillPwdTxt.Text = targetData;
-                if (Resourecs == "zh-TW")
+                if (CurrentLanguage == "zh-TW")
                 {
                     KillResultTxt.Text = "成功";
                 }
-                else if (Resourecs == "zh-CN")
+                else if (CurrentLanguage == "zh-CN")
                 {
                     KillResultTxt.Text = "成功";
                 }

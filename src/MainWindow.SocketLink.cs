@@ -872,11 +872,11 @@ namespace PirnterUtility
                                     // result text in place.
                                     if (SocketConnect.UHFMsg.Contains("FB:0") == true)
                                     {
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             WriteDataUnlockResultTxt.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             WriteDataUnlockResultTxt.Text = "成功";
                                         }
@@ -942,11 +942,11 @@ namespace PirnterUtility
                                         if (SocketConnect.UHFMsg.Contains("FB:0") == true)
                                         {
                                             IsOK = true;
-                                            if (Resourecs == "zh-TW")
+                                            if (CurrentLanguage == "zh-TW")
                                             {
                                                 WriteDataResultTxt.Text = "成功";
                                             }
-                                            else if (Resourecs == "zh-CN")
+                                            else if (CurrentLanguage == "zh-CN")
                                             {
                                                 WriteDataResultTxt.Text = "成功";
                                             }
@@ -987,11 +987,11 @@ namespace PirnterUtility
                                     {
                                         if (SocketConnect.UHFMsg.Contains("FB:0") == true)
                                         {
-                                            if (Resourecs == "zh-TW")
+                                            if (CurrentLanguage == "zh-TW")
                                             {
                                                 WriteDataResultTxt.Text = "成功";
                                             }
-                                            else if (Resourecs == "zh-CN")
+                                            else if (CurrentLanguage == "zh-CN")
                                             {
                                                 WriteDataResultTxt.Text = "成功";
                                             }
@@ -1042,11 +1042,11 @@ namespace PirnterUtility
                                     if (SocketConnect.UHFMsg.Contains("FB:0") == true)
                                     {
 
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             WriteDataLockResultTxt.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             WriteDataLockResultTxt.Text = "成功";
                                         }
@@ -1088,11 +1088,11 @@ namespace PirnterUtility
                                 {
                                     if (SocketConnect.UHFMsg.Contains("FB:0") == true)
                                     {
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             WriteAccessPwdResultTxt.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             WriteAccessPwdResultTxt.Text = "成功";
                                         }
@@ -1137,11 +1137,11 @@ namespace PirnterUtility
                                     if (SocketConnect.UHFMsg.Contains("FB:0") == true)
                                     {
 
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             WriteDataLockResultTxt.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             WriteDataLockResultTxt.Text = "成功";
                                         }
@@ -1242,11 +1242,11 @@ namespace PirnterUtility
                                 {
                                     if (SocketConnect.UHFMsg.Contains("FB:0") == true)
                                     {
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             UnlockResultTxt1.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             UnlockResultTxt1.Text = "成功";
                                         }
@@ -1282,11 +1282,11 @@ namespace PirnterUtility
                                 {
                                     if (SocketConnect.UHFMsg.Contains("FB:0") == true)
                                     {
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             WriteAccessPwdResultTxt.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             WriteAccessPwdResultTxt.Text = "成功";
                                         }
@@ -1333,11 +1333,11 @@ namespace PirnterUtility
                                     if (SocketConnect.UHFMsg.Contains("FB:0") == true)
                                     {
 
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             LockResultTxt1.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             LockResultTxt1.Text = "成功";
                                         }
@@ -1411,11 +1411,11 @@ namespace PirnterUtility
                                 {
                                     if (SocketConnect.UHFMsg.Contains("FB:0") == true)
                                     {
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             KillUnlockResultTxt.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             KillUnlockResultTxt.Text = "成功";
                                         }
@@ -1449,11 +1449,11 @@ namespace PirnterUtility
                                 {
                                     if (SocketConnect.UHFMsg.Contains("FB:0") == true)
                                     {
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             WriteKillPwdResultTxt.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             WriteKillPwdResultTxt.Text = "成功";
                                         }
@@ -1499,11 +1499,11 @@ namespace PirnterUtility
                                     if (SocketConnect.UHFMsg.Contains("FB:0") == true)
                                     {
 
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             KillLockResultTxt.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             KillLockResultTxt.Text = "成功";
                                         }
@@ -1557,11 +1557,11 @@ namespace PirnterUtility
                             {
                                 if (SocketConnect.UHFMsg.Contains("FB:0") == true)
                                 {
-                                    if (Resourecs == "zh-TW")
+                                    if (CurrentLanguage == "zh-TW")
                                     {
                                         this.KillResultTxt1.Text = "成功";
                                     }
-                                    else if (Resourecs == "zh-CN")
+                                    else if (CurrentLanguage == "zh-CN")
                                     {
                                         KillResultTxt1.Text = "成功";
                                     }
@@ -1606,11 +1606,11 @@ namespace PirnterUtility
                                 {
                                     if (SocketConnect.UHFMsg.Contains("FB:0") == true)
                                     {
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             SetWritePwdResultTxt.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             SetWritePwdResultTxt.Text = "成功";
                                         }
@@ -1655,11 +1655,11 @@ namespace PirnterUtility
                                     if (SocketConnect.UHFMsg.Contains("FB:0") == true)
                                     {
 
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             SetReadPwdResultTxt.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             SetReadPwdResultTxt.Text = "成功";
                                         }
@@ -1702,11 +1702,11 @@ namespace PirnterUtility
                                     if (SocketConnect.UHFMsg.Contains("FB:0") == true)
                                     {
 
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             SetStatusPwdResultTxt.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             SetStatusPwdResultTxt.Text = "成功";
                                         }
@@ -1749,11 +1749,11 @@ namespace PirnterUtility
                                 {
                                     if (SocketConnect.UHFMsg.Contains("FB:0") == true)
                                     {
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             SetRemovePwdResultTxt.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             SetRemovePwdResultTxt.Text = "成功";
                                         }
@@ -1846,11 +1846,11 @@ namespace PirnterUtility
                             {
                                 if (SocketConnect.UHFMsg.Contains("FB:0") == true)
                                 {
-                                    if (Resourecs == "zh-TW")
+                                    if (CurrentLanguage == "zh-TW")
                                     {
                                         StatusGJBResultTxt.Text = "成功";
                                     }
-                                    else if (Resourecs == "zh-CN")
+                                    else if (CurrentLanguage == "zh-CN")
                                     {
                                         StatusGJBResultTxt.Text = "成功";
                                     }
@@ -1916,11 +1916,11 @@ namespace PirnterUtility
                             {
                                 if (SocketConnect.UHFMsg.Contains("FB:0") == true)
                                 {
-                                    if (Resourecs == "zh-TW")
+                                    if (CurrentLanguage == "zh-TW")
                                     {
                                         WriteDataGJBResultTxt.Text = "成功";
                                     }
-                                    else if (Resourecs == "zh-CN")
+                                    else if (CurrentLanguage == "zh-CN")
                                     {
                                         WriteDataGJBResultTxt.Text = "成功";
                                     }
@@ -2011,11 +2011,11 @@ namespace PirnterUtility
                             {
                                 if (SocketConnect.UHFMsg.Contains("FB:0") == true)
                                 {
-                                    if (Resourecs == "zh-TW")
+                                    if (CurrentLanguage == "zh-TW")
                                     {
                                         KillResultGJBTxt.Text = "成功";
                                     }
-                                    else if (Resourecs == "zh-CN")
+                                    else if (CurrentLanguage == "zh-CN")
                                     {
                                         KillResultGJBTxt.Text = "成功";
                                     }

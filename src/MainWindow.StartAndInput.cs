@@ -486,7 +486,7 @@ namespace PirnterUtility
 
                     // The margin of the reserved-blank box depends on both the language and the
                     // unit, so each unit branch sets it again for zh-TW and zh-CN.
-                    if (Resourecs == "zh-TW" || Resourecs == "zh-CN")
+                    if (CurrentLanguage == "zh-TW" || CurrentLanguage == "zh-CN")
                     {
                         ReserveBlankLenTxt.Margin = new Thickness(1, 5, 0, 7);
                     }
@@ -531,7 +531,7 @@ namespace PirnterUtility
                     }
                     unitType = "mm";
 
-                    if (Resourecs == "zh-TW" || Resourecs == "zh-CN")
+                    if (CurrentLanguage == "zh-TW" || CurrentLanguage == "zh-CN")
                     {
                         ReserveBlankLenTxt.Margin = new Thickness(1, 5, 0, 7);
                     }
@@ -573,7 +573,7 @@ namespace PirnterUtility
                     ReserveBlankLenTxt.Text = UnitChange.OtherstoCm(double.Parse(ReserveBlankLenTxt.Text), unitType);
                     unitType = "cm";
 
-                    if (Resourecs == "zh-TW" || Resourecs == "zh-CN")
+                    if (CurrentLanguage == "zh-TW" || CurrentLanguage == "zh-CN")
                     {
                         ReserveBlankLenTxt.Margin = new Thickness(4, 5, 0, 7);
                     }
@@ -615,7 +615,7 @@ namespace PirnterUtility
                     ReserveBlankLenTxt.Text = UnitChange.OtherstoInch(double.Parse(ReserveBlankLenTxt.Text), unitType);
                     unitType = "inch";
 
-                    if (Resourecs == "zh-TW" || Resourecs == "zh-CN")
+                    if (CurrentLanguage == "zh-TW" || CurrentLanguage == "zh-CN")
                     {
                         ReserveBlankLenTxt.Margin = new Thickness(1, 5, 0, 7);
                     }

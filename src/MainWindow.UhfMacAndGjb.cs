@@ -22,7 +22,7 @@ namespace PirnterUtility
         /// </summary>
         private void UHFUI(string name)
         {
-            if (Resourecs == "zh-TW")
+            if (CurrentLanguage == "zh-TW")
             {
                 StartingBlockLab.Margin = new Thickness(100, -23, 80, 5);
                 UnlockAccessPwdLab.Margin = new Thickness(100, -23, 80, 5);
@@ -82,7 +82,7 @@ namespace PirnterUtility
                 StartingBlockGJBLab.Margin = new Thickness(88, -23, 80, 5);
                 ReadStartingBlockGJBLab.Margin = new Thickness(84.5, -23, 0, 6);
             }
-            else if (Resourecs == "zh-CN")
+            else if (CurrentLanguage == "zh-CN")
             {
                 StartingBlockLab.Margin = new Thickness(100, -23, 80, 5);
                 UnlockAccessPwdLab.Margin = new Thickness(100, -23, 80, 5);

@@ -647,11 +647,11 @@ namespace PirnterUtility
                                     {
                                         // zh-TW and zh-CN currently get the same text, and every
                                         // other setting gets English.
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             WriteDataUnlockResultTxt.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             WriteDataUnlockResultTxt.Text = "成功";
                                         }
@@ -717,12 +717,12 @@ namespace PirnterUtility
                                         if (USBConnect.UHFMsg.Contains("FB:0"))
                                         {
                                             DataisBack = true;
-                                            if (Resourecs == "zh-TW")
+                                            if (CurrentLanguage == "zh-TW")
                                             {
                                                 WriteDataResultTxt.Text = "成功";
                                             }
 
-                                            else if (Resourecs == "zh-CN")
+                                            else if (CurrentLanguage == "zh-CN")
                                             {
                                                 WriteDataResultTxt.Text = "成功";
                                             }
@@ -756,12 +756,12 @@ namespace PirnterUtility
                                     {
                                         if (USBConnect.UHFMsg.Contains("FB:0"))
                                         {
-                                            if (Resourecs == "zh-TW")
+                                            if (CurrentLanguage == "zh-TW")
                                             {
                                                 WriteDataResultTxt.Text = "成功";
                                             }
 
-                                            else if (Resourecs == "zh-CN")
+                                            else if (CurrentLanguage == "zh-CN")
                                             {
                                                 WriteDataResultTxt.Text = "成功";
                                             }
@@ -806,11 +806,11 @@ namespace PirnterUtility
                                 {
                                     if (USBConnect.UHFMsg.Contains("FB:0"))
                                     {
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             WriteDataLockResultTxt.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             WriteDataLockResultTxt.Text = "成功";
                                         }
@@ -846,11 +846,11 @@ namespace PirnterUtility
                                 {
                                     if (USBConnect.UHFMsg.Contains("FB:0"))
                                     {
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             WriteAccessPwdResultTxt.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             WriteAccessPwdResultTxt.Text = "成功";
                                         }
@@ -893,11 +893,11 @@ namespace PirnterUtility
                                 {
                                     if (USBConnect.UHFMsg.Contains("FB:0"))
                                     {
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             WriteDataLockResultTxt.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             WriteDataLockResultTxt.Text = "成功";
                                         }
@@ -997,11 +997,11 @@ namespace PirnterUtility
                                 {
                                     if (USBConnect.UHFMsg.Contains("FB:0"))
                                     {
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             UnlockResultTxt1.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             UnlockResultTxt1.Text = "成功";
                                         }
@@ -1032,11 +1032,11 @@ namespace PirnterUtility
                                 {
                                     if (USBConnect.UHFMsg.Contains("FB:0"))
                                     {
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             WriteAccessPwdResultTxt.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             WriteAccessPwdResultTxt.Text = "成功";
                                         }
@@ -1079,11 +1079,11 @@ namespace PirnterUtility
                                 {
                                     if (USBConnect.UHFMsg.Contains("FB:0"))
                                     {
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             LockResultTxt1.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             LockResultTxt1.Text = "成功";
                                         }
@@ -1153,11 +1153,11 @@ namespace PirnterUtility
                                 {
                                     if (USBConnect.UHFMsg.Contains("FB:0"))
                                     {
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             KillUnlockResultTxt.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             KillUnlockResultTxt.Text = "成功";
                                         }
@@ -1188,11 +1188,11 @@ namespace PirnterUtility
                                 {
                                     if (USBConnect.UHFMsg.Contains("FB:0"))
                                     {
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             WriteKillPwdResultTxt.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             WriteKillPwdResultTxt.Text = "成功";
                                         }
@@ -1236,11 +1236,11 @@ namespace PirnterUtility
                                     if (USBConnect.UHFMsg.Contains("FB:0"))
                                     {
 
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             KillLockResultTxt.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             KillLockResultTxt.Text = "成功";
                                         }
@@ -1292,11 +1292,11 @@ namespace PirnterUtility
                             {
                                 if (USBConnect.UHFMsg.Contains("FB:0"))
                                 {
-                                    if (Resourecs == "zh-TW")
+                                    if (CurrentLanguage == "zh-TW")
                                     {
                                         KillResultTxt1.Text = "成功";
                                     }
-                                    else if (Resourecs == "zh-CN")
+                                    else if (CurrentLanguage == "zh-CN")
                                     {
                                         KillResultTxt1.Text = "成功";
                                     }
@@ -1333,11 +1333,11 @@ namespace PirnterUtility
                                 {
                                     if (USBConnect.UHFMsg.Contains("FB:0"))
                                     {
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             SetWritePwdResultTxt.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             SetWritePwdResultTxt.Text = "成功";
                                         }
@@ -1368,11 +1368,11 @@ namespace PirnterUtility
                                 {
                                     if (USBConnect.UHFMsg.Contains("FB:0"))
                                     {
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             SetReadPwdResultTxt.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             SetReadPwdResultTxt.Text = "成功";
                                         }
@@ -1403,11 +1403,11 @@ namespace PirnterUtility
                                 {
                                     if (USBConnect.UHFMsg.Contains("FB:0"))
                                     {
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             SetStatusPwdResultTxt.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             SetStatusPwdResultTxt.Text = "成功";
                                         }
@@ -1439,11 +1439,11 @@ namespace PirnterUtility
                                     if (USBConnect.UHFMsg.Contains("FB:0"))
                                     {
 
-                                        if (Resourecs == "zh-TW")
+                                        if (CurrentLanguage == "zh-TW")
                                         {
                                             SetRemovePwdResultTxt.Text = "成功";
                                         }
-                                        else if (Resourecs == "zh-CN")
+                                        else if (CurrentLanguage == "zh-CN")
                                         {
                                             SetRemovePwdResultTxt.Text = "成功";
                                         }
@@ -1523,11 +1523,11 @@ namespace PirnterUtility
                             {
                                 if (USBConnect.UHFMsg.Contains("FB:0"))
                                 {
-                                    if (Resourecs == "zh-TW")
+                                    if (CurrentLanguage == "zh-TW")
                                     {
                                         StatusGJBResultTxt.Text = "成功";
                                     }
-                                    else if (Resourecs == "zh-CN")
+                                    else if (CurrentLanguage == "zh-CN")
                                     {
                                         StatusGJBResultTxt.Text = "成功";
                                     }
@@ -1576,11 +1576,11 @@ namespace PirnterUtility
                             {
                                 if (USBConnect.UHFMsg.Contains("FB:0"))
                                 {
-                                    if (Resourecs == "zh-TW")
+                                    if (CurrentLanguage == "zh-TW")
                                     {
                                         WriteDataGJBResultTxt.Text = "成功";
                                     }
-                                    else if (Resourecs == "zh-CN")
+                                    else if (CurrentLanguage == "zh-CN")
                                     {
                                         WriteDataGJBResultTxt.Text = "成功";
                                     }
@@ -1646,11 +1646,11 @@ namespace PirnterUtility
                             {
                                 if (USBConnect.UHFMsg.Contains("FB:0"))
                                 {
-                                    if (Resourecs == "zh-TW")
+                                    if (CurrentLanguage == "zh-TW")
                                     {
                                         KillResultGJBTxt.Text = "成功";
                                     }
-                                    else if (Resourecs == "zh-CN")
+                                    else if (CurrentLanguage == "zh-CN")
                                     {
                                         KillResultGJBTxt.Text = "成功";
                                     }
