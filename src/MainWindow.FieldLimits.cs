@@ -53,7 +53,7 @@ namespace PirnterUtility
                     Config.isDrawReverseChanged = true;
                     break;
                 case "PostPrintActionCom":
-                    Config.isAfterPirntChanged = true;
+                    Config.isAfterPrintChanged = true;
                     break;
                 case "OnDemandCom":
                     Config.isOnDemandChanged = true;
@@ -505,7 +505,7 @@ namespace PirnterUtility
             Config.isReferenceXChanged = false;
             Config.isReferenceYChanged = false;
             Config.isDrawReverseChanged = false;
-            Config.isAfterPirntChanged = false;
+            Config.isAfterPrintChanged = false;
             Config.isOnDemandChanged = false;
             Config.isCutNmberChanged = false;
             Config.isCutActionChanged = false;

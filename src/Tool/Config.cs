@@ -59,7 +59,7 @@ namespace PirnterUtility.Tool
         public static bool isReferenceXChanged = false;
         public static bool isReferenceYChanged = false;
         public static bool isDrawReverseChanged = false;
-        public static bool isAfterPirntChanged = false;
+        public static bool isAfterPrintChanged = false;
         public static bool isOnDemandChanged = false;
         public static bool isCutNmberChanged = false;
         public static bool isCutActionChanged = false;
