@@ -507,7 +507,7 @@ namespace PirnterUtility
             Config.isDrawReverseChanged = false;
             Config.isAfterPrintChanged = false;
             Config.isOnDemandChanged = false;
-            Config.isCutNmberChanged = false;
+            Config.isCutNumberChanged = false;
             Config.isCutActionChanged = false;
             Config.isCutModeChanged = false;
             Config.isBackAfterCutChanged = false;

@@ -897,7 +897,7 @@ namespace PirnterUtility
                     Config.isReferenceYChanged = true;
                     break;
                 case "CutNumberTxt":
-                    Config.isCutNmberChanged = true;
+                    Config.isCutNumberChanged = true;
                     break;
                 case "ReserveBlankLenTxt":
                     Config.isReserveBlankLenChanged = true;

@@ -61,7 +61,7 @@ namespace PirnterUtility.Tool
         public static bool isDrawReverseChanged = false;
         public static bool isAfterPrintChanged = false;
         public static bool isOnDemandChanged = false;
-        public static bool isCutNmberChanged = false;
+        public static bool isCutNumberChanged = false;
         public static bool isCutActionChanged = false;
         public static bool isCutModeChanged = false;
         public static bool isBackAfterCutChanged = false;
