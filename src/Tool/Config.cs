@@ -81,7 +81,7 @@ namespace PirnterUtility.Tool
         //Wi-Fi Setting
         public static bool isWifiModeChanged = false;
         public static bool isIPModeChanged = false;
-        public static bool isIPAdressChanged = false;
+        public static bool isIPAddressChanged = false;
         public static bool isPortNoChanged = false;
         public static bool isGatewayChanged = false;
         public static bool isMaskChanged = false;
