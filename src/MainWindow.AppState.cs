@@ -6,8 +6,8 @@ namespace PirnterUtility
     partial class MainWindow : Window
     {
         /// <summary>
-        /// Path of the resource folder for the UI language, one of CN, EN, KR or JA; Chinese by
-        /// default.
+        /// The UI language's dictionary name (zh-TW, zh-CN or en-US), which setDefaultLanguage sets
+        /// at start and the language box changes.
         /// </summary>
         public static string CurrentLanguage = "Resources/CN"; //资源文件CN EN KR JA
         public static string CurrentTheme = "White";
