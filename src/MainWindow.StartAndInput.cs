@@ -318,8 +318,7 @@ namespace PirnterUtility
             BaudRateComList.Add(115200);
             BaudRateCom.ItemsSource = BaudRateComList;
 
-            // Index 1 selects mm as the starting unit. At this point unitType is still null, so
-            // the first SelectionChanged only sets the unit and converts no values.
+            // Index 1 selects mm as the starting unit.
             UnitCom.SelectedIndex = 1;
             CharBitCom.ItemsSource = ListItems.getCharBitsList();
             EmulationTypeCom.ItemsSource = ListItems.getEmulationList();
