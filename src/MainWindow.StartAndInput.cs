@@ -513,20 +513,20 @@ namespace PirnterUtility
                         {
                             ReserveBlankLenTxt.Text = "0";
                         }
-                        FeedOffsetBox.Text = UnitChange.OtherstoMin(double.Parse(FeedOffsetBox.Text), unitType);
-                        LabelWidthTxt.Text = UnitChange.OtherstoMin(double.Parse(LabelWidthTxt.Text), unitType);
-                        LabelHeightTxt.Text = UnitChange.OtherstoMin(double.Parse(LabelHeightTxt.Text), unitType);
-                        LayoutHeightTxt.Text = UnitChange.OtherstoMin(double.Parse(LayoutHeightTxt.Text), unitType);
-                        GapDistanceTxt.Text = UnitChange.OtherstoMin(double.Parse(GapDistanceTxt.Text), unitType);
-                        GapOffsetTxt.Text = UnitChange.OtherstoMin(double.Parse(GapOffsetTxt.Text), unitType);
-                        BLineThicknessTxt.Text = UnitChange.OtherstoMin(double.Parse(BLineThicknessTxt.Text), unitType);
-                        BLineFeedLenTxt.Text = UnitChange.OtherstoMin(double.Parse(BLineFeedLenTxt.Text), unitType);
-                        ContinueOffsetTxt.Text = UnitChange.OtherstoMin(double.Parse(ContinueOffsetTxt.Text), unitType);
-                        ReferenceXTxt.Text = UnitChange.OtherstoMin(double.Parse(ReferenceXTxt.Text), unitType);
-                        ReferenceYTxt.Text = UnitChange.OtherstoMin(double.Parse(ReferenceYTxt.Text), unitType);
-                        PositionTagTxt.Text = UnitChange.OtherstoMin(double.Parse(PositionTagTxt.Text), unitType);
-                        LengthOfVoidPrintoutTxt.Text = UnitChange.OtherstoMin(double.Parse(LengthOfVoidPrintoutTxt.Text), unitType);
-                        ReserveBlankLenTxt.Text = UnitChange.OtherstoMin(double.Parse(ReserveBlankLenTxt.Text), unitType);
+                        FeedOffsetBox.Text = UnitChange.OtherstoMillim(double.Parse(FeedOffsetBox.Text), unitType);
+                        LabelWidthTxt.Text = UnitChange.OtherstoMillim(double.Parse(LabelWidthTxt.Text), unitType);
+                        LabelHeightTxt.Text = UnitChange.OtherstoMillim(double.Parse(LabelHeightTxt.Text), unitType);
+                        LayoutHeightTxt.Text = UnitChange.OtherstoMillim(double.Parse(LayoutHeightTxt.Text), unitType);
+                        GapDistanceTxt.Text = UnitChange.OtherstoMillim(double.Parse(GapDistanceTxt.Text), unitType);
+                        GapOffsetTxt.Text = UnitChange.OtherstoMillim(double.Parse(GapOffsetTxt.Text), unitType);
+                        BLineThicknessTxt.Text = UnitChange.OtherstoMillim(double.Parse(BLineThicknessTxt.Text), unitType);
+                        BLineFeedLenTxt.Text = UnitChange.OtherstoMillim(double.Parse(BLineFeedLenTxt.Text), unitType);
+                        ContinueOffsetTxt.Text = UnitChange.OtherstoMillim(double.Parse(ContinueOffsetTxt.Text), unitType);
+                        ReferenceXTxt.Text = UnitChange.OtherstoMillim(double.Parse(ReferenceXTxt.Text), unitType);
+                        ReferenceYTxt.Text = UnitChange.OtherstoMillim(double.Parse(ReferenceYTxt.Text), unitType);
+                        PositionTagTxt.Text = UnitChange.OtherstoMillim(double.Parse(PositionTagTxt.Text), unitType);
+                        LengthOfVoidPrintoutTxt.Text = UnitChange.OtherstoMillim(double.Parse(LengthOfVoidPrintoutTxt.Text), unitType);
+                        ReserveBlankLenTxt.Text = UnitChange.OtherstoMillim(double.Parse(ReserveBlankLenTxt.Text), unitType);
                     }
                     unitType = "mm";
 

@@ -47,7 +47,7 @@ namespace PirnterUtility
             string unit = (string)UnitCom.SelectedItem;
             int printerDPI = UnitChange.PrinterDPI;
             UnitChange.PrinterDPI = (int)DPICom.SelectedItem;
-            ResultTxt.Text = UnitChange.OtherstoPixel(value, unit) + " dot\n" + UnitChange.OtherstoMin(value, unit) + " mm\n"
+            ResultTxt.Text = UnitChange.OtherstoPixel(value, unit) + " dot\n" + UnitChange.OtherstoMillim(value, unit) + " mm\n"
                 + UnitChange.OtherstoCm(value, unit) + " cm\n" + UnitChange.OtherstoInch(value, unit) + " inch";
             UnitChange.PrinterDPI = printerDPI;
         }

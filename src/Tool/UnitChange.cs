@@ -63,7 +63,7 @@ namespace PirnterUtility.Tool
             return toPixel(value, fromUnit).ToString();
         }
 
-        public static string OtherstoMin(double value, string fromUnit)
+        public static string OtherstoMillim(double value, string fromUnit)
         {
             if (PrinterDPI == 0) return value.ToString();
             return PixeltoMillim(toPixel(value, fromUnit)).ToString("0.0");

@@ -17,12 +17,12 @@ namespace PrinterUtility.Tests
             Assert.Equal(2, UnitChange.PixeltoInch(406));
 
             Assert.Equal("203", UnitChange.OtherstoPixel(1, "inch"));
-            Assert.Equal("25.4", UnitChange.OtherstoMin(203, "dot"));
+            Assert.Equal("25.4", UnitChange.OtherstoMillim(203, "dot"));
             Assert.Equal("2.54", UnitChange.OtherstoCm(25.4, "mm"));
             Assert.Equal("1.000", UnitChange.OtherstoInch(2.54, "cm"));
 
             UnitChange.PrinterDPI = 0;
-            Assert.Equal("12.5", UnitChange.OtherstoMin(12.5, "dot"));
+            Assert.Equal("12.5", UnitChange.OtherstoMillim(12.5, "dot"));
         }
     }
 }
