@@ -341,7 +341,7 @@ namespace PirnterUtility
                     {
                         WriteGNBtn.IsEnabled = true;
                     }
-                    isEnabledLengthColumn();
+                    enableLengthColumn();
                 }
                 else
                 {

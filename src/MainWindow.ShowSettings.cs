@@ -475,7 +475,7 @@ namespace PirnterUtility
 
             this.Dispatcher.Invoke(DispatcherPriority.Background,
                new EnableOrDisableBtnDelegate(EnableOrDisableBtn), true);
-            isEnabledLengthColumn();
+            enableLengthColumn();
             this.Dispatcher.Invoke(DispatcherPriority.Background,
                 new MessageBoxUIUpdateDelegate(MessageBoxUIUpdate), FindResource("LoadOK") as string);
 

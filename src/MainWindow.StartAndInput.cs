@@ -839,7 +839,7 @@ namespace PirnterUtility
         }
 
         //是否要開啟Option Command的警尺區塊
-        private void isEnabledLengthColumn()
+        private void enableLengthColumn()
         {
             // These length fields are enabled only after general data has been read. Nothing here
             // disables them again.
