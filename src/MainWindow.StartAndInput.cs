@@ -95,7 +95,7 @@ namespace PirnterUtility
                 UploadFileBtn, GapDetTypeWriteBtn, CutterOnOffWriteBtn, RewinderOnOffWriteBtn, WifiFreqWriteBtn, LabelWidthTxt,
                 LayoutHeightTxt, GapOffsetTxt, BLineFeedLenTxt, ContinueOffsetTxt, ReferenceXTxt, ReferenceYTxt })
                 element.IsEnabled = false;
-            isOptionDeviceBtnEnabled(false, false, false);
+            setOptionDeviceBtnEnabled(false, false, false);
 
             PrinterUtility.Tool.MessageBoxManager.Register();
             PrinterUtility.Tool.MessageBoxManager.OK = this.FindResource("OK") as String;

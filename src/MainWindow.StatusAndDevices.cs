@@ -308,11 +308,11 @@ namespace PirnterUtility
             }
             // Button states follow the module bits in deviceCode, so a module that is absent turns
             // its buttons off even if its settings were loaded.
-            isOptionDeviceBtnEnabled(isBlueEnabled, isWifiEnabled, isEthernetEnabled);
+            setOptionDeviceBtnEnabled(isBlueEnabled, isWifiEnabled, isEthernetEnabled);
         }
 
         //判斷附加設備的按鈕是否使用
-        private void isOptionDeviceBtnEnabled(bool isBlueEnabled, bool isWifiEnabled, bool isEthernetEnabled)
+        private void setOptionDeviceBtnEnabled(bool isBlueEnabled, bool isWifiEnabled, bool isEthernetEnabled)
         {
             //藍牙Btn
             QueryBTMacBtn.IsEnabled = isBlueEnabled;
