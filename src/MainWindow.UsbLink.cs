@@ -603,7 +603,7 @@ namespace PirnterUtility
                         // isCMDPass is cleared before each RFID exchange so the transfer layer
                         // treats the reply as a status message read into UHFMsg.
                         USBConnect.isCMDPass = false;
-                        string memoryBank = "", accessPassword = "", accessPassword2 = "", accessPassword3 = "";
+                        string memoryBank = "", unlockOrLock = "", accessPassword2 = "", lockPwd = "";
                         Byte[] cmdArrTemp = Encoding.Default.GetBytes("");
                         // Only memory bank index 1 is sent as "U". Every other index, including 0,
                         // is sent as "E".
@@ -623,18 +623,18 @@ namespace PirnterUtility
                             USBConnect.ConnectUSBDevice(USBpath);
                             if (WriteDataUnlockCom.SelectedIndex == 1)
                             {
-                                accessPassword = "O";
+                                unlockOrLock = "O";
                             }
                             else
                             {
-                                accessPassword = "U";
+                                unlockOrLock = "U";
                             }
                             // An empty password box sends an empty quoted string.
                             if (WriteDataUnlockPwdTxt.Text != "")
                             {
                                 accessPassword2 = WriteDataUnlockPwdTxt.Text; ;
                             }
-                            cmdArrTemp = Encoding.Default.GetBytes("&RFID_GEN2,U," + memoryBank + "," + accessPassword + ",\"" + accessPassword2 + "\"\r\n");
+                            cmdArrTemp = Encoding.Default.GetBytes("&RFID_GEN2,U," + memoryBank + "," + unlockOrLock + ",\"" + accessPassword2 + "\"\r\n");
                             isUSBFinishReceiveData = USBConnect.USBSendCMD("SetUHF", cmdArrTemp, null, FindResource("SettingComplete") as string, FindResource("SetFail") as string, isSetWifi);
                             while (!isUSBFinishReceiveData)
                                 if (USBConnect.isSettingOK)
@@ -797,9 +797,9 @@ namespace PirnterUtility
                             }
                             if (WriteDataLockPwdTxt.Text != "")
                             {
-                                accessPassword3 = WriteDataLockPwdTxt.Text;
+                                lockPwd = WriteDataLockPwdTxt.Text;
                             }
-                            cmdArrTemp = System.Text.Encoding.Default.GetBytes("&RFID_GEN2,U," + memoryBank + "," + accessPassword2 + ",\"" + accessPassword3 + "\"\r\n");
+                            cmdArrTemp = System.Text.Encoding.Default.GetBytes("&RFID_GEN2,U," + memoryBank + "," + accessPassword2 + ",\"" + lockPwd + "\"\r\n");
                             isUSBFinishReceiveData = USBConnect.USBSendCMD("SetUHF", cmdArrTemp, null, FindResource("SettingComplete") as string, FindResource("SetFail") as string, isSetWifi);
                             while (!isUSBFinishReceiveData)
                                 if (USBConnect.isSettingOK)
@@ -884,9 +884,9 @@ namespace PirnterUtility
                             }
                             if (WriteDataLockPwdTxt.Text != "")
                             {
-                                accessPassword3 = WriteDataLockPwdTxt.Text;
+                                lockPwd = WriteDataLockPwdTxt.Text;
                             }
-                            cmdArrTemp = Encoding.Default.GetBytes("&RFID_GEN2,U," + memoryBank + "," + accessPassword2 + ",\"" + accessPassword3 + "\"\r\n");
+                            cmdArrTemp = Encoding.Default.GetBytes("&RFID_GEN2,U," + memoryBank + "," + accessPassword2 + ",\"" + lockPwd + "\"\r\n");
                             isUSBFinishReceiveData = USBConnect.USBSendCMD("SetUHF", cmdArrTemp, null, FindResource("SettingComplete") as string, FindResource("SetFail") as string, isSetWifi);
                             while (!isUSBFinishReceiveData)
                                 if (USBConnect.isSettingOK)
@@ -971,7 +971,7 @@ namespace PirnterUtility
                     else if (dataType == "SetAccessPwdUHF")
                     {
                         USBConnect.isCMDPass = false;
-                        string accessPassword = "", accessPassword2 = "", accessPassword3 = "", accessPassword4 = "";
+                        string unlockOrLock = "", unlockPwd = "", lockOrPermLock = "", lockPwd = "";
                         // The unlock, password write and lock steps run in order and each needs
                         // its box ticked. The lock step returns, so nothing after it runs in this
                         // call.
@@ -980,17 +980,17 @@ namespace PirnterUtility
                             USBConnect.ConnectUSBDevice(USBpath);
                             if (SetAccessPwdUnlockCom.SelectedIndex == 1)
                             {
-                                accessPassword = "O";
+                                unlockOrLock = "O";
                             }
                             else
                             {
-                                accessPassword = "U";
+                                unlockOrLock = "U";
                             }
                             if (SetAccessPwdUnlockPwdTxt.Text != "")
                             {
-                                accessPassword2 = SetAccessPwdUnlockPwdTxt.Text;
+                                unlockPwd = SetAccessPwdUnlockPwdTxt.Text;
                             }
-                            cmdArr = Encoding.Default.GetBytes("&RFID_GEN2,U,A," + accessPassword + ",\"" + accessPassword2 + "\"\r\n");
+                            cmdArr = Encoding.Default.GetBytes("&RFID_GEN2,U,A," + unlockOrLock + ",\"" + unlockPwd + "\"\r\n");
                             isUSBFinishReceiveData = USBConnect.USBSendCMD("SetUHF", cmdArr, null, FindResource("SettingComplete") as string, FindResource("SetFail") as string, isSetWifi);
                             while (!isUSBFinishReceiveData)
                                 if (USBConnect.isSettingOK)
@@ -1062,17 +1062,17 @@ namespace PirnterUtility
                             USBConnect.ConnectUSBDevice(USBpath);
                             if (SetAccessPwdLockCom.SelectedIndex == 1)
                             {
-                                accessPassword3 = "P";
+                                lockOrPermLock = "P";
                             }
                             else
                             {
-                                accessPassword3 = "L";
+                                lockOrPermLock = "L";
                             }
                             if (SetAccessPwdLockPwdTxt.Text != "")
                             {
-                                accessPassword4 = SetAccessPwdLockPwdTxt.Text;
+                                lockPwd = SetAccessPwdLockPwdTxt.Text;
                             }
-                            cmdArr = Encoding.Default.GetBytes("&RFID_GEN2,U,A," + accessPassword3 + ",\"" + accessPassword4 + "\"\r\n");
+                            cmdArr = Encoding.Default.GetBytes("&RFID_GEN2,U,A," + lockOrPermLock + ",\"" + lockPwd + "\"\r\n");
                             isUSBFinishReceiveData = USBConnect.USBSendCMD("SetUHF", cmdArr, null, FindResource("SettingComplete") as string, FindResource("SetFail") as string, isSetWifi);
                             while (!isUSBFinishReceiveData)
                                 if (USBConnect.isSettingOK)
@@ -1131,22 +1131,22 @@ namespace PirnterUtility
                         // The device is reopened here once, and again before the later steps. The
                         // unlock step relies on this first open.
                         USBConnect.ConnectUSBDevice(USBpath);
-                        string accessPassword = "", accessPassword2 = "", accessPassword3 = "", accessPassword4 = "";
+                        string unlockOrLock = "", unlockPwd = "", lockOrPermLock = "", lockPwd = "";
                         if ((bool)KillUnlockCheckbox.IsChecked)
                         {
                             if (KillUnlockCom.SelectedIndex == 1)
                             {
-                                accessPassword = "O";
+                                unlockOrLock = "O";
                             }
                             else
                             {
-                                accessPassword = "U";
+                                unlockOrLock = "U";
                             }
                             if (KillOldAccessPwdTxt.Text != "")
                             {
-                                accessPassword2 = KillOldAccessPwdTxt.Text;
+                                unlockPwd = KillOldAccessPwdTxt.Text;
                             }
-                            cmdArr = Encoding.Default.GetBytes("&RFID_GEN2,U,K," + accessPassword + ",\"" + accessPassword2 + "\"\r\n");
+                            cmdArr = Encoding.Default.GetBytes("&RFID_GEN2,U,K," + unlockOrLock + ",\"" + unlockPwd + "\"\r\n");
                             isUSBFinishReceiveData = USBConnect.USBSendCMD("SetUHF", cmdArr, null, FindResource("SettingComplete") as string, FindResource("SetFail") as string, isSetWifi);
                             while (!isUSBFinishReceiveData)
                                 if (USBConnect.isSettingOK)
@@ -1218,17 +1218,17 @@ namespace PirnterUtility
                             USBConnect.ConnectUSBDevice(USBpath);
                             if (KillLockCom.SelectedIndex == 1)
                             {
-                                accessPassword3 = "P";
+                                lockOrPermLock = "P";
                             }
                             else
                             {
-                                accessPassword3 = "L";
+                                lockOrPermLock = "L";
                             }
                             if (KillNewAccessPwdTxt.Text != "")
                             {
-                                accessPassword4 = KillNewAccessPwdTxt.Text;
+                                lockPwd = KillNewAccessPwdTxt.Text;
                             }
-                            cmdArr = Encoding.Default.GetBytes("&RFID_GEN2,U,K," + accessPassword3 + ",\"" + accessPassword4 + "\"\r\n");
+                            cmdArr = Encoding.Default.GetBytes("&RFID_GEN2,U,K," + lockOrPermLock + ",\"" + lockPwd + "\"\r\n");
                             isUSBFinishReceiveData = USBConnect.USBSendCMD("SetUHF", cmdArr, null, FindResource("SettingComplete") as string, FindResource("SetFail") as string, isSetWifi);
                             while (!isUSBFinishReceiveData)
                                 if (USBConnect.isSettingOK)
