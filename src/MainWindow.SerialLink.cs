@@ -496,20 +496,20 @@ namespace PirnterUtility
                     }
                     else if (dataType == "SetDataUHF")
                     {
-                        string strA1 = "";
-                        string strB1 = "";
-                        string strC1 = "";
-                        string strD1 = "";
-                        string strE1 = "";
+                        string memoryBank = "";
+                        string unlockOrLock = "";
+                        string unlockPwd = "";
+                        string lockOrPermLock = "";
+                        string lockPwd = "";
                         // Memory bank index 1 is addressed as "U" and every other index as "E".
-                        // strA1 is reused by the lock steps further down.
+                        // memoryBank is reused by the lock steps further down.
                         if (WriteDataMemoryBankGen2Com.SelectedIndex == 1)
                         {
-                            strA1 = "U";
+                            memoryBank = "U";
                         }
                         else
                         {
-                            strA1 = "E";
+                            memoryBank = "E";
                         }
                         // The steps run in a fixed order: unlock, optional PC write, data write,
                         // lock, then access-password write plus relock. Each step is gated by its
@@ -519,21 +519,21 @@ namespace PirnterUtility
                         {
                             if (WriteDataUnlockCom.SelectedIndex == 1)
                             {
-                                strB1 = "O";
+                                unlockOrLock = "O";
                             }
                             else
                             {
-                                strB1 = "U";
+                                unlockOrLock = "U";
                             }
 
                             // An empty password is sent as a pair of empty quotes.
                             if (WriteDataUnlockPwdTxt.Text != "")
                             {
-                                strC1 = WriteDataUnlockPwdTxt.Text;
+                                unlockPwd = WriteDataUnlockPwdTxt.Text;
                             }
                             
-                            byte[] cmd11 = Encoding.Default.GetBytes("&RFID_GEN2,R," + strA1 + "," + strB1 + ",\"" + strC1 + "\"\r\n");
-                            bool            isT11              = RS232Connect.SerialPortSendCMD("SetUHF", cmd11, null, FindResource("SettingComplete") as string, FindResource("SetFail") as string, isSetWifi);
+                            byte[] unlockCmd = Encoding.Default.GetBytes("&RFID_GEN2,R," + memoryBank + "," + unlockOrLock + ",\"" + unlockPwd + "\"\r\n");
+                            bool            isT11              = RS232Connect.SerialPortSendCMD("SetUHF", unlockCmd, null, FindResource("SettingComplete") as string, FindResource("SetFail") as string, isSetWifi);
                             while (! isT11)
                             {
                                 if (RS232Connect.isSettingOK)
@@ -583,35 +583,35 @@ namespace PirnterUtility
                                     // IsSetPCOK is raised only around the PC write and cleared
                                     // after it, whatever the reply was.
                                     RS232Connect.IsSetPCOK = true;
-                                    string tmpSetPC1 = "";
-                                    int startingBlockOffSet1 = 0;
+                                    string PC = "";
+                                    int pcNum = 0;
                                     // This is the EPC length in hex characters: 4 per block from
                                     // block 2 on, plus the typed data. For example, StartingBlock
                                     // 2 with 24 characters gives 24; StartingBlock 3 with 24
                                     // characters gives 28.
-                                    startingBlockOffSet1 = (Convert.ToInt16(StartingBlockTxt.Text) - 2) * 4 + WriteDataTxt.Text.Length; 
+                                    pcNum = (Convert.ToInt16(StartingBlockTxt.Text) - 2) * 4 + WriteDataTxt.Text.Length; 
                                     // A remainder of 4 adds a half word to the length. For
                                     // example, 28 gives wordCount 3 and PC "3C00", while 24 gives
                                     // wordCount 3 and PC "400" appended, that is "3400". A value
-                                    // matching neither remainder leaves tmpSetPC1 empty.
-                                    if (startingBlockOffSet1 % 8 == 4)  //PC BITS = 110000XXXXX 01100011100
+                                    // matching neither remainder leaves PC empty.
+                                    if (pcNum % 8 == 4)  //PC BITS = 110000XXXXX 01100011100
                                     {
-                                        int wordCount = startingBlockOffSet1 / 8;
-                                        tmpSetPC1 = wordCount.ToString() + "C00";
+                                        int wordCount = pcNum / 8;
+                                        PC = wordCount.ToString() + "C00";
                                     }
-                                    else if (startingBlockOffSet1 % 8 == 0)  //PC BITS = 110000XXXXX 01100000000
+                                    else if (pcNum % 8 == 0)  //PC BITS = 110000XXXXX 01100000000
                                     {
-                                        int wordCount = startingBlockOffSet1 / 8;
-                                        tmpSetPC1 = wordCount.ToString() + "400";
+                                        int wordCount = pcNum / 8;
+                                        PC = wordCount.ToString() + "400";
                                     }
                                     
 
                                     // The PC goes to word offset -1 in bank E, with a count of
-                                    // tmpSetPC1.Length / 2. For example, "3400" gives 2. A word
+                                    // PC.Length / 2. For example, "3400" gives 2. A word
                                     // count of 10 or more makes a five-character PC, and integer
                                     // division gives 2 again.
-                                    byte[] cmd1 = Encoding.Default.GetBytes("&RFID_UHF_WRITE,R,H,-1," + (tmpSetPC1.Length / 2) + ",E,\"" + tmpSetPC1 + "\"\r\n");
-                                    bool isT1 = RS232Connect.SerialPortSendCMD("SetUHF", cmd1, null, FindResource("SettingComplete") as string, FindResource("SetFail") as string, isSetWifi);
+                                    byte[] pcCmd = Encoding.Default.GetBytes("&RFID_UHF_WRITE,R,H,-1," + (PC.Length / 2) + ",E,\"" + PC + "\"\r\n");
+                                    bool isT1 = RS232Connect.SerialPortSendCMD("SetUHF", pcCmd, null, FindResource("SettingComplete") as string, FindResource("SetFail") as string, isSetWifi);
                                     while (!isT1)
                                     {
                                         if (RS232Connect.isSettingOK)
@@ -689,18 +689,18 @@ namespace PirnterUtility
                         {
                             if (WriteDataLockCom.SelectedIndex == 1)
                             {
-                                strD1 = "P";
+                                lockOrPermLock = "P";
                             }
                             else
                             {
-                                strD1 = "L";
+                                lockOrPermLock = "L";
                             }
                             if (WriteDataLockPwdTxt.Text != "")
                             {
-                                strE1 = WriteDataLockPwdTxt.Text;
+                                lockPwd = WriteDataLockPwdTxt.Text;
                             }
-                            byte[] cmd1 = Encoding.Default.GetBytes("&RFID_GEN2,R," + strA1 + "," + strD1 + ",\"" + strE1 + "\"\r\n");
-                            bool isT11 = RS232Connect.SerialPortSendCMD("SetUHF", cmd1, null, FindResource("SettingComplete") as string, FindResource("SetFail") as string, isSetWifi);
+                            byte[] lockCmd = Encoding.Default.GetBytes("&RFID_GEN2,R," + memoryBank + "," + lockOrPermLock + ",\"" + lockPwd + "\"\r\n");
+                            bool isT11 = RS232Connect.SerialPortSendCMD("SetUHF", lockCmd, null, FindResource("SettingComplete") as string, FindResource("SetFail") as string, isSetWifi);
                             while (!isT11)
                             {
                                 if (RS232Connect.isSettingOK)
@@ -737,8 +737,8 @@ namespace PirnterUtility
                             // reads WriteAccessPwdTxt, so this copy must come first.
                             WriteAccessPwdTxt.Text = WriteDataLockPwdTxt.Text;
                             WriteAccessPwdTxt.Foreground = System.Windows.Media.Brushes.White;
-                            byte[] cmd2 = ConvertSetAccessPwdUHFColumntoArray("R");
-                            bool isT2 = RS232Connect.SerialPortSendCMD("SetUHF", cmd2, null, FindResource("SettingComplete") as string, FindResource("SetFail") as string, isSetWifi);
+                            byte[] accessPwdCmd = ConvertSetAccessPwdUHFColumntoArray("R");
+                            bool isT2 = RS232Connect.SerialPortSendCMD("SetUHF", accessPwdCmd, null, FindResource("SettingComplete") as string, FindResource("SetFail") as string, isSetWifi);
                             while (!isT2)
                             {
                                 if (RS232Connect.isSettingOK)
@@ -773,20 +773,20 @@ namespace PirnterUtility
                             // shown whether the relock succeeds or fails.
                             if (WriteDataLockCom.SelectedIndex == 1)
                             {
-                                strD1 = "P";
+                                lockOrPermLock = "P";
                             }
                             else
                             {
-                                strD1 = "L";
+                                lockOrPermLock = "L";
                             }
 
                             if (WriteDataLockPwdTxt.Text != "")
                             {
-                                strE1 = WriteDataLockPwdTxt.Text;
+                                lockPwd = WriteDataLockPwdTxt.Text;
                             }
 
-                            byte[] cmd1 = Encoding.Default.GetBytes("&RFID_GEN2,R," + strA1 + "," + strD1 + ",\"" + strE1 + "\"\r\n");
-                            bool isT11 = RS232Connect.SerialPortSendCMD("SetUHF", cmd1, null, FindResource("SettingComplete") as string, FindResource("SetFail") as string, isSetWifi);
+                            byte[] lockCmd = Encoding.Default.GetBytes("&RFID_GEN2,R," + memoryBank + "," + lockOrPermLock + ",\"" + lockPwd + "\"\r\n");
+                            bool isT11 = RS232Connect.SerialPortSendCMD("SetUHF", lockCmd, null, FindResource("SettingComplete") as string, FindResource("SetFail") as string, isSetWifi);
                             while (!isT11)
                             {
                                 if (RS232Connect.isSettingOK)
@@ -866,10 +866,10 @@ namespace PirnterUtility
                     }
                     else if (dataType == "SetAccessPwdUHF")
                     {
-                        string strA1 = "";
-                        string strB1 = "";
-                        string strC1 = "";
-                        string strD1 = "";
+                        string unlockOrLock = "";
+                        string unlockPwd = "";
+                        string lockOrPermLock = "";
+                        string lockPwd = "";
                         // Access-password flow: optional unlock, optional password write, optional
                         // lock. Each sub-step runs only if its box is ticked, and each waits for
                         // its own reply.
@@ -879,18 +879,18 @@ namespace PirnterUtility
                             // used in the kill-password unlock.
                             if (SetAccessPwdUnlockCom.SelectedIndex == 1)
                             {
-                                strA1 = "O";
+                                unlockOrLock = "O";
                             }
                             else
                             {
-                                strA1 = "U";
+                                unlockOrLock = "U";
                             }
                             if (SetAccessPwdUnlockPwdTxt.Text != "")
                             {
-                                strB1 = SetAccessPwdUnlockPwdTxt.Text;
+                                unlockPwd = SetAccessPwdUnlockPwdTxt.Text;
                             }
-                            byte[] cmd2 = Encoding.Default.GetBytes("&RFID_GEN2,R,A," + strA1 + ",\"" + strB1 + "\"\r\n");
-                            bool isT2 = RS232Connect.SerialPortSendCMD("SetUHF", cmd2, null, FindResource("SettingComplete") as string, FindResource("SetFail") as string, isSetWifi);
+                            byte[] unlockCmd = Encoding.Default.GetBytes("&RFID_GEN2,R,A," + unlockOrLock + ",\"" + unlockPwd + "\"\r\n");
+                            bool isT2 = RS232Connect.SerialPortSendCMD("SetUHF", unlockCmd, null, FindResource("SettingComplete") as string, FindResource("SetFail") as string, isSetWifi);
                             while (!isT2)
                             {
                                 if (RS232Connect.isSettingOK)
@@ -958,18 +958,18 @@ namespace PirnterUtility
                         {
                             if (SetAccessPwdLockCom.SelectedIndex == 1)
                             {
-                                strC1 = "P";
+                                lockOrPermLock = "P";
                             }
                             else
                             {
-                                strC1 = "L";
+                                lockOrPermLock = "L";
                             }
                             if (SetAccessPwdLockPwdTxt.Text != "")
                             {
-                                strD1 = SetAccessPwdLockPwdTxt.Text;
+                                lockPwd = SetAccessPwdLockPwdTxt.Text;
                             }
-                            byte[] cmd2 = Encoding.Default.GetBytes("&RFID_GEN2,R,A," + strC1 + ",\"" + strD1 + "\"\r\n");
-                            bool isT2 = RS232Connect.SerialPortSendCMD("SetUHF", cmd2, null, FindResource("SettingComplete") as string, FindResource("SetFail") as string, isSetWifi);
+                            byte[] lockCmd = Encoding.Default.GetBytes("&RFID_GEN2,R,A," + lockOrPermLock + ",\"" + lockPwd + "\"\r\n");
+                            bool isT2 = RS232Connect.SerialPortSendCMD("SetUHF", lockCmd, null, FindResource("SettingComplete") as string, FindResource("SetFail") as string, isSetWifi);
                             while (!isT2)
                             {
                                 if (RS232Connect.isSettingOK)
@@ -1023,26 +1023,26 @@ namespace PirnterUtility
                     }
                     else if (dataType == "SetKillPwdUHF")
                     {
-                        string strA1 = "";
-                        string strB1 = "";
-                        string strC1 = "";
-                        string strD1 = "";
+                        string unlockOrLock = "";
+                        string unlockPwd = "";
+                        string lockOrPermLock = "";
+                        string lockPwd = "";
                         if ((bool)KillUnlockCheckbox.IsChecked)
                         {
                             if (KillUnlockCom.SelectedIndex == 1)
                             {
-                                strA1 = "O";
+                                unlockOrLock = "O";
                             }
                             else
                             {
-                                strA1 = "U";
+                                unlockOrLock = "U";
                             }
                             if (KillOldAccessPwdTxt.Text != "")
                             {
-                                strB1 = KillOldAccessPwdTxt.Text;
+                                unlockPwd = KillOldAccessPwdTxt.Text;
                             }
-                            byte[] cmd2 = Encoding.Default.GetBytes("&RFID_GEN2,R,K," + strA1 + ",\"" + strB1 + "\"\r\n");
-                            bool isT2 = RS232Connect.SerialPortSendCMD("SetUHF", cmd2, null, FindResource("SettingComplete") as string, FindResource("SetFail") as string, isSetWifi);
+                            byte[] unlockCmd = Encoding.Default.GetBytes("&RFID_GEN2,R,K," + unlockOrLock + ",\"" + unlockPwd + "\"\r\n");
+                            bool isT2 = RS232Connect.SerialPortSendCMD("SetUHF", unlockCmd, null, FindResource("SettingComplete") as string, FindResource("SetFail") as string, isSetWifi);
                             while (!isT2)
                             {
                                 if (RS232Connect.isSettingOK)
@@ -1110,18 +1110,18 @@ namespace PirnterUtility
                         {
                             if (KillLockCom.SelectedIndex == 1)
                             {
-                                strC1 = "P";
+                                lockOrPermLock = "P";
                             }
                             else
                             {
-                                strC1 = "L";
+                                lockOrPermLock = "L";
                             }
                             if (KillNewAccessPwdTxt.Text != "")
                             {
-                                strD1 = KillNewAccessPwdTxt.Text;
+                                lockPwd = KillNewAccessPwdTxt.Text;
                             }
-                            byte[] cmd2 = Encoding.Default.GetBytes("&RFID_GEN2,R,K," + strC1 + ",\"" + strD1 + "\"\r\n");
-                            bool isT2 = RS232Connect.SerialPortSendCMD("SetUHF", cmd2, null, FindResource("SettingComplete") as string, FindResource("SetFail") as string, isSetWifi);
+                            byte[] lockCmd = Encoding.Default.GetBytes("&RFID_GEN2,R,K," + lockOrPermLock + ",\"" + lockPwd + "\"\r\n");
+                            bool isT2 = RS232Connect.SerialPortSendCMD("SetUHF", lockCmd, null, FindResource("SettingComplete") as string, FindResource("SetFail") as string, isSetWifi);
                             while (!isT2)
                             {
                                 if (RS232Connect.isSettingOK)
@@ -1215,8 +1215,8 @@ namespace PirnterUtility
                         {
                             // GJB password commands take the new password first and the old one
                             // second. The letters A, R, S and K choose which password is changed.
-                            byte[] cmd2 = Encoding.Default.GetBytes("&RFID_GJB R,A,S,\"" + NewSetWritePwdTxt.Text + "\",\"" + OldSetWritePwdTxt.Text + "\"\r\n");
-                            bool isT2 = RS232Connect.SerialPortSendCMD("SetUHF", cmd2, null, FindResource("SettingComplete") as string, FindResource("SetFail") as string, isSetWifi);
+                            byte[] setPwdCmd = Encoding.Default.GetBytes("&RFID_GJB R,A,S,\"" + NewSetWritePwdTxt.Text + "\",\"" + OldSetWritePwdTxt.Text + "\"\r\n");
+                            bool isT2 = RS232Connect.SerialPortSendCMD("SetUHF", setPwdCmd, null, FindResource("SettingComplete") as string, FindResource("SetFail") as string, isSetWifi);
                             while (!isT2)
                             {
                                 if (RS232Connect.isSettingOK)
@@ -1248,8 +1248,8 @@ namespace PirnterUtility
                         }
                         if ((bool)SetReadPwdCheckbox.IsChecked)
                         {
-                            byte[] cmd2 = Encoding.Default.GetBytes("&RFID_GJB R,R,S,\"" + NewSetReadPwdTxt.Text + "\",\"" + OldSetReadPwdTxt.Text + "\"\r\n");
-                            bool isT2 = RS232Connect.SerialPortSendCMD("SetUHF", cmd2, null, FindResource("SettingComplete") as string, FindResource("SetFail") as string, isSetWifi);
+                            byte[] setPwdCmd = Encoding.Default.GetBytes("&RFID_GJB R,R,S,\"" + NewSetReadPwdTxt.Text + "\",\"" + OldSetReadPwdTxt.Text + "\"\r\n");
+                            bool isT2 = RS232Connect.SerialPortSendCMD("SetUHF", setPwdCmd, null, FindResource("SettingComplete") as string, FindResource("SetFail") as string, isSetWifi);
                             while (!isT2)
                             {
                                 if (RS232Connect.isSettingOK)
@@ -1281,8 +1281,8 @@ namespace PirnterUtility
                         }
                         if ((bool)SetStatusPwdCheckbox.IsChecked)
                         {
-                            byte[] cmd2 = Encoding.Default.GetBytes("&RFID_GJB R,S,S,\"" + NewSetStatusPwdTxt.Text + "\",\"" + OldSetStatusPwdTxt.Text + "\"\r\n");
-                            bool isT2 = RS232Connect.SerialPortSendCMD("SetUHF", cmd2, null, FindResource("SettingComplete") as string, FindResource("SetFail") as string, isSetWifi);
+                            byte[] setPwdCmd = Encoding.Default.GetBytes("&RFID_GJB R,S,S,\"" + NewSetStatusPwdTxt.Text + "\",\"" + OldSetStatusPwdTxt.Text + "\"\r\n");
+                            bool isT2 = RS232Connect.SerialPortSendCMD("SetUHF", setPwdCmd, null, FindResource("SettingComplete") as string, FindResource("SetFail") as string, isSetWifi);
                             while (!isT2)
                             {
                                 if (RS232Connect.isSettingOK)
@@ -1314,8 +1314,8 @@ namespace PirnterUtility
                         }
                         if ((bool)SetRemovePwdCheckbox.IsChecked)
                         {
-                            byte[] cmd2 = Encoding.Default.GetBytes("&RFID_GJB R,K,S,\"" + NewSetRemovePwdTxt.Text + "\",\"" + OldSetRemovePwdTxt.Text + "\"\r\n");
-                            bool isT2 = RS232Connect.SerialPortSendCMD("SetUHF", cmd2, null, FindResource("SettingComplete") as string, FindResource("SetFail") as string, isSetWifi);
+                            byte[] setPwdCmd = Encoding.Default.GetBytes("&RFID_GJB R,K,S,\"" + NewSetRemovePwdTxt.Text + "\",\"" + OldSetRemovePwdTxt.Text + "\"\r\n");
+                            bool isT2 = RS232Connect.SerialPortSendCMD("SetUHF", setPwdCmd, null, FindResource("SettingComplete") as string, FindResource("SetFail") as string, isSetWifi);
                             while (!isT2)
                             {
                                 if (RS232Connect.isSettingOK)
@@ -1348,52 +1348,52 @@ namespace PirnterUtility
                     }
                     else if (dataType == "SetStatusGJB")
                     {
-                        string strMemory1;
-                        string strStatus1;
+                        string memoryBank;
+                        string statusSelectNo;
                         //EPC="E",USER="U",TID="T"
                         if (StatusMemoryBankCom.SelectedIndex == 0)
                         {
-                            strMemory1 = "E";
+                            memoryBank = "E";
                         }
                         else if (StatusMemoryBankCom.SelectedIndex == 1)
                         {
-                            strMemory1 = "U";
+                            memoryBank = "U";
                         }
                         else if (StatusMemoryBankCom.SelectedIndex == 2)
                         {
-                            strMemory1 = "2";
+                            memoryBank = "2";
                         }
                         else if (StatusMemoryBankCom.SelectedIndex == 3)
                         {
-                            strMemory1 = "3";
+                            memoryBank = "3";
                         }
                         else if (StatusMemoryBankCom.SelectedIndex == 4)
                         {
-                            strMemory1 = "F";
+                            memoryBank = "F";
                         }
                         else
                         {
-                            strMemory1 = "T";
+                            memoryBank = "T";
                         }
                         //ReadWrite="A",ReadNotWrite="B",NotReadWrite="C",NotReadNotWrite="D"
                         if (StatusCom.Text == FindResource("ReadWrite") as string)
                         {
-                            strStatus1 = "A";
+                            statusSelectNo = "A";
                         }
                         else if (StatusCom.Text == FindResource("ReadNotWrite") as string)
                         {
-                            strStatus1 = "B";
+                            statusSelectNo = "B";
                         }
                         else if (StatusCom.Text == FindResource("NotReadWrite") as string)
                         {
-                            strStatus1 = "C";
+                            statusSelectNo = "C";
                         }
                         else
                         {
-                            strStatus1 = "D";
+                            statusSelectNo = "D";
                         }
 
-                        cmd = Encoding.Default.GetBytes("&RFID_GJB_SET_STATUS R," + strMemory1 + "," + strStatus1 + ",\"" + StatusPwdGJBTxt.Text + "\"\r\n");
+                        cmd = Encoding.Default.GetBytes("&RFID_GJB_SET_STATUS R," + memoryBank + "," + statusSelectNo + ",\"" + StatusPwdGJBTxt.Text + "\"\r\n");
                         bool isTimeout = RS232Connect.SerialPortSendCMD("SetUHF", cmd, null, FindResource("SettingComplete") as string, FindResource("SetFail") as string, isSetWifi);
                         while (!isTimeout)
                         {
@@ -1426,28 +1426,28 @@ namespace PirnterUtility
                     }
                     else if (dataType == "WriteGJB")
                     {
-                        string strMemory1;
+                        string memoryBank;
                         //EPC="E",USER="U"
                         if (WriteDataMemoryBankCom.SelectedIndex == 0)
                         {
-                            strMemory1 = "E";
+                            memoryBank = "E";
                         }
                         else if (WriteDataMemoryBankCom.SelectedIndex == 1)
                         {
-                            strMemory1 = "U";
+                            memoryBank = "U";
                         }
                         else if (WriteDataMemoryBankCom.SelectedIndex == 2)
                         {
-                            strMemory1 = "2";
+                            memoryBank = "2";
                         }
                         else
                         {
-                            strMemory1 = "3";
+                            memoryBank = "3";
                         }
 
                         // The count sent is half the hex text length. For example, "A1B2C3D4"
                         // sends 4. Odd-length text is rounded down.
-                        cmd = Encoding.Default.GetBytes("&RFID_UHF_GJB_WRITE R,H," + StartingBlockGJBTxt.Text + "," + (WriteDataGJBTxt.Text.Length / 2) + "," + strMemory1 + ",\"" + WriteDataGJBTxt.Text + "\",\"" + WritePwdGJBTxt.Text + "\"\r\n");
+                        cmd = Encoding.Default.GetBytes("&RFID_UHF_GJB_WRITE R,H," + StartingBlockGJBTxt.Text + "," + (WriteDataGJBTxt.Text.Length / 2) + "," + memoryBank + ",\"" + WriteDataGJBTxt.Text + "\",\"" + WritePwdGJBTxt.Text + "\"\r\n");
                         bool isTimeout = RS232Connect.SerialPortSendCMD("SetUHF", cmd, null, FindResource("SettingComplete") as string, FindResource("SetFail") as string, isSetWifi);
                         while (!isTimeout)
                         {
@@ -1481,30 +1481,30 @@ namespace PirnterUtility
                     }
                     else if (dataType == "ReadGJB")
                     {
-                        string strMemory1 = "";
+                        string memoryBank = "";
                         // This empty command is always replaced below before sending.
                         cmd = Encoding.Default.GetBytes("");
                         if (ReadDataMemoryBankGJBCom.SelectedIndex == 0)
                         {
-                            strMemory1 = "E";
+                            memoryBank = "E";
                         }
                         else if (ReadDataMemoryBankGJBCom.SelectedIndex == 1)
                         {
-                            strMemory1 = "T";
+                            memoryBank = "T";
                         }
                         else if (ReadDataMemoryBankGJBCom.SelectedIndex == 2)
                         {
-                            strMemory1 = "U";
+                            memoryBank = "U";
                         }
                         else if (ReadDataMemoryBankGJBCom.SelectedIndex == 3)
                         {
-                            strMemory1 = "2";
+                            memoryBank = "2";
                         }
                         else
                         {
-                            strMemory1 = "3";
+                            memoryBank = "3";
                         }
-                        cmd = Encoding.Default.GetBytes("&RFID_UHF_GJB_READ R," + ReadStartingBlockGJBTxt.Text + "," + NumberOfCharactersReadGJBTxt.Text + "," + strMemory1 + ",\"" + ReadPwdGJBTxt.Text + "\"\r\n");
+                        cmd = Encoding.Default.GetBytes("&RFID_UHF_GJB_READ R," + ReadStartingBlockGJBTxt.Text + "," + NumberOfCharactersReadGJBTxt.Text + "," + memoryBank + ",\"" + ReadPwdGJBTxt.Text + "\"\r\n");
                         bool isTimeout = RS232Connect.SerialPortSendCMD("ReceiveString", cmd, null, null, null, isSetWifi);
                         while (!isTimeout)
                         {
