@@ -96,13 +96,13 @@ namespace PirnterUtility
             }
             switch (SocketConnect.SocketConnectStatus(ip, port))
             {
-                case 1:
+                case (int)PrinterConnectStatus.connect:
                     SocketConnect.SocketSendCmd("Set", cmd, null, msg, errMsg);
                     while (!SocketConnect.isReceiveData)
                         Thread.Sleep(10);
                     SocketConnect.disconnect();
                     break;
-                case 2:
+                case (int)PrinterConnectStatus.timeout:
                     MessageBox.Show(FindResource("ConnectTimeout") as string);
                     break;
                 default:
